@@ -1,0 +1,100 @@
+#region Using Directives
+
+
+using Newtonsoft.Json;
+
+using Evnevo.VCAM.ComDef;
+using Evnevo.VCAM.Extensions;
+using Evnevo.VCAM.Env;
+using Evnevo.VCAM.Web.Param;
+using Evnevo.VCAM.Web.Result;
+
+#endregion
+
+
+namespace Evnevo.VCAM.Web.Client
+{
+    internal class DownloadListClient : RestClient
+    {
+        #region Private Members
+
+        private RestReturnWithProtect _restReturn;
+        private DownloadListResult _returnResult;
+        private KCAMErrCode _finalErrCode;
+
+        #endregion
+
+
+        #region Public Members
+
+        public DownloadListParam RequestParam;
+
+        public RestReturnWithProtect RestReturn
+        {
+            get => _restReturn;
+            private set => _restReturn = value;
+        }
+
+        public DownloadListResult ReturnResult
+        {
+            get => _returnResult;
+            private set => _returnResult = value;
+        }
+
+        public KCAMErrCode FinalErrCode
+        {
+            get => _finalErrCode;
+            private set => _finalErrCode = value;
+        }
+
+        #endregion
+
+
+        #region Public Methods
+
+        public DownloadListClient()
+        {
+            RestReturn = null;
+            FinalErrCode = KCAMErrCode.eFailed;
+
+            RequestParam = new DownloadListParam();
+        }
+
+        ~DownloadListClient()
+        {
+        }
+
+        public void SendRequest()
+        {
+            RestReturn = null;
+            FinalErrCode = KCAMErrCode.eFailed;
+
+            try
+            {
+                string url = EnvFacade.Inst.ModConf.WebApiUrl + "DownloadList";
+                RequestParam.RawTransfer = EnvFacade.Inst.ModConf.UseRawDownload;
+
+                if (RequestParam.RawTransfer)
+                {
+                    PostRaw(url, RequestParam, out _restReturn, false);
+                }
+                else
+                {
+                    Post(url, RequestParam, out _restReturn, false);
+                }
+
+                FinalErrCode = RestReturn.ToKCAMErrCode(false);
+                if (!string.IsNullOrEmpty(RestReturn.Result))
+                {
+                    ReturnResult = RestReturn.Result.DecryptPassProtect().Deserialize<DownloadListResult>();
+                }
+            }
+            catch
+            {
+                throw;
+            }
+        }
+
+        #endregion
+    }
+}

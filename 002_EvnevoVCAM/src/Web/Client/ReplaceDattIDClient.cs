@@ -1,0 +1,97 @@
+#region Using Directives
+
+
+using Newtonsoft.Json;
+
+using Evnevo.VCAM.ComDef;
+using Evnevo.VCAM.Extensions;
+using Evnevo.VCAM.Env;
+using Evnevo.VCAM.Web.Param;
+using Evnevo.VCAM.Web.Result;
+
+#endregion
+
+
+namespace Evnevo.VCAM.Web.Client
+{
+    internal class ReplaceDattIDClient : RestClient
+    {
+        #region Private Members
+
+        private RestReturnWithProtect _restReturn;
+        private ReplaceDattIDResult _returnResult;
+        private KCAMErrCode _finalErrCode;
+
+        #endregion
+
+
+        #region Public Members
+
+        public ReplaceDattIDParam RequestParam;
+
+        public RestReturnWithProtect RestReturn
+        {
+            get => _restReturn;
+            private set => _restReturn = value;
+        }
+
+        public ReplaceDattIDResult ReturnResult
+        {
+            get => _returnResult;
+            private set => _returnResult = value;
+        }
+
+        public KCAMErrCode FinalErrCode
+        {
+            get => _finalErrCode;
+            private set => _finalErrCode = value;
+        }
+
+        #endregion
+
+
+        #region Public Methods
+
+        public ReplaceDattIDClient()
+        {
+            RestReturn = null;
+            ReturnResult = null;
+            FinalErrCode = KCAMErrCode.eFailed;
+
+            RequestParam = new ReplaceDattIDParam();
+        }
+
+        ~ReplaceDattIDClient()
+        {
+        }
+
+        public void SendRequest()
+        {
+            RestReturn = null;
+            ReturnResult = null;
+            FinalErrCode = KCAMErrCode.eFailed;
+
+            try
+            {
+                string url = EnvFacade.Inst.ModConf.WebApiUrl + "ReplaceDattID";
+                this.Post(url, RequestParam, out _restReturn, false);
+
+                FinalErrCode = RestReturn.ToKCAMErrCode(false);
+                if (!string.IsNullOrEmpty(RestReturn.Result))
+                {
+                    ReturnResult = RestReturn.Result.DecryptPassProtect().Deserialize<ReplaceDattIDResult>();
+                }
+                else if (FinalErrCode == KCAMErrCode.eSuccess)
+                {
+                    FinalErrCode = KCAMErrCode.eFailed;
+                }
+            }
+            catch
+            {
+                throw;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,27 @@
+using System.Collections.Generic;
+using System.Linq.Expressions;
+using System.Runtime.Serialization;
+using Evnevo.DSAM.ClinicModels;
+using Evnevo.DSAM.Extensions;
+
+namespace Evnevo.DSAM.ClinicEntities
+{
+    /// <summary>
+    /// 日別一覧
+    /// </summary>
+    [DataContract]
+    public class MABHD
+    {
+        [DataMember(Name = "Date")]
+        public int Date { get; set; }
+
+        [DataMember(Name = "Lock")]
+        public int Lock { get; set; }
+
+        [DataMember(Name = "IAccDataNo")]
+        public int IAccDataNo { get; set; }
+
+        [DataMember(Name = "DenSerNoList")]
+        public List<DenSerNoList> DenSerNoList { get; set; }
+    }
+}

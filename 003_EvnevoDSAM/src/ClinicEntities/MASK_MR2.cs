@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Evnevo.DSAM.ClinicEntities
+{
+    /// <summary>
+    /// 診療種別(公)レコードの項目
+    /// </summary>
+    [DataContract]
+    internal class MASK_MR2
+    {
+        /// <summary>
+        /// 診療年月日
+        /// </summary>
+        [DataMember(Name = "Date")]
+        public int Date { get; set; }
+
+        /// <summary>
+        /// 公費区分 1:公費1,2:公費2
+        /// </summary>
+        [DataMember(Name = "Kubun")]
+        public int Kubun { get; set; }
+
+        /// <summary>
+        /// ロック
+        /// </summary>
+        [DataMember(Name = "Lock")]
+        public int Lock { get; set; }
+
+        /// <summary>
+        /// 月レセ連携No
+        /// </summary>
+        [DataMember(Name = "IAccDataNo")]
+        public int IAccDataNo { get; set; }
+
+        /// <summary>
+        /// レセ電連携No
+        /// </summary>
+        [DataMember(Name = "DenSerNoList")]
+        public List<DenSerNoList> DenSerNoList { get; set; }
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+
+namespace Evnevo.DSAM.ClinicEntities
+{
+    /// <summary>
+    /// 診療種別(請）レコードの項目
+    /// </summary>
+    [DataContract]
+    internal class MASS_MR2
+    {
+        /// <summary>
+        /// 診療年月日
+        /// </summary>
+        [DataMember(Name = "Date")]
+        public int Date { get; set; }
+
+        /// <summary>
+        /// 請求区分 1:社保,2:国保,3:後期高齢
+        /// </summary>
+        [DataMember(Name = "Kubun")]
+        public int Kubun { get; set; }
+
+        /// <summary>
+        /// ロック
+        /// </summary>
+        [DataMember(Name = "Lock")]
+        public int Lock { get; set; }
+
+        /// <summary>
+        /// 月レセ連携No
+        /// </summary>
+        [DataMember(Name = "IAccDataNo")]
+        public int IAccDataNo { get; set; }
+
+        /// <summary>
+        /// レセ電連携No
+        /// </summary>
+        [DataMember(Name = "DenSerNoList")]
+        public List<DenSerNoList> DenSerNoList { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Evnevo.DSAM.Constants
+{
+    public enum ClinicTable
+    {
+        MRData,     // MR
+        BHDData,    // BHD        
+        DDData      // DD   
+    }
+}

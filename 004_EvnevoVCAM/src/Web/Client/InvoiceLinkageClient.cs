@@ -1,0 +1,116 @@
+using System.Web;
+using Newtonsoft.Json;
+
+namespace Evnevo.VCAM.Web.Client
+{
+    using VCAM.Env;
+    using VCAM.ComDef;
+    using VCAM.Crypt;
+    using VCAM.Extensions;
+    using VCAM.MsgBox;
+    using VCAM.Web.Param;
+    using VCAM.Web.Result;
+
+    class InvoiceLinkageClient : RestClient
+    {
+        #region privateÏ”
+
+        private RestReturnWithProtect _restReturn;
+        private InvoiceLinkageResult _returnResult;
+        private KCAMErrCode _finalErrCode;
+
+        #endregion
+
+        #region publicÏ”
+
+        public InvoiceLinkageParam RequestParam;
+
+        #endregion
+
+        #region getter/setter
+
+        ///<summary>
+        ///Windows API ‚Ì REST ¿s‚É‚æ‚èŒ³‚ÉŠÇ—‚³‚êÄû‚³‚ê‚½’l‚ğ“n‚·‚à‚Ì
+        ///</summary>
+        public RestReturnWithProtect RestReturn
+        {
+            get { return this._restReturn; }
+            private set { this._restReturn = value; }
+        }
+
+        public InvoiceLinkageResult ReturnResult
+        {
+            get { return this._returnResult; }
+            private set { this._returnResult = value; }
+        }
+
+        public KCAMErrCode FinalErrCode
+        {
+            get { return this._finalErrCode; }
+            private set { this._finalErrCode = value; }
+        }
+
+        #endregion
+
+        #region public method
+
+        ///<summary>
+        ///ƒRƒ“ƒXƒgƒ‰ƒNƒ^
+        ///</summary>
+        public InvoiceLinkageClient()
+        {
+            this.RestReturn = null;
+            this.ReturnResult = null;
+            this.FinalErrCode = KCAMErrCode.eFailed;
+
+            this.RequestParam = new InvoiceLinkageParam();
+        }
+
+        ///<summary>
+        ///ƒfƒXƒgƒ‰ƒNƒ^
+        ///</summary>
+        ~InvoiceLinkageClient()
+        {
+        }
+
+        ///<summary>
+        ///–³‹ÂŒPSendPK ‚Ì REST ¿s
+        ///</summary>
+        public void SendRequest()
+        {
+            this._restReturn = null;
+            this._returnResult = null;
+            this._finalErrCode = KCAMErrCode.eFailed;
+
+            try
+            {
+                //REST ‚ÌÀs
+                var url = EnvFacade.Inst.ModConf.SduWebApiUrl + "InvoiceUpload";
+                this.Post(url, this.RequestParam, out this._restReturn);
+
+                this._finalErrCode = this._restReturn.ToKCAMErrCode(false);
+
+                //•Ô‹p’l‚ğ•ÏŠ·
+                if (this._restReturn.Result != string.Empty)
+                {
+                    this._returnResult = this._restReturn.Result.DecryptPassProtect().Deserialize<InvoiceLinkageResult>();
+                }
+                else
+                {
+                    //Result‚ª‚È‚¢‚Ìó‘Ô‚ÅFinalErrKind‚ª–¢İ’è‚È‚ç‚ÎŸ”s‚Æ‚·‚é
+                    if (this._finalErrCode == KCAMErrCode.eOk)
+                    {
+                        this._finalErrCode = KCAMErrCode.eFailed;
+                    }
+                }
+            }
+            catch
+            {
+                //ƒƒOo—Í—p‚Éˆê’U—áŠO‚ÍƒL[ƒƒ“
+                throw;
+            }
+        }
+
+        #endregion
+    }
+}

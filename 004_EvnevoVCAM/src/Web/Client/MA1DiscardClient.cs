@@ -1,0 +1,93 @@
+using System.Web;
+using Newtonsoft.Json;
+
+namespace Evnevo.VCAM.Web.Client
+{
+    using VCAM.Env;
+    using VCAM.ComDef;
+    using VCAM.Crypt;
+    using VCAM.Extensions;
+    using VCAM.MsgBox;
+    using VCAM.Web.Param;
+    using VCAM.Web.Result;
+
+    class MA1DiscardClient : RestClient
+    {
+        #region privateÏ”
+
+        private RestReturnWithProtect _restReturn;
+        private KCAMErrCode _finalErrCode;
+
+        #endregion
+
+        #region publicÏ”
+
+        public MA1DiscardParam RequestParam;
+
+        #endregion
+
+        #region getter/setter
+
+        ///<summary>
+        ///Windows API ‚Ì REST ¿s‚É‚æ‚èŒ³‚ÉŠÇ—‚³‚êÄû‚³‚ê‚½’l‚ğ“n‚·‚à‚Ì
+        ///</summary>
+        public RestReturnWithProtect RestReturn
+        {
+            get { return this._restReturn; }
+            private set { this._restReturn = value; }
+        }
+
+        public KCAMErrCode FinalErrCode
+        {
+            get { return this._finalErrCode; }
+            private set { this._finalErrCode = value; }
+        }
+
+        #endregion
+
+        #region public method
+
+        ///<summary>
+        ///ƒRƒ“ƒXƒgƒ‰ƒNƒ^
+        ///</summary>
+        public MA1DiscardClient()
+        {
+            this.RestReturn = null;
+            this.FinalErrCode = KCAMErrCode.eFailed;
+
+            this.RequestParam = new MA1DiscardParam();
+        }
+
+        ///<summary>
+        ///ƒfƒXƒgƒ‰ƒNƒ^
+        ///</summary>
+        ~MA1DiscardClient()
+        {
+        }
+
+        ///<summary>
+        ///–³‹ÂŒPSendPK ‚Ì REST ¿s
+        ///</summary>
+        public void SendRequest()
+        {
+            this._restReturn = null;
+            this._finalErrCode = KCAMErrCode.eFailed;
+
+            try
+            {
+                //REST ‚ÌÀs
+                var url = EnvFacade.Inst.ModConf.WebApiUrl + "MA1Discard";
+                this.Post(url, this.RequestParam, out this._restReturn);
+
+                this._finalErrCode = this._restReturn.ToKCAMErrCode(false);
+            }
+            catch
+            {
+                //ƒƒOo—Í—p‚Éˆê’U—áŠO‚ÍƒL[ƒƒ“
+                throw;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+using System.Runtime.InteropServices;
+
+namespace Evnevo.MLCL.ComDef
+{
+    [ComVisible(true)]
+    public enum MLCLLogLv
+    {
+        Lv0,
+        Lv1,
+    }
+}

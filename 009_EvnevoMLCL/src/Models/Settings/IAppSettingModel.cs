@@ -1,0 +1,24 @@
+using System;
+
+namespace Evnevo.MLCL.Models.Settings
+{
+    public interface IAppSettingModel
+    {
+        event EventHandler Loaded;
+
+
+        string ProductSymbolVer { get; }
+
+        string MlAccWebApiUrl { get; }
+
+        
+        /// <summary>仕訳伝票で使えるプログレス分割サイズ。初期値は``200``</summary>
+        int SplitSize1 { get; }
+
+        /// <summary>仕訳伝票で使えるプログレス分割サイズ。初期値は``5000``</summary>
+        int SplitSize2 { get; }
+
+
+        void Load();
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Holds AoshinKojinhiItem rows in a list that starts empty and cannot be reassigned.
+ */
+using System.Collections.Generic;
+
+namespace OCRClient.Domain.Aoshin
+{
+    public class AoshinKojinhi
+    {
+        public List<AoshinKojinhiItem> Items { get; } = [];
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Holds AoshinSenjushaKyuyoItem rows in a list that starts empty and cannot be reassigned.
+ */
+using System.Collections.Generic;
+
+namespace OCRClient.Domain.Aoshin
+{
+    public class AoshinSenjushaKyuyo
+    {
+        public List<AoshinSenjushaKyuyoItem> Items { get; } = [];
+    }
+}

@@ -1,0 +1,12 @@
+/*
+ * Holds ShushiIkuseiItem rows in a list that starts empty and cannot be reassigned.
+ */
+using System.Collections.Generic;
+
+namespace OCRClient.Domain.Shushi
+{
+    public class ShushiIkusei
+    {
+        public List<ShushiIkuseiItem> Items { get; } = [];
+    }
+}

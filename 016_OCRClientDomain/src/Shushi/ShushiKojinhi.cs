@@ -1,0 +1,12 @@
+/*
+ * Holds ShushiKojinhiItem rows in a list that starts empty and cannot be reassigned.
+ */
+using System.Collections.Generic;
+
+namespace OCRClient.Domain.Shushi
+{
+    public class ShushiKojinhi
+    {
+        public List<ShushiKojinhiItem> Items { get; } = [];
+    }
+}

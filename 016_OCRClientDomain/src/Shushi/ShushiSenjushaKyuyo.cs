@@ -1,0 +1,12 @@
+/*
+ * Holds ShushiSenjushaKyuyoItem rows in a list that starts empty and cannot be reassigned.
+ */
+using System.Collections.Generic;
+
+namespace OCRClient.Domain.Shushi
+{
+    public class ShushiSenjushaKyuyo
+    {
+        public List<ShushiSenjushaKyuyoItem> Items { get; } = [];
+    }
+}

@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.OleDb;
+
+namespace Evnevo.Nbk.DbUpdate
+{
+    public class  AccessDatabaseManager
+    {
+        private readonly string _connectionString;
+        private OleDbConnection _connection;
+
+        public  AccessDatabaseManager(string mdbPath, string password)
+        {
+            // パスワードがある場合と、無い場合の接続文字列
+            _connectionString = string.IsNullOrEmpty(password)
+                ? $"Provider=Microsoft.Jet.OLEDB.4.0;Data Source={mdbPath};"
+                : $"Provider=Microsoft.Jet.OLEDB.4.0;Data Source={mdbPath};Jet OLEDB:Database Password={password};";
+        }
+
+        /// <summary>
+        /// DB を開く
+        /// </summary>
+        public void Connect()
+        {
+            try
+            {
+                _connection = new OleDbConnection(_connectionString);
+                _connection.Open();
+                Console.WriteLine("DB に接続しました。");
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"接続エラー: {ex.Message}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// DB を閉じる
+        /// </summary>
+        public void Disconnect()
+        {
+            if (_connection != null && _connection.State == ConnectionState.Open)
+            {
+                _connection.Close();
+                _connection.Dispose();
+                Console.WriteLine("DB から切断しました。");
+            }
+        }
+
+        /// <summary>
+        /// テーブルの列情報を取得
+        /// </summary>
+        public Dictionary<string, string> GetTableColumns(string tableName)
+        {
+            Dictionary<string, string> columns = new Dictionary<string, string>();
+
+            try
+            {
+                string query = $"SELECT * FROM [{tableName}] WHERE 1=0";
+                using (OleDbCommand command = new OleDbCommand(query, _connection))
+                {
+                    using (OleDbDataReader reader = command.ExecuteReader())
+                    {
+                        DataTable schemaTable = reader.GetSchemaTable();
+                        if (schemaTable != null)
+                        {
+                            foreach (DataRow row in schemaTable.Rows)
+                            {
+                                string columnName = row["ColumnName"].ToString();
+                                string dataType = row["DataType"].ToString();
+                                columns[columnName] = dataType;
+                            }
+                        }
+                    }
+                }
+
+                Console.WriteLine($"テーブル [{tableName}] から {columns.Count} 個の列を取得しました。");
+                return columns;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"列取得エラー: {ex.Message}");
+                return columns;
+            }
+        }
+
+        /// <summary>
+        /// テーブルに列を追加
+        /// </summary>
+        public void AddColumn(string tableName, string columnName, string columnType)
+        {
+            try
+            {
+                string alterTableSQL = $"ALTER TABLE [{tableName}] ADD COLUMN [{columnName}] {columnType}";
+
+                using (OleDbCommand command = new OleDbCommand(alterTableSQL, _connection))
+                {
+                    command.ExecuteNonQuery();
+                    Console.WriteLine($"列 [{columnName}] を テーブル [{tableName}] に追加しました。");
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"列追加エラー: {ex.Message}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// テーブルの列の型を変更
+        /// 注: ALTER COLUMNもサポート
+        /// </summary>
+        public void AlterColumn(string tableName, string columnName, string newColumnType)
+        {
+            try
+            {
+                string alterSQL = $"ALTER TABLE [{tableName}] ALTER COLUMN [{columnName}] {newColumnType}";
+
+                using (OleDbCommand command = new OleDbCommand(alterSQL, _connection))
+                {
+                    command.ExecuteNonQuery();
+                    Console.WriteLine($"列 [{columnName}] を テーブル [{tableName}] で変更しました。新しい型: {newColumnType}");
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"列変更エラー: {ex.Message}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// 特定テーブルの列情報を更新
+        /// </summary>
+        public void SyncTableColumns(string tableName, Dictionary<string, string> requiredColumns)
+        {
+            Dictionary<string, string> currentColumns = GetTableColumns(tableName);
+
+            // 不足している列を追加
+            foreach (var required in requiredColumns)
+            {
+                string columnName = required.Key;
+                string columnType = required.Value;
+
+                if (!currentColumns.ContainsKey(columnName))
+                {
+                    Console.WriteLine($"列 [{columnName}] が見つかりません。追加します。");
+                    AddColumn(tableName, columnName, columnType);
+                }
+                else
+                {
+                    // 型が異なる場合は変更
+                    string existingType = currentColumns[columnName];
+                    if (existingType != columnType)
+                    {
+                        Console.WriteLine($"列 [{columnName}] の型が異なります。{existingType} → {columnType}");
+                        AlterColumn(tableName, columnName, columnType);
+                    }
+                    else
+                    {
+                        Console.WriteLine($"列 [{columnName}] は既に存在し、型は正しいです。");
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// スクリプト実行
+        /// </summary>
+        public int ExecuteQuery(string query, OleDbTransaction trans)
+        {
+            try
+            {
+                using (OleDbCommand command = new OleDbCommand(query, _connection, trans))
+                {
+                    return command.ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"クエリ実行エラー: {ex.Message}");
+                throw;
+            }
+        }
+
+        /// <summary>
+        /// DB への接続を取得（直接クエリを実行する場合に利用）
+        /// </summary>
+        public OleDbConnection GetConnection()
+        {
+            return _connection;
+        }
+
+        /// <summary>
+        /// テーブルの存在確認
+        /// </summary>
+        public bool TableExists(string tableName)
+        {
+            try
+            {
+                DataTable schemaTable = _connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                foreach (DataRow row in schemaTable.Rows)
+                {
+                    if (row[2].ToString() == tableName)
+                        return true;
+                }
+                return false;
+            }
+            catch (Exception ex)
+            {
+                Console.WriteLine($"エラー: TableExists - {ex.Message}");
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// フィールドの存在確認
+        /// </summary>
+        public bool FieldExists(string tableName, string columnName, OleDbTransaction trans)
+        {
+            try
+            {
+                using (OleDbCommand command = new OleDbCommand(
+                    $"SELECT [{columnName}] FROM [{tableName}] WHERE 1=0", 
+                    _connection, trans))
+                {
+                    using (OleDbDataReader reader = command.ExecuteReader())
+                    {
+                        return reader.FieldCount > 0;
+                    }
+                }
+            }
+            catch
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace Evnevo.Text
+{
+	interface TextParser
+	{
+		List<string> parse(string s);
+	}
+}
