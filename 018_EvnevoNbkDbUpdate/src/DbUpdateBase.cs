@@ -7,6 +7,7 @@ namespace Evnevo.Nbk.DbUpdate
     public abstract class DbUpdateBase
     {
         protected readonly AccessDatabaseManager _databaseManager;
+        protected const int ERR_OK = 0;
         protected OleDbTransaction _currentTrans;
 
         // 抽象メソッド - サブクラスで実装必須
