@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Drawing.Printing;
 using System.Runtime.InteropServices;
 
-using PassProtect;
 
 namespace Evnevo.DSAM
 {

@@ -9,7 +9,6 @@ using System.Web;
 using System.Windows.Forms;
 using System.Threading;
 using System.Text.RegularExpressions;
-using DSAMApiSim;
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Forms;
 using Evnevo.DSAM.Mgrs;

@@ -1,15 +1,9 @@
-using DSAMApiSim;
 using Microsoft.Win32;
-using PassProtect;
-using Evnevo.DSAM.Configs;
 using Evnevo.DSAM.Constants;
-using Evnevo.DSAM.Contracts;
 using Evnevo.DSAM.Extensions;
 using Evnevo.DSAM.Forms;
 using Evnevo.DSAM.Mgrs;
 using Evnevo.DSAM.Models;
-using Evnevo.DSAM.Models.Base;
-using Evnevo.DSAM.Structs;
 using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Web;
 using System;
@@ -20,7 +14,6 @@ using System.Linq;
 using System.ServiceModel;
 using System.Text;
 using System.Web;
-using System.Web.UI;
 using System.Windows.Forms;
 
 namespace Evnevo.DSAM

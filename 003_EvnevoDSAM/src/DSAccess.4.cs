@@ -6,19 +6,14 @@ using System.Reflection;
 using System.ComponentModel;
 using System.Threading;
 using System.Windows.Forms;
-using IWshRuntimeLibrary;
 using Evnevo.DSAM.Web;
 using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Entities;
 using Evnevo.DSAM.Forms;
-using Evnevo.DSAM.Web.Models;
 using Evnevo.DSAM.Extensions;
 using Evnevo.DSAM.Web.FileShareService;
-using Evnevo.DSAM.Web.JDreamPackClient;
-using Evnevo.DSAM.Web.JDream2PackClient;
 using Evnevo.DSAM.Mgrs;
-using PassProtect;
 
 namespace Evnevo.DSAM
 {

@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.ServiceModel.Dispatcher;
 using System.Threading;
 
-using PassProtect;
 
 using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.Constants;

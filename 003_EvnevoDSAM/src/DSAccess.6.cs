@@ -1,4 +1,3 @@
-using PassProtect;
 using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.ClinicModels;
 using Evnevo.DSAM.ClinicStructs;

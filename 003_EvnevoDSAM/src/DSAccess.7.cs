@@ -1,5 +1,3 @@
-using ConvertUtil;
-using PassUtil;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

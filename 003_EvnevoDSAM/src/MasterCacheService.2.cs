@@ -1,6 +1,5 @@
 using System.Linq;
 using Evnevo.DSAM.Entities;
-using Evnevo.DSAM.ClinicDbAccess;
 using Evnevo.DSAM.ClinicEntities;
 
 namespace Evnevo.DSAM

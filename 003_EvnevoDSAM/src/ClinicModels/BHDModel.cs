@@ -4,7 +4,6 @@ using Evnevo.DSAM.Globals;
 using Evnevo.DSAM.Extensions;
 using System.Collections.ObjectModel;
 using System.Linq;
-using Evnevo.DSAM.Utils;
 
 namespace Evnevo.DSAM.ClinicModels
 {

@@ -1,8 +1,6 @@
 using System;
-using Evnevo.DSAM.ClinicViewModels;
 using System.Xml.Serialization;
 using Evnevo.DSAM.Globals;
-using Evnevo.DSAM.Utils;
 using System.Collections.ObjectModel;
 using System.Linq;
 

@@ -11,8 +11,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Xml.Serialization;
-using PassProtect;
-using Evnevo.Date;
 using Evnevo.DSAM.Globals;
 using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.ClinicStructs;

@@ -1,5 +1,4 @@
 using Evnevo.DSAM.Globals;
-using Evnevo.DSAM.ViewModels;
 
 using System;
 using System.Collections.Generic;

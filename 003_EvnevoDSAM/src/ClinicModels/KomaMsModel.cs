@@ -1,7 +1,5 @@
 using Evnevo.DSAM.Globals;
 using Evnevo.DSAM.Models;
-using Evnevo.DSAM.Utility;
-using Evnevo.DSAM.ViewModels;
 
 using System;
 using System.Collections.Generic;

@@ -11,8 +11,6 @@ using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
 using System.IO;
-using PassProtect;
-using Evnevo.Date;
 using Evnevo.DSAM.Globals;
 using Evnevo.DSAM.Extensions;
 
@@ -323,6 +321,20 @@ namespace Evnevo.DSAM.ClinicModels
                 // Only the calendar day is compared, so 10:00 and 15:00 on the same day are not a
                 // change.
                 if (before.Date != after.Date)
+                    IsUpdated = true;
+            }
+        }
+
+        /// <summary>
+        /// データ更新フラグ(値の型を問わない)
+        /// </summary>
+        /// <param name="before"></param>
+        /// <param name="after"></param>
+        protected void _IsUpdated(object before, object after)
+        {
+            if (IsLoaded)
+            {
+                if (!Equals(before, after))
                     IsUpdated = true;
             }
         }

@@ -6,8 +6,6 @@
  */
 using System;
 using System.Xml.Serialization;
-using PassProtect;
-using Evnevo.Date;
 using System.Globalization;
 using Evnevo.DSAM.Globals;
 

@@ -1,6 +1,5 @@
 using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.Constants;
-using Evnevo.DSAM.Utility;
 using System.Collections.Generic;
 using System.Linq;
 

@@ -77,5 +77,14 @@ namespace Evnevo.DSAM.Constants
         NoClinicData = 905,                             // ダウンロードしようとしたら月次データが無かった
         Busy = 906,                                     // 自身のServerが混雑
         Timeout = 907,                                  // タイムアウト
+
+        // 別名（呼出側の名前）
+        OK = Succeeded,                                 // 成功
+        Success = Succeeded,                            // 成功
+        ParameterError = VerifyErr1,                    // 引数・呼出順の誤り
+        SystemProblem = ClientException,                // クライアント側の例外エラー
+        Failed = ClientException,                       // 異常
+        NotLogin = Unauthenticated,                     // ログインしていない
+        NotInitialized = Unauthenticated,               // 初期化（ログイン）されていない
     }
 }

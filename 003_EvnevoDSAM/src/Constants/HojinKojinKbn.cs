@@ -11,6 +11,7 @@ namespace Evnevo.DSAM.Constants
 
         Kojin = 2,          // 個人区分
         NPO = 3,            // NPO法人
+        Npo = NPO,          // NPO法人（別名）
         Kaigo = 4,          // 介護
     }
 }

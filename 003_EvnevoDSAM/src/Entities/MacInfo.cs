@@ -1,6 +1,5 @@
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Globals;
-using Evnevo.DSAM.Utility;
 
 namespace Evnevo.DSAM.Entities
 {

@@ -1,6 +1,5 @@
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Globals;
-using Evnevo.DSAM.Utility;
 using System.Collections.Generic;
 
 namespace Evnevo.DSAM.Entities

@@ -1,6 +1,8 @@
+using Evnevo.DSAM.ComDef.FileShareService;
 using Evnevo.DSAM.Constants.FileShareService;
 using Evnevo.DSAM.Web.FileShareService;
 using System;
+using System.Linq;
 
 namespace Evnevo.DSAM.Extensions {
     /// <summary>
@@ -83,6 +85,30 @@ namespace Evnevo.DSAM.Extensions {
             catch {
                 return FssResultCode.eFailed;
             }
+        }
+
+        /// <summary>
+        /// FSS結果コード => int
+        /// </summary>
+        /// <param name="source">FSS結果コード</param>
+        /// <returns>整数</returns>
+        public static int ToInt(this FssResultCode source) {
+            return (int)source;
+        }
+
+        /// <summary>
+        /// ファイル一覧 返却データ => COM 用ファイル情報
+        /// </summary>
+        /// <param name="source">ファイル一覧 返却データ</param>
+        /// <param name="fileInfos">ファイル情報</param>
+        public static void ToFssFileInfoArray(this FssGetFileListData[] source, out FssFileInfo[] fileInfos) {
+            fileInfos = source.Select(d => new FssFileInfo {
+                Id = d.Id,
+                Name = d.Name,
+                Memo = d.Memo,
+                UpdateDate = d.UpdateDate,
+                UpdateTime = d.UpdateTime
+            }).ToArray();
         }
         #endregion
     }

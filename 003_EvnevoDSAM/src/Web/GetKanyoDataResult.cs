@@ -1,7 +1,6 @@
 namespace Evnevo.DSAM.Web
 {
     using Evnevo.DSAM.Constants;
-    using PassProtect;
     using System.Runtime.Serialization;
 
     [DataContract()]

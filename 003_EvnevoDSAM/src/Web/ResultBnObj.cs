@@ -52,4 +52,12 @@ namespace Evnevo.DSAM.Web
 
     internal class SimpleResult : ResultBase {  }
 
+    [DataContract]
+    internal class SimpleResultOp : ResultBaseOp
+    {
+        public SimpleResultOp() { }
+
+        public SimpleResultOp(DsamResultCode code, string rslt) : base(code, rslt) { }
+    }
+
 }
