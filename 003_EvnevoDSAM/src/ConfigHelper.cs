@@ -130,9 +130,9 @@ namespace Evnevo.DSAM
             }
 
             // 専用の設定ファイルを開く
-            string currentDirectory = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
-            // The directory comes from the main module's path, not the working directory, so the
-            // file is found next to the executable wherever the process was started.
+            string currentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            // The directory is the application's base folder (next to the executable), not the
+            // working directory, so the file is found wherever the process was started.
             var configPath = Path.Combine(currentDirectory, IsMR ? MR1Config : MA1Config);
             // Without the file, Load changes nothing beyond the alternate set above, and the
             // defaults stay.
