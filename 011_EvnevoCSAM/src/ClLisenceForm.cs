@@ -104,7 +104,7 @@ namespace Evnevo.CSAM
 		/// </summary>
 		private void linkExplanSADB_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
 		{
-			string szDesUrl = CommonAPI.GetProfileString("ADV");
+			string szDesUrl = Common.CommonProc.GetProfileString("ADV");
 			szDesUrl = szDesUrl.Replace("%MAINSYMBOL%", MainSymbol);
 			// An empty serial, or one containing s000 or S000, drops the serial_key parameter, but
 			// only where the template holds the exact text "&serial_key=%USER_SERIAL_KEY%".

@@ -177,6 +177,11 @@ namespace Evnevo.CSAM
         }
 
         /// <summary>
+        /// サーバーの利用者のシリアルが入力したシリアルと違う (バージョンアップが必要)
+        /// </summary>
+        public bool IsNeedVerUP { get; private set; }
+
+        /// <summary>
         /// コンストラクタ
         /// </summary>
         public ClAddUserForm()
@@ -238,7 +243,7 @@ namespace Evnevo.CSAM
             toolTip1.SetToolTip(pctMail, "メールアドレスを半角英数字記号で入力してください。\n(例)taro@mail.sakura.example");
 
             // 案内情報を表示
-            string szMsg = CommonAPI.GetProfileString("ADDINFO");
+            string szMsg = Common.CommonProc.GetProfileString("ADDINFO");
             szMsg = szMsg.Replace("%MAINSYMBOL%", MainSymbol);
             szMsg = szMsg.Replace("%USER_SERIAL_KEY%", SerialKey);
             // A value that is not an absolute URI makes the Uri constructor throw; the catch keeps
@@ -252,7 +257,7 @@ namespace Evnevo.CSAM
             }
             
             // 利用規約に同意するチェックありの場合
-            if (CommonAPI.CheckSADBAgreeInfo())
+            if (Common.CommonProc.CheckSADBAgreeInfo())
             {
                 // 表示状態変更
                 ChangeDlgState();
@@ -313,6 +318,7 @@ namespace Evnevo.CSAM
                 {
                     l_sCloudID = csAuthenticateMsg;
                 }
+                IsNeedVerUP = authUser != null && !string.IsNullOrEmpty(authUser.SerialKey) && authUser.SerialKey != SerialKey;
             }
             catch (Exception err)
             {
@@ -444,7 +450,7 @@ namespace Evnevo.CSAM
                 // メッセージを判定してメッセージ出力
                 if (bFinished || AddType == ADDTYPE.ADDNEW || AddType == ADDTYPE.REREG || AddType == ADDTYPE.OTHERSVC)
                 {
-                    string szURL = CommonAPI.GetProfileString("MYPAGE");
+                    string szURL = Common.CommonProc.GetProfileString("MYPAGE");
                     string szMessa = string.Format("サクラ安心データバンクにご登録頂きありがとうございました。\r\nご登録完了のメールを送信いたしましたのでご確認ください。\r\n尚、メールが届かない場合は、下記URLにてメールアドレスの確認を行ってください。\r\n{0}",
                                                                 string.IsNullOrEmpty(szURL) ? "https://mypage.sakura.example/" : szURL);
                     MessageBox.Show(szMessa, "サクラ安心データバンク", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -734,9 +740,9 @@ namespace Evnevo.CSAM
                 return (false);
             }
 
-            // Strength is decided entirely by CommonAPI.CheckPass; this method only reports its
+            // Strength is decided entirely by Common.CommonProc.CheckPass; this method only reports its
             // result.
-            if (!CommonAPI.CheckPass(txtPass.Text.Trim()))
+            if (!Common.CommonProc.CheckPass(txtPass.Text.Trim()))
             {
                 szErrMsg = "安全性の低いパスワードが入力されました。パスワードには記号を１文字以上含む、６文字以上の半角英数字を入力してください。";
                 iconMessageBox = MessageBoxIcon.Warning;
@@ -1008,7 +1014,7 @@ namespace Evnevo.CSAM
         {
             // The ADDHELP profile value goes to Process.Start, which opens it with the shell's
             // associated program; an empty value does nothing.
-            string szMsg = CommonAPI.GetProfileString("ADDHELP");
+            string szMsg = Common.CommonProc.GetProfileString("ADDHELP");
             if (!string.IsNullOrEmpty(szMsg))
             {
                 System.Diagnostics.Process.Start(szMsg);

@@ -78,7 +78,7 @@ namespace Evnevo.CSAM
         private double _Progress_CurVal = 0;
         private int _Auth_Mode = 0;
         private List<CompanyDataStruct> _stCompanylist = new List<CompanyDataStruct>();
-        private List<BumonStruct> _stBumonlist = new List<BumonStruct>();
+        private List<WebReference.BumonStruct> _stBumonlist = new List<WebReference.BumonStruct>();
         private List<InputUserStruct> _stInputUserlist = new List<InputUserStruct>();
         private List<KintaiServiceStruct> _stKintailist = new List<KintaiServiceStruct>();
 
@@ -1042,13 +1042,13 @@ namespace Evnevo.CSAM
         /// <returns></returns>
         private DialogResult _ShowProgressForm2(DoWorkEventHandler doWork, object doWorkArg, string title, string message,bool canCancel,out ProgressResult result)
         {
-            using (var f = new ProgressForm2())
+            using (var f = new ProgressForm())
             {
                 try
                 {
                     f.ParentWnd = new WindowWrapper((IntPtr)ParentWnd);
                     f.Text = title;
-                    f.ReportProgressMessage(message);
+                    f.ReportProgressMessage(message, string.Empty);
                     f.CanCancel = canCancel;
                     f.RunWorker(doWork, doWorkArg);
                     result = f.Result;
@@ -1971,7 +1971,7 @@ namespace Evnevo.CSAM
         /// </summary>
         public void AddBumonData()
         {
-            BumonStruct stBumon = new BumonStruct();
+            WebReference.BumonStruct stBumon = new WebReference.BumonStruct();
             stBumon.ServiceSerialNo = this.SerialKey;
             stBumon.CompanyID = this.CompanyID;
             stBumon.BumonID = this.BumonID;
@@ -2016,7 +2016,7 @@ namespace Evnevo.CSAM
                 catch (Exception)
                 {
                     _stBumonlist = null;
-                    _stBumonlist = new List<BumonStruct>();
+                    _stBumonlist = new List<WebReference.BumonStruct>();
                     _stBumonlist.Clear();
                     return strOut;
                 }
@@ -2025,7 +2025,7 @@ namespace Evnevo.CSAM
             } while (!_DoRsltProc(strRet, out strOut));
 
             _stBumonlist = null;
-            _stBumonlist = new List<BumonStruct>();
+            _stBumonlist = new List<WebReference.BumonStruct>();
             _stBumonlist.Clear();
             return strOut;
         }
@@ -2085,7 +2085,7 @@ namespace Evnevo.CSAM
                 catch (Exception)
                 {
                     _stBumonlist = null;
-                    _stBumonlist = new List<BumonStruct>();
+                    _stBumonlist = new List<WebReference.BumonStruct>();
                     _stBumonlist.Clear();
                     return strOut;
                 }
@@ -2094,7 +2094,7 @@ namespace Evnevo.CSAM
             } while (!_DoRsltProc(strRet, out strOut));
 
             _stBumonlist = null;
-            _stBumonlist = new List<BumonStruct>();
+            _stBumonlist = new List<WebReference.BumonStruct>();
             _stBumonlist.Clear();
             return strOut;
         }

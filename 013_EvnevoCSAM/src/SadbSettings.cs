@@ -13,6 +13,7 @@ namespace Evnevo.CSAM
         private bool showSadbLogin = false;
         private bool showBackup = false;
         private bool isUserLoggedIn = false;
+        private bool isDispLisence = false;
         private List<FunctionInfoSaveVer> functionInfoList;
 
         //-------------------------------------------------------
@@ -82,6 +83,17 @@ namespace Evnevo.CSAM
         {
             get { return isUserLoggedIn; }
             set { isUserLoggedIn = value; }
+        }
+
+        //-------------------------------------------------------
+        /// <summary>
+        /// 利用規約表示フラグ
+        /// </summary>
+        //-------------------------------------------------------
+        public bool IsDispLisence
+        {
+            get { return isDispLisence; }
+            set { isDispLisence = value; }
         }
 
         public List<FunctionInfoSaveVer> FunctionInfoList

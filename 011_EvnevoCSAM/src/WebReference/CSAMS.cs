@@ -14,7 +14,7 @@ namespace Evnevo.CSAM.WebReference
     [WebServiceBinding(Name = "BasicHttpBinding_ICSAMS", Namespace = "http://tempuri.org/")]
     [GeneratedCode("System.Web.Services", "4.0.30319.1")]
     [DesignerCategory("code")]
-    public class CSAMS : SoapHttpClientProtocol
+    public partial class CSAMS : SoapHttpClientProtocol
     {
         private SendOrPostCallback AuthenticateOperationCompleted;
         private SendOrPostCallback IsExistUserOperationCompleted;
@@ -160,24 +160,24 @@ namespace Evnevo.CSAM.WebReference
 
         [SoapDocumentMethod("http://tempuri.org/ICSAMS/IsExistUser", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement(IsNullable = true)]
-        public string IsExistUser([XmlElement(IsNullable = true)] string szSerialKey, int serviceType, [XmlIgnore] bool serviceTypeSpecified)
+        public string IsExistUser([XmlElement(IsNullable = true)] string szSerialKey)
         {
-            object[] results = this.Invoke("IsExistUser", new object[] { szSerialKey, serviceType, serviceTypeSpecified });
+            object[] results = this.Invoke("IsExistUser", new object[] { szSerialKey });
             return (string)results[0];
         }
 
-        public void IsExistUserAsync(string szSerialKey, int serviceType, bool serviceTypeSpecified)
+        public void IsExistUserAsync(string szSerialKey)
         {
-            this.IsExistUserAsync(szSerialKey, serviceType, serviceTypeSpecified, null);
+            this.IsExistUserAsync(szSerialKey, null);
         }
 
-        public void IsExistUserAsync(string szSerialKey, int serviceType, bool serviceTypeSpecified, object userState)
+        public void IsExistUserAsync(string szSerialKey, object userState)
         {
             if (this.IsExistUserOperationCompleted == null)
             {
                 this.IsExistUserOperationCompleted = new SendOrPostCallback(this.OnIsExistUserOperationCompleted);
             }
-            this.InvokeAsync("IsExistUser", new object[] { szSerialKey, serviceType, serviceTypeSpecified }, this.IsExistUserOperationCompleted, userState);
+            this.InvokeAsync("IsExistUser", new object[] { szSerialKey }, this.IsExistUserOperationCompleted, userState);
         }
 
         private void OnIsExistUserOperationCompleted(object arg)
@@ -253,9 +253,7 @@ namespace Evnevo.CSAM.WebReference
             int nMax,
             [XmlIgnore] bool nMaxSpecified,
             [XmlElement(IsNullable = true)] string szIconImage,
-            [XmlElement(IsNullable = true)] string FileSize,
-            int serviceType,
-            [XmlIgnore] bool serviceTypeSpecified)
+            [XmlElement(IsNullable = true)] string FileSize)
         {
             object[] results = this.Invoke("SendFile", new object[] {
                 szSerialKey, szPassword, szSCloudID, szProductInfo, szFileName,
@@ -264,16 +262,16 @@ namespace Evnevo.CSAM.WebReference
                 nFileType, nFileTypeSpecified,
                 szKshCode, szKshId, szDataId, szFileInfo, byFileData, szFileSize,
                 nIndex, nIndexSpecified, nMax, nMaxSpecified,
-                szIconImage, FileSize, serviceType, serviceTypeSpecified });
+                szIconImage, FileSize });
             return (string)results[0];
         }
 
-        public void SendFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, string szFileName, DateTime dtNowTime, bool dtNowTimeSpecified, string szCompany, long lFileDate, bool lFileDateSpecified, long lFileTime, bool lFileTimeSpecified, int nFileType, bool nFileTypeSpecified, string szKshCode, string szKshId, string szDataId, string szFileInfo, byte[] byFileData, string szFileSize, int nIndex, bool nIndexSpecified, int nMax, bool nMaxSpecified, string szIconImage, string FileSize, int serviceType, bool serviceTypeSpecified)
+        public void SendFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, string szFileName, DateTime dtNowTime, bool dtNowTimeSpecified, string szCompany, long lFileDate, bool lFileDateSpecified, long lFileTime, bool lFileTimeSpecified, int nFileType, bool nFileTypeSpecified, string szKshCode, string szKshId, string szDataId, string szFileInfo, byte[] byFileData, string szFileSize, int nIndex, bool nIndexSpecified, int nMax, bool nMaxSpecified, string szIconImage, string FileSize)
         {
-            this.SendFileAsync(szSerialKey, szPassword, szSCloudID, szProductInfo, szFileName, dtNowTime, dtNowTimeSpecified, szCompany, lFileDate, lFileDateSpecified, lFileTime, lFileTimeSpecified, nFileType, nFileTypeSpecified, szKshCode, szKshId, szDataId, szFileInfo, byFileData, szFileSize, nIndex, nIndexSpecified, nMax, nMaxSpecified, szIconImage, FileSize, serviceType, serviceTypeSpecified, null);
+            this.SendFileAsync(szSerialKey, szPassword, szSCloudID, szProductInfo, szFileName, dtNowTime, dtNowTimeSpecified, szCompany, lFileDate, lFileDateSpecified, lFileTime, lFileTimeSpecified, nFileType, nFileTypeSpecified, szKshCode, szKshId, szDataId, szFileInfo, byFileData, szFileSize, nIndex, nIndexSpecified, nMax, nMaxSpecified, szIconImage, FileSize, null);
         }
 
-        public void SendFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, string szFileName, DateTime dtNowTime, bool dtNowTimeSpecified, string szCompany, long lFileDate, bool lFileDateSpecified, long lFileTime, bool lFileTimeSpecified, int nFileType, bool nFileTypeSpecified, string szKshCode, string szKshId, string szDataId, string szFileInfo, byte[] byFileData, string szFileSize, int nIndex, bool nIndexSpecified, int nMax, bool nMaxSpecified, string szIconImage, string FileSize, int serviceType, bool serviceTypeSpecified, object userState)
+        public void SendFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, string szFileName, DateTime dtNowTime, bool dtNowTimeSpecified, string szCompany, long lFileDate, bool lFileDateSpecified, long lFileTime, bool lFileTimeSpecified, int nFileType, bool nFileTypeSpecified, string szKshCode, string szKshId, string szDataId, string szFileInfo, byte[] byFileData, string szFileSize, int nIndex, bool nIndexSpecified, int nMax, bool nMaxSpecified, string szIconImage, string FileSize, object userState)
         {
             if (this.SendFileOperationCompleted == null)
             {
@@ -286,7 +284,7 @@ namespace Evnevo.CSAM.WebReference
                 nFileType, nFileTypeSpecified,
                 szKshCode, szKshId, szDataId, szFileInfo, byFileData, szFileSize,
                 nIndex, nIndexSpecified, nMax, nMaxSpecified,
-                szIconImage, FileSize, serviceType, serviceTypeSpecified }, this.SendFileOperationCompleted, userState);
+                szIconImage, FileSize }, this.SendFileOperationCompleted, userState);
         }
 
         private void OnSendFileOperationCompleted(object arg)
@@ -821,24 +819,24 @@ namespace Evnevo.CSAM.WebReference
 
         [SoapDocumentMethod("http://tempuri.org/ICSAMS/GetMaxStorageVol", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement(IsNullable = true)]
-        public string GetMaxStorageVol([XmlElement(IsNullable = true)] string ServiceSerial, int serviceType, [XmlIgnore] bool serviceTypeSpecified)
+        public string GetMaxStorageVol([XmlElement(IsNullable = true)] string ServiceSerial)
         {
-            object[] results = this.Invoke("GetMaxStorageVol", new object[] { ServiceSerial, serviceType, serviceTypeSpecified });
+            object[] results = this.Invoke("GetMaxStorageVol", new object[] { ServiceSerial });
             return (string)results[0];
         }
 
-        public void GetMaxStorageVolAsync(string ServiceSerial, int serviceType, bool serviceTypeSpecified)
+        public void GetMaxStorageVolAsync(string ServiceSerial)
         {
-            this.GetMaxStorageVolAsync(ServiceSerial, serviceType, serviceTypeSpecified, null);
+            this.GetMaxStorageVolAsync(ServiceSerial, null);
         }
 
-        public void GetMaxStorageVolAsync(string ServiceSerial, int serviceType, bool serviceTypeSpecified, object userState)
+        public void GetMaxStorageVolAsync(string ServiceSerial, object userState)
         {
             if (this.GetMaxStorageVolOperationCompleted == null)
             {
                 this.GetMaxStorageVolOperationCompleted = new SendOrPostCallback(this.OnGetMaxStorageVolOperationCompleted);
             }
-            this.InvokeAsync("GetMaxStorageVol", new object[] { ServiceSerial, serviceType, serviceTypeSpecified }, this.GetMaxStorageVolOperationCompleted, userState);
+            this.InvokeAsync("GetMaxStorageVol", new object[] { ServiceSerial }, this.GetMaxStorageVolOperationCompleted, userState);
         }
 
         private void OnGetMaxStorageVolOperationCompleted(object arg)
@@ -1054,24 +1052,24 @@ namespace Evnevo.CSAM.WebReference
 
         [SoapDocumentMethod("http://tempuri.org/ICSAMS/DeleteFile", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/", Use = SoapBindingUse.Literal, ParameterStyle = SoapParameterStyle.Wrapped)]
         [return: XmlElement(IsNullable = true)]
-        public string DeleteFile([XmlElement(IsNullable = true)] string szSerialKey, [XmlElement(IsNullable = true)] string szPassword, [XmlElement(IsNullable = true)] string szSCloudID, [XmlElement(IsNullable = true)] string szProductInfo, int nFileType, [XmlIgnore] bool nFileTypeSpecified, [XmlElement(IsNullable = true)] string szFileName)
+        public string DeleteFile([XmlElement(IsNullable = true)] string szSerialKey, [XmlElement(IsNullable = true)] string szPassword, [XmlElement(IsNullable = true)] string szSCloudID, [XmlElement(IsNullable = true)] string szProductInfo, int nFileType, [XmlIgnore] bool nFileTypeSpecified, [XmlArray(IsNullable = true)] [XmlArrayItem(Namespace = "http://schemas.microsoft.com/2003/10/Serialization/Arrays")] string[] szFileName, bool isTuki, [XmlIgnore] bool isTukiSpecified)
         {
-            object[] results = this.Invoke("DeleteFile", new object[] { szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName });
+            object[] results = this.Invoke("DeleteFile", new object[] { szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName, isTuki, isTukiSpecified });
             return (string)results[0];
         }
 
-        public void DeleteFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, int nFileType, bool nFileTypeSpecified, string szFileName)
+        public void DeleteFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, int nFileType, bool nFileTypeSpecified, string[] szFileName, bool isTuki, bool isTukiSpecified)
         {
-            this.DeleteFileAsync(szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName, null);
+            this.DeleteFileAsync(szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName, isTuki, isTukiSpecified, null);
         }
 
-        public void DeleteFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, int nFileType, bool nFileTypeSpecified, string szFileName, object userState)
+        public void DeleteFileAsync(string szSerialKey, string szPassword, string szSCloudID, string szProductInfo, int nFileType, bool nFileTypeSpecified, string[] szFileName, bool isTuki, bool isTukiSpecified, object userState)
         {
             if (this.DeleteFileOperationCompleted == null)
             {
                 this.DeleteFileOperationCompleted = new SendOrPostCallback(this.OnDeleteFileOperationCompleted);
             }
-            this.InvokeAsync("DeleteFile", new object[] { szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName }, this.DeleteFileOperationCompleted, userState);
+            this.InvokeAsync("DeleteFile", new object[] { szSerialKey, szPassword, szSCloudID, szProductInfo, nFileType, nFileTypeSpecified, szFileName, isTuki, isTukiSpecified }, this.DeleteFileOperationCompleted, userState);
         }
 
         private void OnDeleteFileOperationCompleted(object arg)

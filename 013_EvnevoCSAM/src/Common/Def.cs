@@ -347,6 +347,7 @@ namespace Evnevo.CSAM.Common
             /// reads as available.
             /// </summary>
             AVAILABLE = 0, //利用可能
+            NORMAL = AVAILABLE, //正常 (利用可能)
             FREELIMIT = 1, //無料版利用期限超過
             PAYLIMIT = 2,  //有料版利用期限超過
         
