@@ -1,6 +1,11 @@
 namespace Evnevo.VCAM.ComDef {
   public enum KCAMErrCode {
     sSucceeded = 0x0,               // 成功
+    eApiOK = sSucceeded,            // 成功(WebAPI)
+    eSuccess = sSucceeded,
+    Succeed = sSucceeded,
+    AUTHERR_NONE = sSucceeded,
+    OK = sSucceeded,
 
     eFailed = 0x2711,               // 処理失敗
     eModuleAlreadyInitialized,      // すでに初期化済み

@@ -7,6 +7,7 @@ namespace Evnevo.VCAM.ComInterface {
   using Evnevo.VCAM.ComDef;
   using Evnevo.VCAM.Env;
   using Evnevo.VCAM.Log;
+  using MyTraceListener = Evnevo.MLCL.Log.MyTraceListener;
   using Evnevo.VCAM.Model;
   using Evnevo.VCAM.Web;
   using Evnevo.VCAM.Web.Param;
