@@ -7,7 +7,7 @@ namespace Evnevo.VCAM.Web.Result
     /// <summary>
     /// (GetNendoLink)会計年度別構成情報ファイル取得のレスポンスの詳細結果情報
     /// </summary>
-    [DataContract]
+    [CollectionDataContract]
     internal class NendoLinkImageResult : List<NendoLinkImageData>
     {
         #region コンストラクタ
