@@ -4,7 +4,7 @@ using Evnevo.Security;
 using Evnevo.Types;
 using Xunit;
 
-namespace Evnevo.Tests.EvnevoLib
+namespace Evnevo.Tests.Library
 {
     // SrTzCrypt (kernel32 LoadLibraryEx + TzCryptLib) and SrDate ("Tokyo Standard Time" from TZDIR)
     // through the Windows API stand-in.
