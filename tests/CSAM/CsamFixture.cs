@@ -70,7 +70,9 @@ namespace Evnevo.Tests.CSAM
         }
     }
 
-    [CollectionDefinition("CSAM")]
+    // Alone, after the parallel tests: the jobs change process-wide state (the default web proxy,
+    // Expect100Continue, the settings URL) and open dialogs.
+    [CollectionDefinition("CSAM", DisableParallelization = true)]
     public class CsamCollection : ICollectionFixture<CsamFixture>
     {
     }
