@@ -435,7 +435,7 @@ namespace OCRClient.Application.Services
                     Houhou = it.Houhou,
                     Taiyou = it.Taiyou,
                     Ritu = it.Ritu,
-                    Kikan = it.Kikan != null && it.Kikan.Any() ? it.Kikan.First().ToString() : null,
+                    Kikan = it.Kikan != null && it.Kikan.Any() ? it.Kikan : null,
                     FutsuKin = it.FutsuKin,
                     WarimashiKin = it.WarimashiKin,
                     GokeiKin = it.GokeiKin,
