@@ -11,6 +11,7 @@ using Evnevo.DSAM.Entities;
 using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.ClinicModels;
 using Evnevo.DSAM.Constants;
+using Evnevo.DSAM.Extensions;
 using Evnevo.DSAM.Mgrs;
 using Evnevo.DSAM.Utilities;
 using System.IO;
@@ -197,6 +198,23 @@ namespace Evnevo.DSAM
 
             AutoResetEvent.WaitAll(new WaitHandle[] { dictDataEvent, docSettingEvent });
             return;
+        }
+
+        /// <summary>
+        /// 指定データ範囲の取得期間（yyyyMMdd）。MR は SDate～EDate の日、月単位のデータは各月の 1 日。
+        /// </summary>
+        private void GetDataTerm(RangeCode code, out int sdate, out int edate)
+        {
+            sdate = (int)this._ctx.SDate;
+            edate = (int)this._ctx.EDate;
+            if (code == RangeCode.DR || code == RangeCode.MR)
+            {
+                return;
+            }
+            DateTime dt = sdate.ToDateTime();
+            DateTime edt = edate.ToDateTime();
+            sdate = new DateTime(dt.Year, dt.Month, 1).ToInt();
+            edate = new DateTime(edt.Year, edt.Month, 1).ToInt();
         }
         #endregion
     }

@@ -635,5 +635,122 @@ namespace Evnevo.DSAM
             }
             return 0;
         }
+
+        /// <summary>
+        /// クリニックデータ（MR・BHD・DD）をダウンロードし、ローカルの XML に取り込みます。
+        /// </summary>
+        public int MADownloadClinicData(long UniKCd, int SDate, int EDate, out string errorMessage)
+        {
+            errorMessage = null;
+            FileMgr mgr = new FileMgr();
+            string productDir = mgr.GetCommonPath(UniKCd, _ctx.AccSymbol);
+            if (string.IsNullOrEmpty(productDir)) { return (int)MARetcode.MAError; }
+
+            _syncMode = SyncMode.Update;
+            _ctx.OptionFolderPath = productDir;
+            _ctx.SDate = SDate;
+            _ctx.EDate = EDate;
+            _uniKCd = UniKCd;
+            return ShowProcess(new DoWorkEventHandler(MADownloadOptionProc), _parentWnd, _progressWndText, "クリニックデータをダウンロード中です。しばらくお待ちください...", out errorMessage);
+        }
+
+        /// <summary>
+        /// クリニックデータダウンロード処理（排他を取り、月次一覧を MR に、確定・入金一覧を BHD・DD に取り込む）
+        /// </summary>
+        /// <param name="sender">処理元オブジェクト</param>
+        /// <param name="e">イベント引数</param>
+        private void MADownloadOptionProc(object sender, DoWorkEventArgs e)
+        {
+            if (!(sender is ProgressForm)) { throw new ArgumentException(nameof(sender)); }
+            SafeList<LogMgr.stLogData> logdatas = new SafeList<LogMgr.stLogData>();
+            try
+            {
+                ClinicEntities.Sync sync = new ClinicEntities.Sync { SyncMode = 1 };
+                string val = JsonUtil.SerializeToString(sync);
+                SimpleResultOp excRr = ClientFactory.CreateOptionRestClient().SendClinicExclusion(_ctx, _uniKCd, val, ref logdatas);
+                if (excRr.ErrCode != DsamResultCode.Succeeded && excRr.ErrCode != DsamResultCode.LockedMyself)
+                {
+                    e.Result = excRr;
+                    return;
+                }
+
+                // 月次（MR）
+                MRModel mrMdl = new MRModel();
+                mrMdl.SetXmlFolderPath(_ctx.OptionFolderPath);
+                ObservableCollection<MRModel> mrs;
+                mrMdl.LoadAll(out mrs);
+                if (mrs == null) { mrs = new ObservableCollection<MRModel>(); }
+                int date, edate;
+                this.GetDataTerm(RangeCode.MR, out date, out edate);
+                RestClientOp restClient = ClientFactory.CreateOptionRestClient();
+                SimpleResultOp result = restClient.GetClinicMonthList(_ctx, _uniKCd, date, edate, ref logdatas);
+                if (result.ErrCode == DsamResultCode.Succeeded && !string.IsNullOrEmpty(result.Result))
+                {
+                    foreach (MRMonth webmonth in JsonUtil.Deserialize<IEnumerable<MRMonth>>(result.Result).OrderBy(m => m.Date))
+                    {
+                        MRModel webMR = webmonth.ToMRModel();
+                        webMR.SetXmlFolderPath(_ctx.OptionFolderPath);
+                        MRModel mror = mrs.FirstOrDefault(m => m.ID == webMR.ID);
+                        int idx = mrs.IndexOf(mror);
+                        if (idx < 0)
+                        {
+                            //ローカルに年月が無ければ追加
+                            mrs.Add(webMR);
+                        }
+                        else
+                        {
+                            //ローカルに無い日・午前午後を追加
+                            foreach (KomaModel chkkm in webMR.Koma)
+                            {
+                                if (!mror.Koma.Any(k => k.ID == chkkm.ID))
+                                {
+                                    mror.Koma.Add(chkkm);
+                                }
+                            }
+                            mrs[idx] = mror;
+                        }
+                    }
+                }
+                mrMdl.SaveAll(mrs);
+                if (result.ErrCode != DsamResultCode.Succeeded)
+                {
+                    e.Result = result;
+                    return;
+                }
+
+                // 確定（BHD）・入金（DD）
+                this.GetClinicCommitList(_ctx.OptionFolderPath);
+
+                e.Result = new SimpleResultOp { ErrCode = DsamResultCode.Succeeded, Result = string.Empty };
+            }
+            catch (CancelledException)
+            {
+                e.Cancel = true;
+            }
+            finally
+            {
+                LogMgr logMgr = new LogMgr();
+                logMgr.WriteLog(_ctx.ProductCd, logdatas);
+            }
+        }
+
+        /// <summary>
+        /// ローカルのクリニックデータ（MR・BHD・DD）をアップロードします。
+        /// </summary>
+        public int MAUploadClinicData(long UniKCd, out string errorMessage)
+        {
+            errorMessage = null;
+            //ユーザID、クリニック、ログインIDが取れなかったら認証エラー
+            if (!_ctx.IsAuthenticated)
+            {
+                return (int)MARetcode.MAAuthError;
+            }
+
+            FileMgr mgr = new FileMgr();
+            string productDir = mgr.GetCommonPath(UniKCd, _ctx.AccSymbol);
+            _ctx.OptionFolderPath = productDir;
+            _uniKCd = UniKCd;
+            return ShowProcess(new DoWorkEventHandler(MAUploadProc), _parentWnd, _progressWndText, "クリニックデータをアップロード中です。しばらくお待ちください...", out errorMessage);
+        }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.Management;
 using System.Runtime.InteropServices;
@@ -203,6 +204,274 @@ namespace Evnevo.DSAM
                 num = (int)ResultCode.DS_TRANSAC_ABNORMAL;
             }
             return num;
+        }
+
+        /// <summary>
+        /// 会計ソフト記号の設定
+        /// </summary>
+        /// <param name="Symbol">会計ソフト記号（クリニックデータの保存フォルダ名）</param>
+        public void SetAccSymbol(string Symbol)
+        {
+            this._ctx.AccSymbol = Symbol;
+        }
+
+        /// <summary>
+        /// 商工会モードの設定（SetProxyInfo で読む設定の切替え）
+        /// </summary>
+        /// <param name="ShokokaiMode">商工会モード（1:商工会）</param>
+        public void SetShokokaiMode(long ShokokaiMode)
+        {
+            this._ctx.ShokokaiMode = ShokokaiMode;
+        }
+
+        /// <summary>
+        /// プロダクトコードの取得
+        /// </summary>
+        /// <param name="ProductCd">プロダクトコード</param>
+        public void GetProductCd(out string ProductCd)
+        {
+            ProductCd = this._ctx.ProductCd;
+        }
+
+        /// <summary>
+        /// 利用者共通コードの取得
+        /// </summary>
+        /// <returns>利用者共通コード</returns>
+        public int GetUniUCd()
+        {
+            return this._ctx.UniUCd;
+        }
+
+        /// <summary>
+        /// 顧問先担当者共通コードの取得
+        /// </summary>
+        /// <returns>顧問先担当者共通コード</returns>
+        public int GetUniRCd()
+        {
+            return this._ctx.UniRCd;
+        }
+
+        /// <summary>
+        /// 業務フラグの取得
+        /// </summary>
+        /// <returns>業務フラグ</returns>
+        public int GetGymFlg()
+        {
+            return this._ctx.GymFlg;
+        }
+
+        /// <summary>
+        /// バックアップ権限の取得
+        /// </summary>
+        /// <returns>バックアップ権限</returns>
+        public int GetBkRole()
+        {
+            return this._ctx.BkRole;
+        }
+
+        /// <summary>
+        /// MA権限の取得
+        /// </summary>
+        /// <returns>MA権限</returns>
+        public int GetMaRole()
+        {
+            return this._ctx.MaRole;
+        }
+
+        /// <summary>
+        /// 会計事務所名の取得
+        /// </summary>
+        /// <param name="KaiName">会計事務所名</param>
+        public void GetKaiName(out string KaiName)
+        {
+            KaiName = this._ctx.KaiName;
+        }
+
+        /// <summary>
+        /// VMフラグの取得
+        /// </summary>
+        /// <returns>VMフラグ</returns>
+        public int GetVMFlg()
+        {
+            return this._ctx.VMFlg;
+        }
+
+        /// <summary>
+        /// 工事台帳フラグの取得
+        /// </summary>
+        /// <returns>工事台帳フラグ</returns>
+        public int GetKojiFlg()
+        {
+            return this._ctx.WorkLedgerFlg;
+        }
+
+        /// <summary>
+        /// 一括印刷フラグの取得
+        /// </summary>
+        /// <returns>一括印刷フラグ</returns>
+        public int GetBatchPrintFlg()
+        {
+            return this._ctx.BatchPrintFlg;
+        }
+
+        /// <summary>
+        /// 認証状態の解除
+        /// </summary>
+        public void NotAuthenticated()
+        {
+            this._ctx.NotAutheticated();
+        }
+
+        /// <summary>
+        /// データ公開設定の取得
+        /// </summary>
+        /// <param name="Value">データ公開設定</param>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>0:正常、903:未認証</returns>
+        public int MAGetDataKokaiSettei(out int Value, out string errorMessage)
+        {
+            errorMessage = null;
+            Value = 0;
+            if (!this._ctx.IsAuthenticated)
+            {
+                return (int)DsamResultCode.Unauthenticated;
+            }
+            Value = this._ctx.MADisclosure;
+            return 0;
+        }
+
+        /// <summary>
+        /// 権限一覧の取得（MARoleAuth で取得した権限）
+        /// </summary>
+        /// <param name="kengenInfos">権限一覧</param>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>0:正常、903:未認証</returns>
+        public int GetKengenList(out KengenInfo[] kengenInfos, out string errorMessage)
+        {
+            errorMessage = null;
+            kengenInfos = null;
+            if (!this._ctx.IsAuthenticated)
+            {
+                return (int)DsamResultCode.Unauthenticated;
+            }
+            kengenInfos = this._ctx.RoleList.ToArray();
+            return 0;
+        }
+
+        /// <summary>
+        /// 権限の取得（MARoleAuth で取得した権限一覧から）
+        /// </summary>
+        /// <param name="KengenTyp">権限種別（KcatCode）</param>
+        /// <param name="Permission">権限（一覧になければ 0）</param>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>0:正常、903:未認証</returns>
+        public int MAGetKengen(int KengenTyp, out int Permission, out string errorMessage)
+        {
+            errorMessage = null;
+            Permission = 0;
+            if (!this._ctx.IsAuthenticated)
+            {
+                return (int)DsamResultCode.Unauthenticated;
+            }
+            foreach (var kengen in this._ctx.RoleList)
+            {
+                if (kengen.KcatCode == KengenTyp)
+                {
+                    Permission = kengen.Role;
+                    break;
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>
+        /// 関与先データを指定の利用者が指定の同期モードで使用しているかの確認（マスタキャッシュの排他情報から）
+        /// </summary>
+        /// <param name="SyncMode">同期モード</param>
+        /// <param name="UniKCd">関与先共通コード</param>
+        /// <param name="UniUCd">利用者共通コード（会計事務所）</param>
+        /// <param name="UniRCd">顧問先担当者共通コード（関与先）</param>
+        /// <param name="Value">1:使用している、0:使用していない</param>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>0:正常、901:例外、903:未認証</returns>
+        public int CheckGetAccDataUser(int SyncMode, int UniKCd, int UniUCd, int UniRCd, out int Value, out string errorMessage)
+        {
+            errorMessage = null;
+            Value = 0;
+            try
+            {
+                if (!this._ctx.IsAuthenticated)
+                {
+                    return (int)DsamResultCode.Unauthenticated;
+                }
+                bool used = this._ctx.Service.ExclusionEntites
+                    .Where(x => x.UniKCd == UniKCd && (int)x.SyncMode == SyncMode)
+                    .Any(x => (UniUCd != 0 && x.UniUCd == UniUCd) || (UniRCd != 0 && x.UniRCd == UniRCd));
+                Value = used ? 1 : 0;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                errorMessage = ex.ToString();
+                return (int)DsamResultCode.ClientException;
+            }
+        }
+
+        /// <summary>
+        /// オプション認証（MAAuth）
+        /// </summary>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>認証コード</returns>
+        public int MAAuth(out string errorMessage)
+        {
+            ServicePointManagerConfig.Inst().ProductCd = _ctx.ProductCd;
+            ServicePointManagerConfig.Inst().Setup();
+            return ShowProcess(new DoWorkEventHandler(this.MAAuthProc), this._parentWnd, this._progressWndText, "ログイン中です。しばらくお待ちください...", out errorMessage);
+        }
+
+        /// <summary>
+        /// 権限認証（MARoleAuth）
+        /// </summary>
+        /// <param name="errorMessage">エラーメッセージ</param>
+        /// <returns>認証コード</returns>
+        public int MARoleAuth(out string errorMessage)
+        {
+            if (!this._ctx.IsAuthenticated)
+            {
+                errorMessage = null;
+                return (int)DsamResultCode.Unauthenticated;
+            }
+            ServicePointManagerConfig.Inst().ProductCd = _ctx.ProductCd;
+            ServicePointManagerConfig.Inst().Setup();
+            return ShowProcess(new DoWorkEventHandler(this.MARoleAuthProc), this._parentWnd, this._progressWndText, "権限を確認中です。しばらくお待ちください...", out errorMessage);
+        }
+
+        private void MAAuthProc(object sender, DoWorkEventArgs e)
+        {
+            if (!(sender is ProgressForm)) { throw new ArgumentException(nameof(sender)); }
+            e.Result = this._ctx.MRAuth();
+        }
+
+        private void MARoleAuthProc(object sender, DoWorkEventArgs e)
+        {
+            if (!(sender is ProgressForm)) { throw new ArgumentException(nameof(sender)); }
+            e.Result = this._ctx.MARoleMatch();
+        }
+
+        /// <summary>
+        /// 文字列の暗号化（Web ページへ渡すパラメータ、保存するパスワード）
+        /// </summary>
+        internal string Encrypt(string source)
+        {
+            return EncryptUtil.Encrypt(source);
+        }
+
+        /// <summary>
+        /// Encrypt で暗号化した文字列の復号化
+        /// </summary>
+        internal string Decrypt(string source)
+        {
+            return EncryptUtil.Decrypt(source);
         }
     }
 }
