@@ -7,5 +7,6 @@ namespace Evnevo.MLCL.ComDef
     {
         Lv0,
         Lv1,
+        None = Lv0,
     }
 }

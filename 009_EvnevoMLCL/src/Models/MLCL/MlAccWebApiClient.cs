@@ -17,12 +17,16 @@ namespace Evnevo.MLCL.Models.MLCL
     /// <summary>
     /// 経理簿記補助を呼び出すためのアプリケーションインターフェイスのWebAPIクライアントです。
     /// </summary>
-    public class MlAccWebApiClient
+    public class MlAccWebApiClient : IDisposable
     {
         public MlAccWebApiClient()
 		{
 		}
         
+        public void Dispose()
+        {
+        }
+
         public void CreateVoucherJournalData(MlAccCreateVoucherJournalDataParam param)
         {
 			var settingModel = ServiceLocator.Instance.GetInstance<IAppSettingModel>();

@@ -62,6 +62,26 @@ namespace Evnevo.MLCL.Models.Settings
       get { return SettingManager.Instance.MLCLConfig.SplitSize2; }
     }
 
+    public int SendDataAcc18ExpirationDate
+    {
+      get { return SettingManager.Instance.MLCLConfig.SendDataAcc18ExpirationDate; }
+    }
+
+    public string SendDataAcc18AzureStorageAccount
+    {
+      get { return SettingManager.Instance.MLCLConfig.SendDataAcc18AzureStorageAccount; }
+    }
+
+    public string SendDataAcc18AzureSasToken
+    {
+      get { return SettingManager.Instance.MLCLConfig.SendDataAcc18AzureSasToken; }
+    }
+
+    public string SendDataAcc18AzureTableName
+    {
+      get { return SettingManager.Instance.MLCLConfig.SendDataAcc18AzureTableName; }
+    }
+
     /// <summary>
     /// 設定を読み込みます
     /// </summary>
