@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
+using System.Data.Common;
 using System.Data.OleDb;
 
 namespace Evnevo.Nbk.DbUpdate
@@ -8,10 +10,12 @@ namespace Evnevo.Nbk.DbUpdate
     public class  AccessDatabaseManager
     {
         private readonly string _connectionString;
-        private OleDbConnection _connection;
+        private readonly string _mdbPath;
+        private DbConnection _connection;
 
         public  AccessDatabaseManager(string mdbPath, string password)
         {
+            _mdbPath = mdbPath;
             // パスワードがある場合と、無い場合の接続文字列
             _connectionString = string.IsNullOrEmpty(password)
                 ? $"Provider=Microsoft.Jet.OLEDB.4.0;Data Source={mdbPath};"
@@ -25,7 +29,7 @@ namespace Evnevo.Nbk.DbUpdate
         {
             try
             {
-                _connection = new OleDbConnection(_connectionString);
+                _connection = CreateConnection();
                 _connection.Open();
                 Console.WriteLine("DB に接続しました。");
             }
@@ -34,6 +38,33 @@ namespace Evnevo.Nbk.DbUpdate
                 Console.WriteLine($"接続エラー: {ex.Message}");
                 throw;
             }
+        }
+
+        /// <summary>
+        /// 接続を作成（exe.config の接続文字列 NbkData がプロバイダを指定していればそのプロバイダ、無ければ Jet OLE DB）
+        /// </summary>
+        private DbConnection CreateConnection()
+        {
+            ConnectionStringSettings setting = ConfigurationManager.ConnectionStrings["NbkData"];
+            if (string.IsNullOrEmpty(setting?.ProviderName))
+                return new OleDbConnection(_connectionString);
+
+            DbConnection connection = DbProviderFactories.GetFactory(setting.ProviderName).CreateConnection();
+            var builder = new DbConnectionStringBuilder { ConnectionString = setting.ConnectionString };
+            builder["Data Source"] = _mdbPath;
+            connection.ConnectionString = builder.ConnectionString;
+            return connection;
+        }
+
+        /// <summary>
+        /// コマンドを作成（トランザクション付き）
+        /// </summary>
+        public DbCommand CreateCommand(string query, DbTransaction trans)
+        {
+            DbCommand command = _connection.CreateCommand();
+            command.CommandText = query;
+            command.Transaction = trans;
+            return command;
         }
 
         /// <summary>
@@ -59,9 +90,9 @@ namespace Evnevo.Nbk.DbUpdate
             try
             {
                 string query = $"SELECT * FROM [{tableName}] WHERE 1=0";
-                using (OleDbCommand command = new OleDbCommand(query, _connection))
+                using (DbCommand command = CreateCommand(query, null))
                 {
-                    using (OleDbDataReader reader = command.ExecuteReader())
+                    using (DbDataReader reader = command.ExecuteReader())
                     {
                         DataTable schemaTable = reader.GetSchemaTable();
                         if (schemaTable != null)
@@ -95,7 +126,7 @@ namespace Evnevo.Nbk.DbUpdate
             {
                 string alterTableSQL = $"ALTER TABLE [{tableName}] ADD COLUMN [{columnName}] {columnType}";
 
-                using (OleDbCommand command = new OleDbCommand(alterTableSQL, _connection))
+                using (DbCommand command = CreateCommand(alterTableSQL, null))
                 {
                     command.ExecuteNonQuery();
                     Console.WriteLine($"列 [{columnName}] を テーブル [{tableName}] に追加しました。");
@@ -118,7 +149,7 @@ namespace Evnevo.Nbk.DbUpdate
             {
                 string alterSQL = $"ALTER TABLE [{tableName}] ALTER COLUMN [{columnName}] {newColumnType}";
 
-                using (OleDbCommand command = new OleDbCommand(alterSQL, _connection))
+                using (DbCommand command = CreateCommand(alterSQL, null))
                 {
                     command.ExecuteNonQuery();
                     Console.WriteLine($"列 [{columnName}] を テーブル [{tableName}] で変更しました。新しい型: {newColumnType}");
@@ -169,11 +200,11 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// スクリプト実行
         /// </summary>
-        public int ExecuteQuery(string query, OleDbTransaction trans)
+        public int ExecuteQuery(string query, DbTransaction trans)
         {
             try
             {
-                using (OleDbCommand command = new OleDbCommand(query, _connection, trans))
+                using (DbCommand command = CreateCommand(query, trans))
                 {
                     return command.ExecuteNonQuery();
                 }
@@ -188,7 +219,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// DB への接続を取得（直接クエリを実行する場合に利用）
         /// </summary>
-        public OleDbConnection GetConnection()
+        public DbConnection GetConnection()
         {
             return _connection;
         }
@@ -200,7 +231,7 @@ namespace Evnevo.Nbk.DbUpdate
         {
             try
             {
-                DataTable schemaTable = _connection.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, null);
+                DataTable schemaTable = _connection.GetSchema("Tables");
                 foreach (DataRow row in schemaTable.Rows)
                 {
                     if (row[2].ToString() == tableName)
@@ -218,15 +249,15 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// フィールドの存在確認
         /// </summary>
-        public bool FieldExists(string tableName, string columnName, OleDbTransaction trans)
+        public bool FieldExists(string tableName, string columnName, DbTransaction trans)
         {
             try
             {
-                using (OleDbCommand command = new OleDbCommand(
+                using (DbCommand command = CreateCommand(
                     $"SELECT [{columnName}] FROM [{tableName}] WHERE 1=0", 
-                    _connection, trans))
+                    trans))
                 {
-                    using (OleDbDataReader reader = command.ExecuteReader())
+                    using (DbDataReader reader = command.ExecuteReader())
                     {
                         return reader.FieldCount > 0;
                     }

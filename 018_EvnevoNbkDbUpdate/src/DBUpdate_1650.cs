@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace Evnevo.Nbk.DbUpdate
 {
@@ -139,7 +139,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLBook - CreateFieldInMLBook
         /// </summary>
-        private void CreateFieldInMLBook(OleDbConnection connection)
+        private void CreateFieldInMLBook(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -166,7 +166,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLBook - UpdateMLBookData
         /// </summary>
-        private void UpdateMLBookData(OleDbConnection connection)
+        private void UpdateMLBookData(DbConnection connection)
         {
             //更新処理
             try
@@ -230,7 +230,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞AddField - MLMeisai
         /// </summary>
-        private void CreateFieldInMLMeisai(OleDbConnection connection)
+        private void CreateFieldInMLMeisai(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -256,7 +256,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLMeisai - UpdateMLMeisaiData
         /// </summary>
-        private void UpdateMLMeisaiData(OleDbConnection connection)
+        private void UpdateMLMeisaiData(DbConnection connection)
         {
             //更新処理
             try
@@ -317,7 +317,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞AddField - MLLink
         /// </summary>
-        private void CreateFieldInMLLink(OleDbConnection connection)
+        private void CreateFieldInMLLink(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -344,7 +344,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLLink - UpdateMLLinkData
         /// </summary>
-        private void UpdateMLLinkData(OleDbConnection connection)
+        private void UpdateMLLinkData(DbConnection connection)
         {
             //更新処理
             try
@@ -408,7 +408,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞AddField - MLRireki
         /// </summary>
-        private void CreateFieldInMLRireki(OleDbConnection connection)
+        private void CreateFieldInMLRireki(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -435,7 +435,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLRireki - UpdateMLRirekiData
         /// </summary>
-        private void UpdateMLRirekiData(OleDbConnection connection)
+        private void UpdateMLRirekiData(DbConnection connection)
         {
             //更新処理
             try

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace Evnevo.Nbk.DbUpdate
 {
@@ -316,7 +316,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// ＞AddField - Siwake系テーブル
         /// </summary>
         /// <param name="tableName">テーブル名</param>
-        private void CreateFieldInSiwake(OleDbConnection connection, string tableName)
+        private void CreateFieldInSiwake(DbConnection connection, string tableName)
         {
             //追加フィールド
             string sqlString = "";
@@ -349,7 +349,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// ＞Siwake系テーブル - UpdateData
         /// </summary>
         /// <param name="tableName">テーブル名</param>
-        private void UpdateSiwakeData(OleDbConnection connection, string tableName)
+        private void UpdateSiwakeData(DbConnection connection, string tableName)
         {
             try
             {
@@ -413,7 +413,7 @@ namespace Evnevo.Nbk.DbUpdate
                 //< ＞クラウド対応
                 //+------------------------------------------------------------------
 
-                OleDbConnection connection = GetConnection();
+                DbConnection connection = GetConnection();
 
                 // フィールドの存在チェック
                 if (FieldExists(tableName, checkFieldName))
@@ -441,7 +441,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// ＞AddField - SearchKani/SearchMoto/SearchSui Table
         /// </summary>
         /// <param name="tableName">テーブル名</param>
-        private void CreateFieldInSearch(OleDbConnection connection, string tableName)
+        private void CreateFieldInSearch(DbConnection connection, string tableName)
         {
             //追加フィールド
             string sqlString = "";
@@ -475,7 +475,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// ＞SearchKani/SearchMoto/SearchSui - UpdateData
         /// </summary>
         /// <param name="tableName">テーブル名</param>
-        private void UpdateSearchData(OleDbConnection connection, string tableName)
+        private void UpdateSearchData(DbConnection connection, string tableName)
         {
             try
             {
@@ -526,7 +526,7 @@ namespace Evnevo.Nbk.DbUpdate
                 //< ＞クラウド対応
                 //+------------------------------------------------------------------
 
-                OleDbConnection connection = GetConnection();
+                DbConnection connection = GetConnection();
 
                 // フィールドの存在チェック
                 if (FieldExists("MLMeisai", "OrgOwnerId"))
@@ -553,7 +553,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLMeisai - CreateFieldInMLMeisai
         /// </summary>
-        private void CreateFieldInMLMeisai(OleDbConnection connection)
+        private void CreateFieldInMLMeisai(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -585,7 +585,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞MLMeisai - UpdateMLMeisaiData
         /// </summary>
-        private void UpdateMLMeisaiData(OleDbConnection connection)
+        private void UpdateMLMeisaiData(DbConnection connection)
         {
             try
             {
@@ -653,7 +653,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞BOOKKEEP - CreateFieldInBOOKKEEP
         /// </summary>
-        private void CreateFieldInBOOKKEEP(OleDbConnection connection)
+        private void CreateFieldInBOOKKEEP(DbConnection connection)
         {
             //追加フィールド
             var addFields = new[]
@@ -682,7 +682,7 @@ namespace Evnevo.Nbk.DbUpdate
         /// <summary>
         /// ＞_BOOKKEEPテーブル- UpdateBOOKKEEPData
         /// </summary>
-        private void UpdateBOOKKEEPData(OleDbConnection connection)
+        private void UpdateBOOKKEEPData(DbConnection connection)
         {
             try
             {

@@ -1,6 +1,6 @@
 using System;
 using System.Data;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace Evnevo.Nbk.DbUpdate
 {
@@ -8,7 +8,7 @@ namespace Evnevo.Nbk.DbUpdate
     {
         protected readonly AccessDatabaseManager _databaseManager;
         protected const int ERR_OK = 0;
-        protected OleDbTransaction _currentTrans;
+        protected DbTransaction _currentTrans;
 
         // 抽象メソッド - サブクラスで実装必須
         public abstract int UpdateDatabase();
@@ -30,9 +30,8 @@ namespace Evnevo.Nbk.DbUpdate
             try
             {
                 // Version テーブルから最新のバージョンを取得
-                using (var cmd = new OleDbCommand(
+                using (var cmd = _databaseManager.CreateCommand(
                     "SELECT * FROM Version ORDER BY MajorVersion, MinorVersion", 
-                    GetConnection(), 
                     _currentTrans))
                 using (var reader = cmd.ExecuteReader())
                 {
@@ -92,7 +91,7 @@ namespace Evnevo.Nbk.DbUpdate
         }
 
         // 接続取得ヘルパー - AccessDatabaseManager から接続を取得
-        protected OleDbConnection GetConnection()
+        protected DbConnection GetConnection()
         {
             return _databaseManager.GetConnection();
         }

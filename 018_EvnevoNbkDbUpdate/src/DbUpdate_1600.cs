@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using System.Data.Common;
 
 namespace Evnevo.Nbk.DbUpdate
 {
@@ -75,7 +75,7 @@ namespace Evnevo.Nbk.DbUpdate
                 }
 
                 // SSHT テーブルを作成
-                using (var cmd = new OleDbCommand(@"
+                using (var cmd = _databaseManager.CreateCommand(@"
                     CREATE TABLE [SSHT]
                     (
                         [SSHT_DATT_Id] TEXT(40),
@@ -87,7 +87,7 @@ namespace Evnevo.Nbk.DbUpdate
                         [SSHT_SeqNoInTrans] SHORT DEFAULT 0,
                         CONSTRAINT [SshtIndex] PRIMARY KEY ([SSHT_DATT_Id], [SSHT_ShiwakeSerNo], [SSHT_ShohyoKey])
                     )
-                ", connection, _currentTrans))
+                ", _currentTrans))
                 {
                     cmd.ExecuteNonQuery();
                 }
@@ -95,7 +95,7 @@ namespace Evnevo.Nbk.DbUpdate
                 Console.WriteLine("SSHT テーブルを作成しました。");
                 return 0;
             }
-            catch (OleDbException ex)
+            catch (DbException ex)
             {
                 // テーブルが既に存在する場合はエラーとしない
                 if (ex.Message.Contains("already exists") || ex.Message.Contains("duplicate"))
