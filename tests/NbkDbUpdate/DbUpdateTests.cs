@@ -98,18 +98,42 @@ namespace Evnevo.Tests.NbkDbUpdate
 
         long Version() => Convert.ToInt64(Value("SELECT MajorVersion FROM Version")) * 65536 + Convert.ToInt64(Value("SELECT MinorVersion FROM Version"));
 
-        // Program.Main's steps: connect, update, disconnect.
+        // Program.Main's steps (connect, update, disconnect), run in an AppDomain of its own that reads the tests'
+        // App.config: in the shared test domain Mono hands ConfigurationManager over to System.Web's configuration
+        // once any test has used HttpUtility, and the connection string would no longer be found.
+        public sealed class Runner : MarshalByRefObject
+        {
+            public int Update(string path)
+            {
+                var manager = new AccessDatabaseManager(path, "YOUR_DB_PASSWORD");
+                manager.Connect();
+                try
+                {
+                    return new DbUpdater(manager).UpdateDatabase();
+                }
+                finally
+                {
+                    manager.Disconnect();
+                }
+            }
+        }
+
         int Update()
         {
-            var manager = new AccessDatabaseManager(path, "YOUR_DB_PASSWORD");
-            manager.Connect();
+            var setup = new AppDomainSetup
+            {
+                ApplicationBase = AppDomain.CurrentDomain.BaseDirectory,
+                ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile,
+            };
+            AppDomain domain = AppDomain.CreateDomain("NbkDbUpdate", null, setup);
             try
             {
-                return new DbUpdater(manager).UpdateDatabase();
+                var runner = (Runner)domain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName);
+                return runner.Update(path);
             }
             finally
             {
-                manager.Disconnect();
+                AppDomain.Unload(domain);
             }
         }
 
