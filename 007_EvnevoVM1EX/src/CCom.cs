@@ -164,27 +164,27 @@ namespace Evnevo.VM1EX
                                     int keyFirstPos = 0;
                                     for (int i = 0; i < n32SwkCount; i++)
                                     {
-                                        IntPtr Ptr = new IntPtr((int)prt_sendData + count + keyCount * i + key * keyFirstPos + noCount * i + no * keyFirstPos + item * i);
+                                        IntPtr Ptr = IntPtr.Add(prt_sendData, count + keyCount * i + key * keyFirstPos + noCount * i + no * keyFirstPos + item * i);
                                         // キーの件数を構造体に設定
                                         Marshal.StructureToPtr(vecSaSwkKeysCount[i], Ptr, false);
                                         for (int j = 0; j < vecSaSwkKeysCount[i].ShohyoKeyCount; j++)
                                         {
                                             // キーの構造体を設定
-                                            Ptr = new IntPtr((int)prt_sendData + count + keyCount * (i + 1) + key * (keyFirstPos + j) + noCount * i + no * keyFirstPos + item * i);
+                                            Ptr = IntPtr.Add(prt_sendData, count + keyCount * (i + 1) + key * (keyFirstPos + j) + noCount * i + no * keyFirstPos + item * i);
                                             Marshal.StructureToPtr(vecaSwkKeys[i][j], Ptr, false);
                                         }
                                         // 番号の件数を構造体に設定
-                                        Ptr = new IntPtr((int)prt_sendData + count + keyCount * (i + 1) + key * (keyFirstPos + vecSaSwkKeysCount[i].ShohyoKeyCount) + noCount * i + no * keyFirstPos + item * i);
+                                        Ptr = IntPtr.Add(prt_sendData, count + keyCount * (i + 1) + key * (keyFirstPos + vecSaSwkKeysCount[i].ShohyoKeyCount) + noCount * i + no * keyFirstPos + item * i);
                                         Marshal.StructureToPtr(vecSaSwkOdNumbersCount[i], Ptr, false);
                                         for (int k = 0; k < vecSaSwkKeysCount[i].ShohyoKeyCount; k++)
                                         {
                                             // 番号の構造体を設定
-                                            Ptr = new IntPtr((int)prt_sendData + count + keyCount * (i + 1) + key * (keyFirstPos + vecSaSwkKeysCount[i].ShohyoKeyCount) + noCount * (i + 1) + no * (keyFirstPos + k) + item * i);
+                                            Ptr = IntPtr.Add(prt_sendData, count + keyCount * (i + 1) + key * (keyFirstPos + vecSaSwkKeysCount[i].ShohyoKeyCount) + noCount * (i + 1) + no * (keyFirstPos + k) + item * i);
                                             Marshal.StructureToPtr(vecaSwkOdNumbers[i][k], Ptr, false);
                                         }
                                         keyFirstPos += vecSaSwkKeysCount[i].ShohyoKeyCount;
                                         // 全体情報構造体を設定
-                                        Ptr = new IntPtr((int)prt_sendData + count + keyCount * (i + 1) + key * keyFirstPos + noCount * (i + 1) + no * keyFirstPos + item * i);
+                                        Ptr = IntPtr.Add(prt_sendData, count + keyCount * (i + 1) + key * keyFirstPos + noCount * (i + 1) + no * keyFirstPos + item * i);
                                         Marshal.StructureToPtr(vecSaItem[i], Ptr, false);
                                     }
                                 }
@@ -197,13 +197,13 @@ namespace Evnevo.VM1EX
                         }
                 }
                 COPYDATASTRUCT copyData = new COPYDATASTRUCT();                                     // sendDataをコピーするCOPYDATASTRUCT構造体
-                copyData.dwData = (uint)msgId;                                                      // dwDataにIDｾｯﾄ
+                copyData.dwData = (IntPtr)msgId;                                                      // dwDataにIDｾｯﾄ
                 copyData.cbData = (uint)sendDataSize;                                               // cbDataにｻｲｽﾞｾｯﾄ
-                copyData.lpData = (UInt32)prt_sendData;								                // lpDataにsendDataへのﾎﾟｲﾝﾀ設定
+                copyData.lpData = prt_sendData;								                // lpDataにsendDataへのﾎﾟｲﾝﾀ設定
                 int size = Marshal.SizeOf(copyData);								                // copyDataのサイズを取得
                 prt_copyData = Marshal.AllocHGlobal(size);							                // データを格納するメモリを確保
                 Marshal.StructureToPtr(copyData, prt_copyData, false);				                // 構造体へ設定
-                iRes = SendMessage(hwnd, CComDef.WM_COPYDATA_, CData.Instance.HandleViewer, prt_copyData);
+                iRes = CWinAPI.SendMessage(hwnd, CComDef.WM_COPYDATA_, CData.Instance.HandleViewer, prt_copyData);
             }
             catch (Exception ex)
             {

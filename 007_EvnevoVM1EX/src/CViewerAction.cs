@@ -9,8 +9,6 @@ using System.Windows.Forms;
 using Evnevo.VCAM;
 using Evnevo.VCAM.ComDef;
 using Evnevo.VCAM.Model;
-using Evnevo.VCAM.SyohyoData;
-using Evnevo.VCAM.Windows.Forms;
 using Evnevo.VCAM.Web.Param;
 using Evnevo.VCAM.Web.Result;
 

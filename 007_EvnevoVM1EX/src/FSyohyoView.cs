@@ -431,7 +431,7 @@ namespace Evnevo.VM1EX
                 // 同一結合でない場合はMA1に絞り込みメッセージを送信
                 DT_REQ_SWK_NARROW prm = new DT_REQ_SWK_NARROW();
                 prm.ShohyoKey = new Guid(drSyohyo.Uuid).ToByteArray();
-                CCom.SendMsg(_data.HandleMa1, 136, prm);
+                CCom.SendMsg(_data.HandleMa1, CComDef.ID_REQ_SWK_NARROW, prm);
             }
         }
         /// <summary>
@@ -1215,7 +1215,7 @@ namespace Evnevo.VM1EX
 
             DT_REQ_SWK_NARROW prm = new DT_REQ_SWK_NARROW();
             prm.ShohyoKey = new Guid(drSyohyo.Uuid).ToByteArray();
-            CCom.SendMsg(_data.HandleMa1, 136, prm);
+            CCom.SendMsg(_data.HandleMa1, CComDef.ID_REQ_SWK_NARROW, prm);
         }
 
         /// <summary>

@@ -1,4 +1,4 @@
-namespace Evnevo.EV1
+namespace Evnevo.VM1EX
 {
     public class CTask
     {

@@ -5,7 +5,7 @@ using System.Diagnostics;
 using System.Threading;
 using System.Windows.Forms;
 
-namespace Evnevo.EV1
+namespace Evnevo.VM1EX
 {
   internal static class Program
   {
@@ -151,12 +151,12 @@ namespace Evnevo.EV1
         // MA1に所在確認が全終了した事を通知(バックグラウンド取得はこの中でも可)
         if (cData.StartMode != E_START_MODE.DELETE)
         {
-          if (CCom.SendMsg(cData.HandleMa1, 124, null, null) != 1)
+          if (CCom.SendMsg(cData.HandleMa1, CComDef.ID_REQ_PROXY_INFO, null, null) != 1)
           {
             return;
           }
           // MA1に見開きアイテム取得を依頼する
-          if (CCom.SendMsg(cData.HandleMa1, 126, null, null) != 1)
+          if (CCom.SendMsg(cData.HandleMa1, CComDef.ID_REQ_KC_CERT, null, null) != 1)
           {
             return;
           }
@@ -175,7 +175,7 @@ namespace Evnevo.EV1
               return;
             }
 
-            if (CCom.SendMsg(cData.HandleMa1, 112, null, null) != 1)
+            if (CCom.SendMsg(cData.HandleMa1, CComDef.ID_REQ_LINK_INFO, null, null) != 1)
             {
               return;
             }

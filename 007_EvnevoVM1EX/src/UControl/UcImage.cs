@@ -9,7 +9,6 @@ using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
-using Evnevo.VCAM_Acc;
 using Evnevo.VM1EX.Properties;
 using Evnevo.VM1EX.SyohyoData;
 

@@ -6,7 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 
-namespace Evnevo.EV1.UControl
+namespace Evnevo.VM1EX.UControl
 {
   /// <summary>
   /// ボタンのベースコントロール

@@ -1,4 +1,4 @@
-namespace Evnevo.EV1.UControl
+namespace Evnevo.VM1EX.UControl
 {
   partial class UcIconButton
   {

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-namespace Evnevo.EV1.UControl
+namespace Evnevo.VM1EX.UControl
 {
   /// <summary>
   /// アイコン付きのボタンのコントロール
