@@ -59,17 +59,11 @@ namespace Evnevo.Tests.Vcam
             Server = new VcamServer.EvidenceServer(DataDir, Port);
             Server.Start();
 
+            // the shipped config with the API's URLs pointed at this server
             var config = typeof(KCAccess).Assembly.Location + ".config";
-            File.WriteAllText(config, $@"<?xml version=""1.0"" encoding=""utf-8""?>
-<configuration>
-  <appSettings>
-    <add key=""WebApiUrl"" value=""http://127.0.0.1:{Port}/api/"" />
-    <add key=""SduWebApiUrl"" value=""http://127.0.0.1:{Port}/sdu/"" />
-    <add key=""Timeout"" value=""20000"" />
-    <add key=""RetryCount"" value=""0"" />
-  </appSettings>
-</configuration>
-");
+            var text = File.ReadAllText(config);
+            text = System.Text.RegularExpressions.Regex.Replace(text, @"http://127\.0\.0\.1:\d+/", $"http://127.0.0.1:{Port}/");
+            File.WriteAllText(config, text);
         }
 
         static JObject Item(int ccd, string nendo, string uuid, int kind, JArray shiwakes) => new JObject
