@@ -99,8 +99,8 @@ namespace Evnevo.Tests.MLCL
         {
             var ml = f.Init(f.Url);
             var swks = new[] { Swk("S1", "A", "B", 1), Swk("S2", "A", "B", 2), Swk("S3", "A", "B", 3), Swk("S4", "A", "B", 4), Swk("S5", "A", "B", 5, Guid.NewGuid()) };
+            // No Term here: it aborts an upload worker still finishing its last response.
             var blocks = Send(ml, swks);
-            ml.Term();
 
             Assert.Equal(new[] { 2, 2, 1 }, blocks.Select(b => b.Length));
             var all = blocks.SelectMany(b => b).ToArray();
@@ -130,7 +130,6 @@ namespace Evnevo.Tests.MLCL
                 new MLCLPresumeRequest { SeqNum = 2, DealingType = 2, DealingRemarks = "P-RENT" },
             };
             model.PresumeRequest(2, requests, out MLCLPresumeResult[] results, 0);
-            ml.Term();
 
             // P-GAS: 水道光熱費 ×2 and 普通預金 ×2 (tie, by name), 現金/通信費 ×1 cut by MaxCount 2.
             Assert.Equal(new[] { "1 1 普通預金", "1 2 水道光熱費", "2 1 地代家賃", "2 2 普通預金", "3 0 " },
