@@ -1,7 +1,7 @@
 // DSAccess (Evnevo.DSAM) as the host program calls it:
 //   HostExample dsam <kikCd> <userId> <password>
 // SetKikCd/SetUserId/SetPassword, SetProxyInfo (loads Evnevo.DSAM.config next to the program: the main Web API
-// stand-in stubs/DsamWebApi on port 8030), Authenticate, DownloadMasterData, then GetKanyosakiInfoList.
+// stand-in stubs/DsamWebApi on port 8033), Authenticate, DownloadMasterData, then GetKanyosakiInfoList.
 // Each of these jobs runs inside DSAM's progress dialog, which hosts a WPF progress bar: Mono cannot load
 // that dialog, so there the first such call ends in the runtime's type-load error, which is printed.
 using System;
