@@ -14,7 +14,7 @@ using Xunit;
 
 namespace Evnevo.Tests.DSAM
 {
-    // Starts the main Web API stand-in on a free port with the sample office 12345 of
+    // Starts the main Web API and SOAP file service stand-in on a free port with the sample office 12345 of
     // stubs/DsamWebApi/data and writes Evnevo.DSAM.config next to the tests, as the host installs it.
     public sealed class DsamWebApiFixture : IDisposable
     {
@@ -33,7 +33,8 @@ namespace Evnevo.Tests.DSAM
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?><configuration><appSettings>" +
                 $"<add key=\"WebApiUrl\" value=\"{Server.BaseUrl}\" />" +
                 $"<add key=\"OptionWebApiUrl\" value=\"{Server.BaseUrl}\" />" +
-                $"<add key=\"SoapUrl\" value=\"http://127.0.0.1:{port}/IACCS.svc\" />" +
+                $"<add key=\"SoapUrl\" value=\"{Server.SoapUrl}\" />" +
+                "<add key=\"SplitSize\" value=\"1000\" />" +
                 "<add key=\"Timeout\" value=\"00:00:30\" />" +
                 "</appSettings></configuration>");
         }
@@ -62,7 +63,7 @@ namespace Evnevo.Tests.DSAM
         public DsamWebApiTests(DsamWebApiFixture fx) { _fx = fx; }
 
         // The host's part: the session values and SetProxyInfo, which loads Evnevo.DSAM.config.
-        static DSAccess Session(string userId, string password, string productCd = "MA1")
+        internal static DSAccess Session(string userId, string password, string productCd = "MA1")
         {
             var ds = new DSAccess();
             ds.SetKikCd(12345);
@@ -77,13 +78,13 @@ namespace Evnevo.Tests.DSAM
             return ds;
         }
 
-        static DsamContext Context(DSAccess ds)
+        internal static DsamContext Context(DSAccess ds)
         {
             return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
         }
 
         // What AuthenticateProc runs inside the progress form.
-        static int Login(DSAccess ds)
+        internal static int Login(DSAccess ds)
         {
             var ctx = Context(ds);
             var auth = ctx.Authenticate();

@@ -113,7 +113,7 @@ namespace Evnevo.DSAM.Utilities
 
             try
             {
-                string utilPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName), "AccCabUtil.exe");
+                string utilPath = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "AccCabUtil.exe");
                 if (System.IO.File.Exists(utilPath) == false) {
                     ChangeDecompressVerifyResultToDsamResult(ref result, (int)8); /* 独自エラーコードへ変換 */
                     logDatas.Add(new LogMgr.stLogData() { processTime = DateTime.Now, ErrorCode = result.ErrCode, ErrorMessage = result.ErrMessage });
@@ -147,10 +147,10 @@ namespace Evnevo.DSAM.Utilities
                 ErrCode = DsamResultCode.Succeeded,
                 ErrMessage = string.Empty,
             };
-            int indx = srcpath.LastIndexOf("\\");
+            int indx = srcpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
             string strWork = srcpath.Substring(0, indx);
 
-            dstpath = strWork + "\\CMPVRY001.tmp";
+            dstpath = strWork + System.IO.Path.DirectorySeparatorChar + "CMPVRY001.tmp";
             return result;
         }
 

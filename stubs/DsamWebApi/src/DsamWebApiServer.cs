@@ -29,7 +29,7 @@ using Evnevo.IACC.PassProtect;
 
 namespace DsamWebApi
 {
-    public sealed class DsamWebApiServer : IDisposable
+    public sealed partial class DsamWebApiServer : IDisposable
     {
         /// <summary>The client's common password: a placeholder in its code, shared here.</summary>
         public const string CommonPassword = "AES_COMMON_PASSWORD_PLACEHOLDER";
@@ -48,11 +48,14 @@ namespace DsamWebApi
         Thread _thread;
 
         public string BaseUrl { get; }
+        /// <summary>The SOAP file service (IACCS.svc) served by the same listener: DsamSoapService.cs.</summary>
+        public string SoapUrl { get; }
 
         public DsamWebApiServer(int port, string dataFolder)
         {
             BaseUrl = $"http://127.0.0.1:{port}/api/";
-            _listener.Prefixes.Add(BaseUrl);
+            SoapUrl = $"http://127.0.0.1:{port}/IACCS.svc";
+            _listener.Prefixes.Add($"http://127.0.0.1:{port}/");
             foreach (var file in Directory.GetFiles(dataFolder, "*.json"))
             {
                 int kikCd;
@@ -99,6 +102,20 @@ namespace DsamWebApi
             {
                 string body;
                 using (var reader = new StreamReader(ctx.Request.InputStream, Encoding.UTF8)) { body = reader.ReadToEnd(); }
+                if (ctx.Request.Url.AbsolutePath == new Uri(SoapUrl).AbsolutePath)
+                {
+                    var soap = Encoding.UTF8.GetBytes(HandleSoap(body));
+                    ctx.Response.ContentType = "text/xml; charset=utf-8";
+                    ctx.Response.OutputStream.Write(soap, 0, soap.Length);
+                    ctx.Response.Close();
+                    return;
+                }
+                if (!ctx.Request.Url.AbsolutePath.StartsWith(new Uri(BaseUrl).AbsolutePath))
+                {
+                    ctx.Response.StatusCode = 404;
+                    ctx.Response.Close();
+                    return;
+                }
                 var path = ctx.Request.Url.AbsolutePath.Substring(new Uri(BaseUrl).AbsolutePath.Length).Trim('/');
                 var answer = Handle(ctx.Request.HttpMethod, path, Decrypted(ctx.Request.QueryString), body);
                 if (answer == null)

@@ -1,0 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Evnevo.DSAM;
+using Evnevo.DSAM.Constants;
+using Evnevo.DSAM.Entities;
+using Evnevo.DSAM.Utilities;
+using Evnevo.DSAM.Web;
+using Xunit;
+
+namespace Evnevo.Tests.DSAM
+{
+    // D8, the accounting-data file sync, below the progress form: what UploadFileProc, DownloadFileProc and
+    // CancelSynchroModeProc run, against the SOAP stand-in (chunks of 1000 bytes, set in Evnevo.DSAM.config).
+    public class DsamFileSyncTests : IClassFixture<DsamWebApiFixture>, IDisposable
+    {
+        readonly DsamWebApiFixture _fx;
+        readonly string _dir = Path.Combine(Path.GetTempPath(), "dsam-sync-" + Path.GetRandomFileName());
+
+        public DsamFileSyncTests(DsamWebApiFixture fx)
+        {
+            _fx = fx;
+            Directory.CreateDirectory(_dir);
+        }
+
+        public void Dispose() { Directory.Delete(_dir, true); }
+
+        static readonly MethodInfo SendFileMethod = typeof(DSAccess).GetMethod("SendFile", BindingFlags.NonPublic | BindingFlags.Static);
+
+        // UploadFileProc: start, each file in chunks (a backup is checked by AccCabUtil), client details, end;
+        // on a refusal the upload is ended with Cancel.
+        static SimpleResult Upload(DSAccess ds, Kanyo kanyo, SyncMode mode, params Tuple<string, int>[] files)
+        {
+            var ctx = DsamWebApiTests.Context(ds);
+            using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
+            using (var cancel = new Cancelable())
+            {
+                string uploadId;
+                var r = helper.Client.UploadStartEx(out uploadId, ctx, kanyo.UniKCd, mode);
+                if (r.ErrCode != DsamResultCode.Succeeded) { return r; }
+                foreach (var f in files)
+                {
+                    r = (SimpleResult)SendFileMethod.Invoke(null, new object[] { helper, cancel, ctx, kanyo.UniKCd, uploadId, f.Item1, f.Item2 });
+                    if (r.ErrCode != DsamResultCode.Succeeded)
+                    {
+                        helper.Client.UploadEndEx(ctx, kanyo.UniKCd, uploadId, UploadMode.Cancel);
+                        return r;
+                    }
+                }
+                r = helper.Client.KanyoDataUpdateEx(ctx, uploadId, kanyo);
+                return r.ErrCode != DsamResultCode.Succeeded ? r : helper.Client.UploadEndEx(ctx, kanyo.UniKCd, uploadId, UploadMode.Update);
+            }
+        }
+
+        // DownloadFileProc: the file list (taking the sync lock), then each file chunk by chunk. The job reads
+        // the chunks through BeginGetFileURLData / EndGetFileURLData; Mono's WCF client drops the out
+        // parameters of an End method (the bytes come back null), so the chunks are read here through the
+        // same contract's synchronous GetFileURLData.
+        static SimpleResult Download(DSAccess ds, long uniKCd, SyncMode mode, out Dictionary<int, byte[]> files)
+        {
+            files = new Dictionary<int, byte[]>();
+            var ctx = DsamWebApiTests.Context(ds);
+            using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
+            {
+                string json;
+                var r = helper.Client.GetFileListEx(out json, ctx, uniKCd, mode);
+                if (r.ErrCode != DsamResultCode.Succeeded) { return r; }
+                foreach (var f in JsonUtil.Deserialize<IEnumerable<DsamFile>>(json))
+                {
+                    var data = new List<byte>();
+                    foreach (var chunk in f.ChunkFileList.OrderBy(c => c.ChunkFileIndex))
+                    {
+                        string err;
+                        byte[] bytes;
+                        Assert.Equal(0, helper.Client.GetFileURLData(out err, out bytes, ctx.KikCd, ctx.UserId, ctx.Password, (int)ctx.UserClass, uniKCd, chunk.ChunkFileURL));
+                        Assert.Equal(chunk.ChunkFileSize, bytes.Length);
+                        data.AddRange(bytes);
+                    }
+                    Assert.Equal(f.FileLength, data.Count);
+                    files[(int)f.IAccFileType] = data.ToArray();
+                }
+                return r;
+            }
+        }
+
+        static SimpleResult SyncCancel(DSAccess ds, long uniKCd)
+        {
+            using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
+            {
+                return helper.Client.SyncCancelEx(DsamWebApiTests.Context(ds), uniKCd);
+            }
+        }
+
+        string Backup(string name, int entryBytes)
+        {
+            var path = Path.Combine(_dir, name);
+            using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
+            {
+                var rnd = new Random(entryBytes);
+                var data = new byte[entryBytes];
+                rnd.NextBytes(data);
+                using (var s = zip.CreateEntry("data.bin", CompressionLevel.NoCompression).Open()) { s.Write(data, 0, data.Length); }
+            }
+            return path;
+        }
+
+        static Kanyo Client(long uniKCd, string kshName)
+        {
+            return new Kanyo { UniKCd = uniKCd, KshCode = "0012-0034", KshName = kshName, HojinKojinKubun = HojinKojinKbn.Kojin, KimatsuDate = 1231, SchemaVersion = "3", Bikou = "" };
+        }
+
+        [Fact]
+        public void UploadThenDownloadGivesTheSameBytesAndTheSyncLockIsHeld()
+        {
+            var yamada = DsamWebApiTests.Session("yamada", "pass1234");
+            Assert.Equal(0, DsamWebApiTests.Login(yamada));
+            var backup = Backup("backup.acc", 2500);            // three chunks of 1000 bytes
+            var journal = Path.Combine(_dir, "journal.txt");
+            File.WriteAllText(journal, string.Concat(Enumerable.Repeat("2024/04/01,現金,売上,1000\n", 40)), Encoding.UTF8);
+
+            var up = Upload(yamada, Client(9001, "青空太郎（更新）"), SyncMode.Update,
+                Tuple.Create(backup, (int)DsamFileType.Backup), Tuple.Create(journal, (int)DsamFileType.TsuikaShiwake));
+            Assert.Equal(DsamResultCode.Succeeded, up.ErrCode);
+            Assert.Equal(File.ReadAllBytes(backup), _fx.Server.PublishedFile(12345, 9001, 1));
+            // KanyoDataUpdate changed the client row the Web API serves
+            KanyosakiInfo2 row;
+            string err;
+            Assert.Equal(0, yamada.GetKanyosakiInfo2(9001, out row, out err));
+            Assert.Equal("青空太郎（更新）", row.KshName);
+
+            Dictionary<int, byte[]> files;
+            Assert.Equal(DsamResultCode.Succeeded, Download(yamada, 9001, SyncMode.Update, out files).ErrCode);
+            Assert.Equal(File.ReadAllBytes(backup), files[1]);
+            Assert.Equal(File.ReadAllBytes(journal), files[4]);
+            Assert.Equal("yamada", _fx.Server.SyncLockHolder(12345, 9001));
+
+            // another user can neither download nor upload while yamada holds the client
+            var suzuki = DsamWebApiTests.Session("suzuki", "pass5678");
+            Assert.Equal(DsamResultCode.SyncLocked, Download(suzuki, 9001, SyncMode.Update, out files).ErrCode);
+            Assert.Equal(DsamResultCode.SyncLocked, Upload(suzuki, Client(9001, "x"), SyncMode.Update, Tuple.Create(journal, 4)).ErrCode);
+            // CancelSynchroMode releases it
+            Assert.Equal(DsamResultCode.Succeeded, SyncCancel(yamada, 9001).ErrCode);
+            Assert.Null(_fx.Server.SyncLockHolder(12345, 9001));
+            // a modeless download takes no lock
+            Assert.Equal(DsamResultCode.Succeeded, Download(suzuki, 9001, SyncMode.Modeless, out files).ErrCode);
+            Assert.Null(_fx.Server.SyncLockHolder(12345, 9001));
+        }
+
+        [Fact]
+        public void BrokenBackupIsRefusedByTheCheckAndNothingIsPublished()
+        {
+            var yamada = DsamWebApiTests.Session("yamada", "pass1234");
+            Assert.Equal(0, DsamWebApiTests.Login(yamada));
+            var broken = Path.Combine(_dir, "broken.acc");
+            File.WriteAllBytes(broken, Encoding.ASCII.GetBytes(new string('x', 1500)));
+
+            // AccCabUtil answers 7 (broken content), which the client reads as VerifyErr6
+            var up = Upload(yamada, Client(9002, "緑山一郎"), SyncMode.Update, Tuple.Create(broken, (int)DsamFileType.Backup));
+            Assert.Equal(DsamResultCode.VerifyErr6, up.ErrCode);
+            Assert.Null(_fx.Server.PublishedFile(12345, 9002, 1));
+            Dictionary<int, byte[]> files;
+            Assert.Equal(DsamResultCode.FileNotFound, Download(yamada, 9002, SyncMode.Read, out files).ErrCode);
+        }
+    }
+}
