@@ -45,7 +45,7 @@ namespace Evnevo.KTLWebAPI.Client
         /// </summary>
         public ConfigHelper()
         {
-            var exeDir = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+            var exeDir = AppDomain.CurrentDomain.BaseDirectory;
             var fileName = Path.Combine(exeDir, MA1Config);
 
             if (File.Exists(fileName))
