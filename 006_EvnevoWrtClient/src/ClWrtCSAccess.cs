@@ -18,6 +18,8 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Evnevo.Wrt.Client.Forms;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
+using AESEncrypt = Evnevo.CSAM.AESEncrypt;
+using CommonProc = Evnevo.CSAM.Common.CommonProc;
 
 namespace Evnevo.Wrt.Client
 {

@@ -9,7 +9,7 @@
 using System.IO;
 using System.Xml.Serialization;
 
-namespace Evnevo.Wrt.Client {
+namespace Evnevo.Wrt.Client.Common {
 	/// <summary>
 	/// 設定ファイルヘルパー
 	/// </summary>

@@ -18,6 +18,8 @@ using System.Net.Mail;
 using Evnevo.Wrt.Client.Mgr;
 using Evnevo.Wrt.Client.Common;
 using Evnevo.Wrt.Client.Properties;
+using CommonProc = Evnevo.CSAM.Common.CommonProc;
+using ClsCryption;
 using System.Drawing;
 
 namespace Evnevo.Wrt.Client.Forms
@@ -71,7 +73,7 @@ namespace Evnevo.Wrt.Client.Forms
                 // Encrypted again on every read from the current Password1, so the authentication
                 // call and the registration record both use the trimmed text last copied in by
                 // ViewData(false).
-                return Common.AESEncrypt.EncryptString(this.Password1, "<ENCRYPTION_PASSPHRASE>");
+                return Evnevo.CSAM.AESEncrypt.EncryptString(this.Password1, "<ENCRYPTION_PASSPHRASE>");
             }
         }
 

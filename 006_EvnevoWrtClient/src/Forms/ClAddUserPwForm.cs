@@ -19,7 +19,9 @@ using Evnevo.Wrt.Client.Common;
 
 using Evnevo.Wrt.Client.Properties;
 
-using static Evnevo.Wrt.Client.Common.CommonProc;
+using static Evnevo.CSAM.Common.CommonProc;
+using AESEncrypt = Evnevo.CSAM.AESEncrypt;
+using ClsCryption;
 
 namespace Evnevo.Wrt.Client.Forms
 {

@@ -23,7 +23,7 @@ namespace Evnevo.Wrt.Client.Helper
 						, "ProxyUserID"
 						, "ProxyPassword"
 				} );
-        public static string ToStr( ProxyHelper.KeyName k ) {
+        public static string ToStr( this ProxyHelper.KeyName k ) {
             // The list order must match the enum values, ProxyUsed at 0 through ProxyPassword at
             // 5; an index outside that range throws ArgumentOutOfRangeException.
             int i   = (int)k;

@@ -11,6 +11,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Evnevo.Wrt.Client.Common;
+using UnmanagedMethods = Evnevo.CSAM.Common.UnmanagedMethods;
 
 namespace Evnevo.Wrt.Client.Helper
 {

@@ -11,6 +11,7 @@ using System.Security;
 using Evnevo.Wrt.Client.Common;
 using Evnevo.Wrt.Client.SCloudS;
 using System.Security.Cryptography;
+using AESEncrypt = Evnevo.CSAM.AESEncrypt;
 
 namespace Evnevo.Wrt.Client.Mgr
 {

@@ -17,7 +17,7 @@ using Newtonsoft.Json;
 
 namespace Evnevo.CSAM.Common
 {
-	internal class CommonProc
+	public class CommonProc
 	{
 		/// <summary>
 		/// True only when every character encodes to one Shift_JIS byte, so ASCII and half-width
@@ -155,7 +155,7 @@ namespace Evnevo.CSAM.Common
         private static Encoding sjisEnc = Encoding.GetEncoding("Shift_JIS");
     }
 
-	internal class UnmanagedMethods
+	public class UnmanagedMethods
 	{
 		/// <summary>
 		/// countBytesFileInfo is the Win32 cbFileInfo size, which is the marshaled size of
