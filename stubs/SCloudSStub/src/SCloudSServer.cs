@@ -173,6 +173,9 @@ namespace SCloudSStub
             }
             var bytes = Encoding.UTF8.GetBytes(reply.ToString(SaveOptions.DisableFormatting));
             ctx.Response.StatusCode = status;
+            // one request a connection: a kept-alive one the listener drops after its idle time would
+            // leave Mono's client waiting on it
+            ctx.Response.KeepAlive = false;
             ctx.Response.ContentType = "application/soap+xml; charset=utf-8";
             ctx.Response.ContentLength64 = bytes.Length;
             ctx.Response.OutputStream.Write(bytes, 0, bytes.Length);
