@@ -17,6 +17,9 @@ namespace HostExample
                 Console.Error.WriteLine("usage: HostExample wrt <serial> <password> <settings file> [proxy ini]");
                 return 2;
             }
+            // Under Mono a WinForms synchronization context on this thread lets the WCF client's
+            // request wait for itself; the calls run without one, as on a plain host thread.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             var host = new Form();
             var access = new ClWrtCSAccess { SerialKey = args[0], Password = args[1], CurrVersion = "1.0", ParentWnd = host.Handle.ToInt64() };
             access.SetProxyInfo(args.Length > 3 ? args[3] : string.Empty);

@@ -84,10 +84,16 @@ namespace Evnevo.Tests.WrtClient
         {
             string ret = null;
             Exception error = null;
+            // Dialogs of earlier calls stay in OpenForms (the code does not dispose them); other tests'
+            // message boxes have other captions.
+            var seen = new HashSet<Form>(OpenForms());
             var thread = new Thread(() =>
             {
                 try
                 {
+                    // Under Mono a WinForms synchronization context on this thread lets the WCF
+                    // client's request wait for itself (the host on Windows has no such trouble).
+                    WindowsFormsSynchronizationContext.AutoInstall = false;
                     using (var host = new Form())
                     {
                         access.ParentWnd = host.Handle.ToInt64();
@@ -101,21 +107,14 @@ namespace Evnevo.Tests.WrtClient
             });
             thread.SetApartmentState(ApartmentState.STA);
             thread.Start();
-            var seen = new HashSet<Form>();
             foreach (var handler in handlers)
             {
                 Form form = null;
                 for (int i = 0; i < 400 && form == null && thread.IsAlive; i++)
                 {
                     Thread.Sleep(50);
-                    try
-                    {
-                        form = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !seen.Contains(f) && f.Visible && f.IsHandleCreated
-                            && (f.GetType().Namespace == "Evnevo.Wrt.Client.Forms" || f.GetType().Name == "MessageBoxForm"));
-                    }
-                    catch (InvalidOperationException)
-                    {
-                    }
+                    form = OpenForms().FirstOrDefault(f => !seen.Contains(f) && f.Visible && f.IsHandleCreated
+                        && (f.GetType().Namespace == "Evnevo.Wrt.Client.Forms" || f.GetType().Name == "MessageBoxForm" && f.Text == "みんなの確定申告クラウド"));
                 }
                 if (form == null && error != null)
                 {
@@ -123,7 +122,25 @@ namespace Evnevo.Tests.WrtClient
                 }
                 Assert.True(form != null, "the dialog did not open: " + ret);
                 seen.Add(form);
-                form.Invoke(new Action(() => handler(form)));
+                // Acts once the UI thread is idle, after the dialog's Load has run.
+                Exception failure = null;
+                var done = new ManualResetEvent(false);
+                form.BeginInvoke(new Action(() =>
+                {
+                    EventHandler idle = null;
+                    idle = (s, e) =>
+                    {
+                        Application.Idle -= idle;
+                        try { handler(form); } catch (Exception ex) { failure = ex; }
+                        done.Set();
+                    };
+                    Application.Idle += idle;
+                }));
+                Assert.True(done.WaitOne(20000), "the dialog was not handled");
+                if (failure != null)
+                {
+                    throw new InvalidOperationException("handling the dialog failed", failure);
+                }
             }
             Assert.True(thread.Join(30000), "the call did not end");
             if (error != null)
@@ -131,6 +148,21 @@ namespace Evnevo.Tests.WrtClient
                 throw new InvalidOperationException("the call failed", error);
             }
             return ret;
+        }
+
+        static Form[] OpenForms()
+        {
+            while (true)
+            {
+                try
+                {
+                    return Application.OpenForms.Cast<Form>().ToArray();
+                }
+                catch (InvalidOperationException)
+                {
+                    // a form opened or closed meanwhile
+                }
+            }
         }
 
         static void Cancel(Form form)
