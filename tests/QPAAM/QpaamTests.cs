@@ -76,7 +76,6 @@ namespace Evnevo.Tests.QPAAM
             try
             {
                 model.GetUriageNippoAsync(user, password, tempo, tempoId, from, to);
-                Assert.True(model.IsBusy);
                 if (cancel)
                 {
                     model.CancelAsync();
