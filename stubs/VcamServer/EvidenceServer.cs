@@ -168,8 +168,8 @@ namespace VcamServer
             return Answer(0, new JObject { ["FileName"] = e["FileName"], ["FileData"] = data, ["Length"] = Convert.FromBase64String(data).Length });
         }
 
-        // pattern 1: the year's evidence not yet in Uuids, up to MaxGetFileData MB (at least one);
-        // errCode 73 when none is left. Other patterns: exactly the listed uuids.
+        // pattern 1: the year's evidence not yet in Uuids, the files up to MaxGetFileData MB (at
+        // least one), errCode 73 when none is left; other patterns: exactly the listed uuids.
         JObject DownloadList(JObject p, long uniCCd, bool ex)
         {
             int pattern = (int)p["Pattern"];
@@ -189,13 +189,14 @@ namespace VcamServer
             foreach (var e in items)
             {
                 var data = FileData(e);
-                if (pattern == 1 && result.Count > 0 && total + data.Length > limit) break;
+                // past the limit the item comes without its file (fetched later by pattern 7)
+                if (result.Count > 0 && total + data.Length > limit) data = "";
                 total += data.Length;
                 var item = new JObject();
                 foreach (var key in new[] { "UniCCd", "UniKCd", "Uuid", "GroupNo", "RelationNo", "JunNo", "Kind", "EviNo", "Edited", "NendoId", "FileName", "Memo", "PdfJunNo", "PdfShoruiCount", "PdfSentoEviNo" })
                     if (e[key] != null) item[key] = e[key];
                 item["FileData"] = data;
-                item["Length"] = Convert.FromBase64String(data).Length;
+                item["Length"] = data.Length == 0 ? 0 : Convert.FromBase64String(data).Length;
                 if (ex) item["ShiwakeList"] = e["ShiwakeList"] ?? new JArray();
                 else
                 {

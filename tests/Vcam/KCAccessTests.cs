@@ -91,15 +91,16 @@ namespace Evnevo.Tests.Vcam
                 string ex;
                 EvidenceImageEx[] images;
                 int before = fx.Server.Requests.Count(r => r == "DownloadListEx");
-                // 800 KB of Base64 each, 1 MB per answer: one image a call, then errCode 73 ends the loop
+                // 800 KB of Base64 each, 1 MB per answer: every new image listed, the first with its file;
+                // the next call finds none left (errCode 73) and ends the loop
                 Assert.Equal(KCAMErrCode.sSucceeded, kc.DownloadNotattachImageEx(token, F.UniCCd, 1, F.Nendo, new List<string>(), dir, 1, out images, out ex));
-                Assert.Equal(4, fx.Server.Requests.Count(r => r == "DownloadListEx") - before);
+                Assert.Equal(2, fx.Server.Requests.Count(r => r == "DownloadListEx") - before);
                 Assert.Equal(F.BigUuids, images.Select(i => i.Uuid).ToArray());
                 // pairing numbers go to kind 1 only, in order
                 Assert.Equal(new short[] { 1, 0, 2 }, images.Select(i => i.JunNo).ToArray());
                 Assert.Equal(1000, images[0].Shiwakes.Single().dr_kingaku);
-                foreach (var uuid in F.BigUuids)
-                    Assert.Equal(File.ReadAllBytes(Path.Combine(fx.DataDir, uuid + ".jpg")), File.ReadAllBytes(Path.Combine(dir, uuid + ".jpg")));
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.DataDir, F.BigUuids[0] + ".jpg")), File.ReadAllBytes(Path.Combine(dir, F.BigUuids[0] + ".jpg")));
+                Assert.False(File.Exists(Path.Combine(dir, F.BigUuids[1] + ".jpg")));
 
                 // uuids the caller already has are left out; with none left the answer is "no new" (20073)
                 Assert.Equal(KCAMErrCode.sSucceeded, kc.DownloadNotattachImageEx(token, F.UniCCd, 1, F.Nendo, F.BigUuids.Take(2).ToList(), dir, 1, out images, out ex));
@@ -107,10 +108,11 @@ namespace Evnevo.Tests.Vcam
                 Assert.Equal(KCAMErrCode.eApiFileNotFound, kc.DownloadNotattachImageEx(token, F.UniCCd, 1, F.Nendo, F.BigUuids.ToList(), dir, 1, out images, out ex));
                 Assert.Null(images);
 
-                // pattern 7: exactly the listed images, in one call
-                Assert.Equal(KCAMErrCode.sSucceeded, kc.DownloadNotattachImageEx(token, F.UniCCd, 7, F.OldNendo, new List<string> { "old-2" }, NewFolder(), 1, out images, out ex));
-                Assert.Equal("old-2", images.Single().Uuid);
+                // pattern 7: exactly the listed images, in one call, with their files
+                Assert.Equal(KCAMErrCode.sSucceeded, kc.DownloadNotattachImageEx(token, F.UniCCd, 7, F.Nendo, new List<string> { F.BigUuids[1] }, dir, 1, out images, out ex));
+                Assert.Equal(F.BigUuids[1], images.Single().Uuid);
                 Assert.Equal(0, images[0].JunNo);
+                Assert.Equal(File.ReadAllBytes(Path.Combine(fx.DataDir, F.BigUuids[1] + ".jpg")), File.ReadAllBytes(Path.Combine(dir, F.BigUuids[1] + ".jpg")));
             }
         }
 
