@@ -37,6 +37,7 @@ namespace VcamServer
         public Dictionary<long, long> Connections { get; } = new Dictionary<long, long>();
         public List<string> Replacements { get; } = new List<string>();
         public List<string> Requests { get; } = new List<string>();
+        public List<JObject> RequestBodies { get; } = new List<JObject>();
         public int Port { get; }
         public Action<string> Log { get; set; } = s => { };
 
@@ -93,6 +94,7 @@ namespace VcamServer
             lock (_lock)
             {
                 Requests.Add(name);
+                RequestBodies.Add(param);
                 Log(name + " " + param.ToString(Formatting.None).Substring(0, Math.Min(200, param.ToString(Formatting.None).Length)));
                 reply = Dispatch(name, param);
             }
@@ -195,6 +197,7 @@ namespace VcamServer
                 var item = new JObject();
                 foreach (var key in new[] { "UniCCd", "UniKCd", "Uuid", "GroupNo", "RelationNo", "JunNo", "Kind", "EviNo", "Edited", "NendoId", "FileName", "Memo", "PdfJunNo", "PdfShoruiCount", "PdfSentoEviNo" })
                     if (e[key] != null) item[key] = e[key];
+                foreach (var key in new[] { "Memo", "PdfSentoEviNo" }) if (item[key] == null) item[key] = "";
                 item["FileData"] = data;
                 item["Length"] = data.Length == 0 ? 0 : Convert.FromBase64String(data).Length;
                 if (ex) item["ShiwakeList"] = e["ShiwakeList"] ?? new JArray();
