@@ -20,6 +20,16 @@ namespace Evnevo.Tests.EV1
                 return fx.Server.Requests.Zip(fx.Server.RequestBodies, (n, b) => n == api && (int?)b["Pattern"] == pattern).Count(x => x);
         }
 
+        // a viewer busy downloading refuses to close, so the tests let the image timer finish first
+        static void WaitForImages(HostRun run)
+        {
+            var dir = run.CacheDir(F.Company, F.Nendo);
+            var until = DateTime.Now.AddSeconds(30);
+            while (!(File.Exists(Path.Combine(dir, F.New1 + ".JPG_")) && File.Exists(Path.Combine(dir, F.New2 + ".JPG_"))) && DateTime.Now < until)
+                System.Threading.Thread.Sleep(200);
+            System.Threading.Thread.Sleep(1000);
+        }
+
         [Fact]
         public void ViewerShowsNewImagesSendsSuggestedEntriesAndFetchesTheRest()
         {
@@ -36,9 +46,7 @@ namespace Evnevo.Tests.EV1
 
                 var dir = run.CacheDir(F.Company, F.Nendo);
                 // the first answer carried one file; the image timer fetches the other by pattern 7
-                var until = DateTime.Now.AddSeconds(30);
-                while (!(File.Exists(Path.Combine(dir, F.New1 + ".JPG_")) && File.Exists(Path.Combine(dir, F.New2 + ".JPG_"))) && DateTime.Now < until)
-                    System.Threading.Thread.Sleep(200);
+                WaitForImages(run);
                 Assert.True(File.Exists(Path.Combine(dir, F.New1 + ".JPG_")), run.Log);
                 Assert.True(File.Exists(Path.Combine(dir, F.New2 + ".JPG_")), run.Log);
                 Assert.True(Count("DownloadListEx", 7) > pattern7);
@@ -57,6 +65,7 @@ namespace Evnevo.Tests.EV1
             using (var run = new HostRun(fx.Port, fx.NewHome(), fx.HostArgs("/REFER")))
             {
                 run.WaitFor("RECV REQ_SEND_AUTO_SWK");
+                WaitForImages(run);
                 run.Send("feedback 60");
                 Assert.Equal("RECV STATUS FeedbackEndOk フィードバック仕訳正常終了 更新件数=60", run.WaitFor("RECV STATUS Feedback"));
                 Assert.Equal(before + 60, fx.Server.Feedback.Count);
@@ -77,7 +86,7 @@ namespace Evnevo.Tests.EV1
             using (var run = new HostRun(fx.Port, fx.NewHome(), fx.HostArgs()))
             {
                 run.WaitFor("RECV REQ_SEND_AUTO_SWK");
-                System.Threading.Thread.Sleep(1000);
+                WaitForImages(run);
                 // next image: the host is asked to narrow to its journal entries
                 run.Send("keys Control, Right");
                 Assert.Equal("RECV REQ_SWK_NARROW " + F.New2, run.WaitFor("RECV REQ_SWK_NARROW"));
