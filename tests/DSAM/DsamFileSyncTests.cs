@@ -16,18 +16,14 @@ namespace Evnevo.Tests.DSAM
 {
     // D8, the accounting-data file sync, below the progress form: what UploadFileProc, DownloadFileProc and
     // CancelSynchroModeProc run, against the SOAP stand-in (chunks of 1000 bytes, set in Evnevo.DSAM.config).
-    public class DsamFileSyncTests : IClassFixture<DsamWebApiFixture>, IDisposable
+    public partial class DsamWebApiTests
     {
-        readonly DsamWebApiFixture _fx;
-        readonly string _dir = Path.Combine(Path.GetTempPath(), "dsam-sync-" + Path.GetRandomFileName());
-
-        public DsamFileSyncTests(DsamWebApiFixture fx)
+        static string NewDir()
         {
-            _fx = fx;
-            Directory.CreateDirectory(_dir);
+            var dir = Path.Combine(Path.GetTempPath(), "dsam-sync-" + Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            return dir;
         }
-
-        public void Dispose() { Directory.Delete(_dir, true); }
 
         static readonly MethodInfo SendFileMethod = typeof(DSAccess).GetMethod("SendFile", BindingFlags.NonPublic | BindingFlags.Static);
 
@@ -35,7 +31,7 @@ namespace Evnevo.Tests.DSAM
         // on a refusal the upload is ended with Cancel.
         static SimpleResult Upload(DSAccess ds, Kanyo kanyo, SyncMode mode, params Tuple<string, int>[] files)
         {
-            var ctx = DsamWebApiTests.Context(ds);
+            var ctx = Context(ds);
             using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
             using (var cancel = new Cancelable())
             {
@@ -63,7 +59,7 @@ namespace Evnevo.Tests.DSAM
         static SimpleResult Download(DSAccess ds, long uniKCd, SyncMode mode, out Dictionary<int, byte[]> files)
         {
             files = new Dictionary<int, byte[]>();
-            var ctx = DsamWebApiTests.Context(ds);
+            var ctx = Context(ds);
             using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
             {
                 string json;
@@ -91,13 +87,13 @@ namespace Evnevo.Tests.DSAM
         {
             using (var helper = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
             {
-                return helper.Client.SyncCancelEx(DsamWebApiTests.Context(ds), uniKCd);
+                return helper.Client.SyncCancelEx(Context(ds), uniKCd);
             }
         }
 
-        string Backup(string name, int entryBytes)
+        static string Backup(string dir, string name, int entryBytes)
         {
-            var path = Path.Combine(_dir, name);
+            var path = Path.Combine(dir, name);
             using (var zip = ZipFile.Open(path, ZipArchiveMode.Create))
             {
                 var rnd = new Random(entryBytes);
@@ -116,9 +112,10 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void UploadThenDownloadGivesTheSameBytesAndTheSyncLockIsHeld()
         {
-            var yamada = DsamWebApiTests.Session("yamada", "pass1234");
-            Assert.Equal(0, DsamWebApiTests.Login(yamada));
-            var backup = Backup("backup.acc", 2500);            // three chunks of 1000 bytes
+            var _dir = NewDir();
+            var yamada = Session("yamada", "pass1234");
+            Assert.Equal(0, Login(yamada));
+            var backup = Backup(_dir, "backup.acc", 2500);            // three chunks of 1000 bytes
             var journal = Path.Combine(_dir, "journal.txt");
             File.WriteAllText(journal, string.Concat(Enumerable.Repeat("2024/04/01,現金,売上,1000\n", 40)), Encoding.UTF8);
 
@@ -139,7 +136,7 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal("yamada", _fx.Server.SyncLockHolder(12345, 9001));
 
             // another user can neither download nor upload while yamada holds the client
-            var suzuki = DsamWebApiTests.Session("suzuki", "pass5678");
+            var suzuki = Session("suzuki", "pass5678");
             Assert.Equal(DsamResultCode.SyncLocked, Download(suzuki, 9001, SyncMode.Update, out files).ErrCode);
             Assert.Equal(DsamResultCode.SyncLocked, Upload(suzuki, Client(9001, "x"), SyncMode.Update, Tuple.Create(journal, 4)).ErrCode);
             // CancelSynchroMode releases it
@@ -153,8 +150,9 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void BrokenBackupIsRefusedByTheCheckAndNothingIsPublished()
         {
-            var yamada = DsamWebApiTests.Session("yamada", "pass1234");
-            Assert.Equal(0, DsamWebApiTests.Login(yamada));
+            var _dir = NewDir();
+            var yamada = Session("yamada", "pass1234");
+            Assert.Equal(0, Login(yamada));
             var broken = Path.Combine(_dir, "broken.acc");
             File.WriteAllBytes(broken, Encoding.ASCII.GetBytes(new string('x', 1500)));
 

@@ -56,7 +56,7 @@ namespace Evnevo.Tests.DSAM
         }
     }
 
-    public class DsamWebApiTests : IClassFixture<DsamWebApiFixture>
+    public partial class DsamWebApiTests : IClassFixture<DsamWebApiFixture>
     {
         readonly DsamWebApiFixture _fx;
 
