@@ -14,7 +14,7 @@ namespace FssApi
                 Console.Error.WriteLine("usage: FssApi <folder> [port]");
                 return 1;
             }
-            int port = args.Length > 1 ? int.Parse(args[1]) : 8035;
+            int port = args.Length > 1 ? int.Parse(args[1]) : 8037;
             using (var server = new FssApiServer(port, args[0]))
             {
                 server.Start();

@@ -14,7 +14,7 @@ namespace TabKaiApi
                 Console.Error.WriteLine("usage: TabKaiApi <data folder> [port]");
                 return 1;
             }
-            int port = args.Length > 1 ? int.Parse(args[1]) : 8034;
+            int port = args.Length > 1 ? int.Parse(args[1]) : 8036;
             using (var server = new TabKaiApiServer(port, args[0]))
             {
                 server.Start();
