@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Windows.Forms;
 using Evnevo.DSAM;
 using Evnevo.DSAM.ComDef.TabletKaikei;
 using Evnevo.DSAM.Constants;
@@ -62,12 +61,34 @@ namespace Evnevo.Tests.DSAM
             return tab;
         }
 
-        // Begin, then End until the call has finished while this thread pumps its messages: the
-        // completion is posted to the WinForms synchronisation context of the thread that called Begin.
+        // The host's window thread: what is posted to its synchronisation context waits in its queue
+        // until the thread pumps its messages. (Mono's WinForms context posts every callback to one
+        // hidden control owned by the first thread that used it, so a test thread cannot pump it.)
+        sealed class HostLoop : SynchronizationContext
+        {
+            readonly System.Collections.Concurrent.BlockingCollection<Tuple<SendOrPostCallback, object>> _queue =
+                new System.Collections.Concurrent.BlockingCollection<Tuple<SendOrPostCallback, object>>();
+
+            public override void Post(SendOrPostCallback d, object state) { _queue.Add(Tuple.Create(d, state)); }
+
+            public override void Send(SendOrPostCallback d, object state) { d(state); }
+
+            public override SynchronizationContext CreateCopy() { return this; }
+
+            public void Pump()
+            {
+                Tuple<SendOrPostCallback, object> m;
+                if (_queue.TryTake(out m, 10)) { m.Item1(m.Item2); }
+            }
+        }
+
+        // Begin on the host's thread, then End until the call has finished while the thread pumps its
+        // messages: the completion is posted to the synchronisation context of the thread that called Begin.
         static int Call(Func<int> begin, Func<int> end)
         {
             var old = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var loop = new HostLoop();
+            SynchronizationContext.SetSynchronizationContext(loop);
             try
             {
                 int rc = begin();
@@ -75,8 +96,7 @@ namespace Evnevo.Tests.DSAM
                 var until = DateTime.Now.AddSeconds(30);
                 while ((rc = end()) == (int)DsamResultCode.ParameterError && DateTime.Now < until)
                 {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
+                    loop.Pump();
                 }
                 return rc;
             }
@@ -157,20 +177,28 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal((int)DsamResultCode.ParameterError, tab.EndGetKamokuList(out kamoku, out err));
 
             var old = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            var loop = new HostLoop();
+            SynchronizationContext.SetSynchronizationContext(loop);
             try
             {
                 Assert.Equal(0, tab.BeginGetKamokuList(KikCd, "tab01", "pass01", 1, 2001));
                 // the completion waits for this thread's messages: not finished yet, and no second call meanwhile
+                Thread.Sleep(500);
                 Assert.Equal((int)DsamResultCode.ParameterError, tab.EndGetKamokuList(out kamoku, out err));
                 Assert.Null(kamoku);
                 Assert.Equal((int)DsamResultCode.ParameterError, tab.BeginGetKamokuList(KikCd, "tab01", "pass01", 1, 2001));
+                var until = DateTime.Now.AddSeconds(30);
+                int rc;
+                while ((rc = tab.EndGetKamokuList(out kamoku, out err)) == (int)DsamResultCode.ParameterError && DateTime.Now < until)
+                {
+                    loop.Pump();
+                }
+                Assert.Equal(0, rc);
             }
             finally
             {
                 SynchronizationContext.SetSynchronizationContext(old);
             }
-            Assert.Equal(0, Call(() => 0, () => tab.EndGetKamokuList(out kamoku, out err)));
             Assert.Equal(2, kamoku.Length);
             // the result is handed out once
             Assert.Equal((int)DsamResultCode.ParameterError, tab.EndGetKamokuList(out kamoku, out err));
