@@ -714,6 +714,108 @@ namespace Evnevo.VM1EX
                                 }
                             }
                             break;
+                        /// <summary>イメージ削除</summary>
+                        /// <remarks>会社・年度ごとに保持している証憑フォルダ（画像とDsSyohyoのキャッシュ）を削除する</remarks>
+                        case (int)EV_ID.DELETE:
+                            {
+                                log.Out($"[ACT ]{msgName}");
+                                string basePath = dload.GetDownloadBasePath();
+                                int delCount = 0;
+                                bool deleted = true;
+                                if (Directory.Exists(basePath))
+                                {
+                                    foreach (string dir in Directory.GetDirectories(basePath))
+                                    {
+                                        deleted &= CCom.DeleteDirectory(dir);
+                                        delCount++;
+                                    }
+                                }
+                                cData.DsSyohyo.Clear();
+                                cData.RunStatus = E_RUN_STATUS.NONE;
+                                if (deleted)
+                                {
+                                    CCom.SendMsgStatus(EV_STATUS.CleanUpEndOk, $"イメージ削除正常終了 削除件数={delCount:d}");
+                                }
+                                else
+                                {
+                                    CCom.SendMsgStatus(EV_STATUS.CleanUpEndErr, "イメージ削除異常終了");
+                                }
+                                break;
+                            }
+                        /// <summary>データ同期（格納）</summary>
+                        /// <remarks>証憑フォルダを保持している会社ごとにステート管理（格納）を依頼する</remarks>
+                        case (int)EV_ID.STORE:
+                            {
+                                log.Out($"[ACT ]{msgName}");
+                                try
+                                {
+                                    _ret = dload.Auth();
+                                    foreach (long uniCCd in GetCachedNendo(dload).Select(n => n.Key).Distinct())
+                                    {
+                                        if (_ret != KCAMErrCode.AUTHERR_NONE) break;
+                                        cData.Uni_c_code = uniCCd;
+                                        string result;
+                                        _ret = dload.DoRequireStoreState(1, out result);
+                                        log.Out($"\t[RequireStoreState]{uniCCd}:{_ret}:{result}");
+                                    }
+                                }
+                                finally
+                                {
+                                    dload.DeAuth();
+                                }
+                                cData.RunStatus = E_RUN_STATUS.NONE;
+                                if (_ret == KCAMErrCode.AUTHERR_NONE)
+                                {
+                                    CCom.SendMsgStatus(EV_STATUS.SyncEndOk, "データ同期（格納）正常終了");
+                                }
+                                else
+                                {
+                                    log.Out($"\t[失敗]{dload.KcErrCode}:{dload.KcErrMessage}");
+                                    CCom.SendMsgStatus(EV_STATUS.SyncEndErr, $"データ同期（格納）異常終了 {dload.KcErrCode}:{dload.KcErrMessage}");
+                                }
+                                break;
+                            }
+                        /// <summary>データ同期（取得）</summary>
+                        /// <remarks>証憑フォルダを保持している会社・年度ごとに、未取得の証憑を取得してキャッシュに加える</remarks>
+                        case (int)EV_ID.GET:
+                            {
+                                log.Out($"[ACT ]{msgName}");
+                                int getCount = 0;
+                                try
+                                {
+                                    _ret = dload.Auth();
+                                    foreach (KeyValuePair<long, Guid> nendo in GetCachedNendo(dload))
+                                    {
+                                        if (_ret != KCAMErrCode.AUTHERR_NONE) break;
+                                        cData.Uni_c_code = nendo.Key;
+                                        cData.NendoGuid = nendo.Value;
+                                        dload.GetSyohyoData(cData.DsSyohyo);
+                                        Guid[] keys = cData.DsSyohyo.DaImage.Select(r => new Guid(r.Uuid)).ToArray();
+                                        EvidenceImageEx[] eviexs;
+                                        _ret = dload.DoDownloadPatternEx2(E_DOWN_PATTERN.PTN1, nendo.Value, keys, null, Evnevo.VM1EX.Properties.Settings.Default.FirstGetFileCount, out eviexs, true);
+                                        // 未取得の証憑なし(20073)は正常
+                                        if ((int)_ret == 20073) _ret = KCAMErrCode.AUTHERR_NONE;
+                                        getCount += eviexs.Count();
+                                        dload.SaveSyohyoData(cData.DsSyohyo);
+                                        log.Out($"\t[取得]{nendo.Key}/{nendo.Value:N}:{_ret} {eviexs.Count()}件");
+                                    }
+                                }
+                                finally
+                                {
+                                    dload.DeAuth();
+                                }
+                                cData.RunStatus = E_RUN_STATUS.NONE;
+                                if (_ret == KCAMErrCode.AUTHERR_NONE)
+                                {
+                                    CCom.SendMsgStatus(EV_STATUS.SyncEndOk, $"データ同期（取得）正常終了 取得件数={getCount:d}");
+                                }
+                                else
+                                {
+                                    log.Out($"\t[失敗]{dload.KcErrCode}:{dload.KcErrMessage}");
+                                    CCom.SendMsgStatus(EV_STATUS.SyncEndErr, $"データ同期（取得）異常終了 {dload.KcErrCode}:{dload.KcErrMessage}");
+                                }
+                                break;
+                            }
                         default:
                             CCom.ShowError(_viewer, $"Action ID:{msg.id} 実装なし");
                             break;
@@ -875,6 +977,27 @@ namespace Evnevo.VM1EX
             }
         }
         /// <summary>アプリケーション終了</summary>
+        /// <summary>
+        /// 証憑フォルダを保持している会社と年度（証憑フォルダ\会社\年度）
+        /// </summary>
+        List<KeyValuePair<long, Guid>> GetCachedNendo(CImageDownloader dload)
+        {
+            var list = new List<KeyValuePair<long, Guid>>();
+            string basePath = dload.GetDownloadBasePath();
+            if (!Directory.Exists(basePath)) return list;
+            foreach (string companyDir in Directory.GetDirectories(basePath))
+            {
+                long uniCCd;
+                if (!long.TryParse(Path.GetFileName(companyDir), out uniCCd)) continue;
+                foreach (string nendoDir in Directory.GetDirectories(companyDir))
+                {
+                    Guid nendo;
+                    if (Guid.TryParse(Path.GetFileName(nendoDir), out nendo)) list.Add(new KeyValuePair<long, Guid>(uniCCd, nendo));
+                }
+            }
+            return list;
+        }
+
         void ApplicationExit()
         {
             CData cData = CData.Instance;

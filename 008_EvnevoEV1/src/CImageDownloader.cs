@@ -128,7 +128,10 @@ namespace Evnevo.VM1EX
                 string file = Path.Combine(GetDownloadPath(GetDownloadBasePath()), C_SYOHYO_DATA_FILE);
                 if (File.Exists(file))
                 {
-                    ds.ReadXml(file, System.Data.XmlReadMode.IgnoreSchema);
+                    using (var stream = File.OpenRead(file))
+                    {
+                        ds.ReadXml(stream, System.Data.XmlReadMode.IgnoreSchema);
+                    }
                     ds.AcceptChanges();
                 }
             }
@@ -145,7 +148,10 @@ namespace Evnevo.VM1EX
             {
                 string path = GetDownloadPath(GetDownloadBasePath());
                 CCom.CreateDirectory(path, false);
-                ds.WriteXml(Path.Combine(path, C_SYOHYO_DATA_FILE));
+                using (var stream = File.Create(Path.Combine(path, C_SYOHYO_DATA_FILE)))
+                {
+                    ds.WriteXml(stream);
+                }
             }
             catch (Exception ex)
             {
@@ -219,6 +225,13 @@ namespace Evnevo.VM1EX
             {
                 cData.Downloading = false;
             }
+        }
+
+        /// <summary>ステート管理を依頼する</summary>
+        public KCAMErrCode DoRequireStoreState(int require, out string result)
+        {
+            string ex;
+            return SetResult(_kc.RequireStoreState(Token, (int)CData.Instance.Uni_c_code, require, out result, out ex), ex);
         }
 
         /// <summary>仕訳をフィードバックする</summary>

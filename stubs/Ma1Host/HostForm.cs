@@ -1,7 +1,8 @@
 // Stand-in for the host accounting program "MA1" that starts the evidence viewer EV1 and talks to it
 // by WM_COPYDATA (through stubs/WinMsg under Mono). It is not the real host: it starts
-// EV1.exe /H<its window> /APV<v> /IFV<n> [mode], answers the viewer's requests (proxy 124,
-// credentials 126, link info 112: 1, then the notices with the values of its command line;
+// EV1.exe /H<its window> /APV<v> /IFV<n> [mode], answers the viewer's requests (proxy 124 and
+// credentials 126: the notice sent back before answering 1; link info 112: 1, then the notice; values
+// from its command line;
 // suggested entries 143: each taken in as a journal entry; narrowing 136: found), and writes every
 // message it receives as a line on standard output ("RECV <id name> ..."). Lines on standard input
 // make it send: "keys <Keys>" (e.g. "keys Control, Right"), "feedback <n>", "end", "shutdown",
@@ -73,11 +74,11 @@ namespace Ma1Host
                     break;
                 case CComDef.ID_REQ_PROXY_INFO:
                     Out("RECV REQ_PROXY_INFO");
-                    Post(CComDef.ID_NOTICE_PROXY_INFO, new DT_NOTICE_PROXY_INFO { Use = 0, IEProxy = 0, Address = "", Port = "", UserId = "", Password = "" });
+                    Send(CComDef.ID_NOTICE_PROXY_INFO, new DT_NOTICE_PROXY_INFO { Use = 0, IEProxy = 0, Address = "", Port = "", UserId = "", Password = "" });
                     break;
                 case CComDef.ID_REQ_KC_CERT:
                     Out("RECV REQ_KC_CERT");
-                    Post(CComDef.ID_NOTICE_KC_CERT, new DT_NOTICE_KC_CERT { Result = 1, UserId = Opt("user"), Password = Opt("password"), Riyu = "" });
+                    Send(CComDef.ID_NOTICE_KC_CERT, new DT_NOTICE_KC_CERT { Result = 1, UserId = Opt("user"), Password = Opt("password"), Riyu = "" });
                     break;
                 case CComDef.ID_REQ_LINK_INFO:
                     Out("RECV REQ_LINK_INFO");
@@ -179,7 +180,7 @@ namespace Ma1Host
             }
         }
 
-        void Send(int id, object[] blocks)
+        void Send(int id, params object[] blocks)
         {
             int size = blocks.Sum(b => Marshal.SizeOf(b));
             IntPtr data = Marshal.AllocHGlobal(Math.Max(1, size));

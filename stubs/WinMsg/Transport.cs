@@ -4,7 +4,8 @@
 // listens on a loopback port; the file <temp>/winmsg/<hwnd> names the port of a registered window.
 // SendMessage copies the COPYDATASTRUCT's bytes to the receiving process, which rebuilds the
 // structure in its own memory and calls the window's window procedure on the window's thread, then
-// returns the message's result to the sender, as a synchronous SendMessage does.
+// returns the message's result to the sender, as a synchronous SendMessage does. As on Windows, a
+// thread waiting in SendMessage runs the messages sent meanwhile to its own windows.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +25,9 @@ namespace WinMsg
         static readonly object _lock = new object();
         static TcpListener _listener;
         static readonly HashSet<IntPtr> _registered = new HashSet<IntPtr>();
+        static readonly Dictionary<IntPtr, int> _owner = new Dictionary<IntPtr, int>();
+        // threads waiting in SendMessage, with the messages sent meanwhile to their windows
+        static readonly Dictionary<int, Queue<Action>> _waiting = new Dictionary<int, Queue<Action>>();
 
         static string Dir
         {
@@ -50,6 +54,7 @@ namespace WinMsg
                 }
                 File.WriteAllText(Path.Combine(Dir, hwnd.ToInt64().ToString()), ((IPEndPoint)_listener.LocalEndpoint).Port.ToString());
                 _registered.Add(hwnd);
+                if (!window.InvokeRequired) _owner[hwnd] = Thread.CurrentThread.ManagedThreadId;
                 window.HandleDestroyed += (s, e) => Unregister(hwnd);
             }
         }
@@ -88,6 +93,44 @@ namespace WinMsg
             IntPtr data = Marshal.ReadIntPtr(lParam, IntPtr.Size * 2);
             var bytes = new byte[size];
             if (size > 0 && data != IntPtr.Zero) Marshal.Copy(data, bytes, 0, size);
+            var exchange = System.Threading.Tasks.Task.Run(() => Exchange(port, hwnd, wParam, id, bytes));
+            int tid = Thread.CurrentThread.ManagedThreadId;
+            Queue<Action> queue;
+            lock (_lock)
+            {
+                if (!_waiting.TryGetValue(tid, out queue)) _waiting[tid] = queue = new Queue<Action>();
+            }
+            try
+            {
+                while (!exchange.Wait(10))
+                {
+                    RunSent(queue);
+                }
+            }
+            finally
+            {
+                lock (_lock) { _waiting.Remove(tid); }
+                RunSent(queue);
+            }
+            return exchange.Result;
+        }
+
+        static void RunSent(Queue<Action> queue)
+        {
+            while (true)
+            {
+                Action work;
+                lock (_lock)
+                {
+                    if (queue.Count == 0) return;
+                    work = queue.Dequeue();
+                }
+                work();
+            }
+        }
+
+        static int Exchange(int port, IntPtr hwnd, IntPtr wParam, long id, byte[] bytes)
+        {
             try
             {
                 using (var client = new TcpClient())
@@ -98,7 +141,7 @@ namespace WinMsg
                     w.Write(hwnd.ToInt64());
                     w.Write(wParam.ToInt64());
                     w.Write(id);
-                    w.Write(size);
+                    w.Write(bytes.Length);
                     w.Write(bytes);
                     w.Flush();
                     return new BinaryReader(stream).ReadInt32();
@@ -136,8 +179,21 @@ namespace WinMsg
                 var window = Control.FromHandle(hwnd);
                 if (window != null && !window.IsDisposed)
                 {
-                    try { result = (int)window.Invoke(new Func<int>(() => Deliver(window, hwnd, wParam, id, bytes))); }
-                    catch (InvalidOperationException) { }
+                    // the window's thread waits in SendMessage: it runs the message there
+                    Queue<Action> queue = null;
+                    var done = new ManualResetEventSlim();
+                    lock (_lock)
+                    {
+                        int owner;
+                        if (_owner.TryGetValue(hwnd, out owner) && _waiting.TryGetValue(owner, out queue))
+                            queue.Enqueue(() => { try { result = Deliver(window, hwnd, wParam, id, bytes); } finally { done.Set(); } });
+                    }
+                    if (queue != null) done.Wait();
+                    else
+                    {
+                        try { result = (int)window.Invoke(new Func<int>(() => Deliver(window, hwnd, wParam, id, bytes))); }
+                        catch (InvalidOperationException) { }
+                    }
                 }
                 new BinaryWriter(stream).Write(result);
             }

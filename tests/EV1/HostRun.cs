@@ -23,7 +23,7 @@ namespace Evnevo.Tests.EV1
         public string Home { get; }
         public string Bin { get; }
 
-        public HostRun(int serverPort, string home, string args)
+        public HostRun(int serverPort, string home, string args, int firstGetFileCount = 1)
         {
             Home = home;
             Bin = Path.Combine(home, "bin");
@@ -33,9 +33,9 @@ namespace Evnevo.Tests.EV1
                 File.Copy(Path.Combine(from, f), Path.Combine(Bin, f), true);
             var config = Path.Combine(Bin, "Evnevo.VCAM.dll.config");
             File.WriteAllText(config, Regex.Replace(File.ReadAllText(config), @"http://127\.0\.0\.1:\d+/", $"http://127.0.0.1:{serverPort}/"));
-            // one megabyte per answer at start, so the later images come by the image timer
+            // one megabyte per answer at start (by default), so the later images come by the image timer
             var exeConfig = Path.Combine(Bin, "EV1.exe.config");
-            File.WriteAllText(exeConfig, Regex.Replace(File.ReadAllText(exeConfig), @"(""FirstGetFileCount"" serializeAs=""String"">\s*<value>)\d+", "${1}1"));
+            File.WriteAllText(exeConfig, Regex.Replace(File.ReadAllText(exeConfig), @"(""FirstGetFileCount"" serializeAs=""String"">\s*<value>)\d+", "${1}" + firstGetFileCount));
 
             var psi = new ProcessStartInfo("mono", $"\"{Path.Combine(Bin, "Ma1Host.exe")}\" --ev1 \"{Path.Combine(Bin, "EV1.exe")}\" {args}")
             {

@@ -82,8 +82,8 @@ namespace Evnevo.Tests.EV1
             return home;
         }
 
-        public string HostArgs(string mode = null) =>
-            $"--user {UserId} --password {Password} --company {Company} --nendo {Nendo:N} --keys {Linked}" + (mode == null ? "" : " --mode " + mode);
+        public string HostArgs(string mode = null, string password = Password) =>
+            $"--user {UserId} --password {password} --company {Company} --nendo {Nendo:N} --keys {Linked}" + (mode == null ? "" : " --mode " + mode);
 
         public void Dispose()
         {
