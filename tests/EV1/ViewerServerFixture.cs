@@ -4,6 +4,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.InteropServices;
@@ -75,10 +76,13 @@ namespace Evnevo.Tests.EV1
             }
         }
 
+        readonly System.Collections.Generic.List<string> _homes = new System.Collections.Generic.List<string>();
+
         public string NewHome()
         {
             var home = Path.Combine(Path.GetTempPath(), "ev1-home-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(home);
+            _homes.Add(home);
             return home;
         }
 
@@ -88,7 +92,9 @@ namespace Evnevo.Tests.EV1
         public void Dispose()
         {
             Server.Dispose();
-            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+            // the viewer's folder names hold backslashes, which Mono's recursive delete does not follow
+            foreach (var dir in _homes.Concat(new[] { DataDir }))
+                System.Diagnostics.Process.Start("rm", "-rf \"" + dir + "\"")?.WaitForExit();
         }
     }
 }
