@@ -44,7 +44,7 @@ namespace Evnevo.Bk.SCloud.Client
         /// parameters, C# makes an implementation assign every one of them before returning
         /// normally, even on failure.
         /// </summary>
-        short AuthenticateHokuno(string serial, out int ymdEndDateSoriClub, out int ymdServer , out int daysRemaining, out string strRet, out int errCode);
+        short AuthenticateIxnera(string serial, out int ymdEndDateSoriClub, out int ymdServer , out int daysRemaining, out string strRet, out int errCode);
 
 
         /// <summary>

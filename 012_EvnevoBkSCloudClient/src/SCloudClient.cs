@@ -2,9 +2,9 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using System.Runtime.InteropServices;
-using RegisterStruct = Evnevo.Bk.SCloud.Client.SCloudS.RegisterStruct;
-using DealStruct = Evnevo.Bk.SCloud.Client.SCloudS.DealStruct;
-using DealStruct2 = Evnevo.Bk.SCloud.Client.SCloudS.DealStruct2;
+using RegisterStruct = Evnevo.Wrt.Client.SCloudS.RegisterStruct;
+using DealStruct = Evnevo.Wrt.Client.SCloudS.DealStruct;
+using DealStruct2 = Evnevo.Wrt.Client.SCloudS.DealStruct2;
 
 namespace Evnevo.Bk.SCloud.Client
 {

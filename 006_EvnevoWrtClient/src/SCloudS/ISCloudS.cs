@@ -195,6 +195,9 @@ namespace Evnevo.Wrt.Client.SCloudS {
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/Authenticate_Hokuno", ReplyAction="http://tempuri.org/ISCloudS/Authenticate_HokunoResponse")]
         bool Authenticate_Hokuno(out System.DateTime dtKyYmd_SC, out System.DateTime dtServer, out string strRet, out int errCode, string serial);
         
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/Authenticate_Ixnera", ReplyAction="http://tempuri.org/ISCloudS/Authenticate_IxneraResponse")]
+        bool Authenticate_Ixnera(out System.DateTime dtKyYmd_SC, out System.DateTime dtServer, out string strRet, out int errCode, string serial);
+        
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/Authenticate_Wbk", ReplyAction="http://tempuri.org/ISCloudS/Authenticate_WbkResponse")]
         bool Authenticate_Wbk(out System.DateTime dtKyYmd_SC, out System.DateTime dtServer, out string strRet, out int errCode, string serial);
         
@@ -206,6 +209,9 @@ namespace Evnevo.Wrt.Client.SCloudS {
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/GetLastSrClubContract2", ReplyAction="http://tempuri.org/ISCloudS/GetLastSrClubContract2Response")]
         bool GetLastSrClubContract2(out DealStruct2 deal, out string strRet, string accessKey, string serial);
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/GetLastSrClubContract3", ReplyAction="http://tempuri.org/ISCloudS/GetLastSrClubContract3Response")]
+        bool GetLastSrClubContract3(out DealStruct2 deal, out string strRet, string accessKey, string serial);
         
         [System.ServiceModel.OperationContractAttribute(Action="http://tempuri.org/ISCloudS/GetServerNowDate", ReplyAction="http://tempuri.org/ISCloudS/GetServerNowDateResponse")]
         bool GetServerNowDate(out System.DateTime dtServer);

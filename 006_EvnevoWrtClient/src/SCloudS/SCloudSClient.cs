@@ -282,6 +282,10 @@ namespace Evnevo.Wrt.Client.SCloudS {
             return base.Channel.Authenticate_Hokuno(out dtKyYmd_SC, out dtServer, out strRet, out errCode, serial);
         }
         
+        public bool Authenticate_Ixnera(out System.DateTime dtKyYmd_SC, out System.DateTime dtServer, out string strRet, out int errCode, string serial) {
+            return base.Channel.Authenticate_Ixnera(out dtKyYmd_SC, out dtServer, out strRet, out errCode, serial);
+        }
+        
         public bool Authenticate_Wbk(out System.DateTime dtKyYmd_SC, out System.DateTime dtServer, out string strRet, out int errCode, string serial) {
             return base.Channel.Authenticate_Wbk(out dtKyYmd_SC, out dtServer, out strRet, out errCode, serial);
         }
@@ -296,6 +300,10 @@ namespace Evnevo.Wrt.Client.SCloudS {
         
         public bool GetLastSrClubContract2(out Evnevo.Wrt.Client.SCloudS.DealStruct2 deal, out string strRet, string accessKey, string serial) {
             return base.Channel.GetLastSrClubContract2(out deal, out strRet, accessKey, serial);
+        }
+        
+        public bool GetLastSrClubContract3(out Evnevo.Wrt.Client.SCloudS.DealStruct2 deal, out string strRet, string accessKey, string serial) {
+            return base.Channel.GetLastSrClubContract3(out deal, out strRet, accessKey, serial);
         }
         
         public bool GetServerNowDate(out System.DateTime dtServer) {

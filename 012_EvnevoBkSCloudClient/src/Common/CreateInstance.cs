@@ -6,7 +6,7 @@
  * anywhere in the process.
  */
 using Evnevo.Bk.SCloud.Client.Properties;
-using Evnevo.Bk.SCloud.Client.SCloudS;
+using Evnevo.Wrt.Client.SCloudS;
 using System;
 using System.Net;
 using System.ServiceModel;
