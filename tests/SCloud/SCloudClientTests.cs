@@ -30,13 +30,13 @@ namespace Evnevo.Tests.SCloud
                 "term\tixnera\tS-OLD\t20240331\n" +
                 "term\twbk\tS-OK\t20250331\n" +
                 "term\tixnera\tS-BAR\t20250331\n" +
-                "block\tS-BAR\n" +
+                "customer\tS-BAR\tC2\tShop\tSuzuki\t-\t-\t東京都\t0\t3\n" +
                 // S-OK: the later contract (by start date) is the last one, whatever the line order.
                 "deal\tS-OK\tS-OK-13\t13\t3\t20240401\t20250331\t2\n" +
                 "deal\tS-OK\tS-OK-12\t12\t3\t20230401\t20240331\t1\n" +
                 "deal\tS-OLD\tS-OLD\t12\t1\t20230401\t20240331\t1\n" +
                 "deal\tS-OTHER\tS-OTHER\t13\t2\t20240401\t20241231\t1\n" +
-                "user\tS-OK\t北海道\tExample Farm\tSato Hanako\n", Encoding.UTF8);
+                "customer\tS-OK\tC1\tExample Farm\tSato Hanako\t-\t-\t北海道\n", Encoding.UTF8);
             server = new SCloudSServer(Port, data);
             server.Start();
             SetUrl("http://127.0.0.1:" + Port + "/SCloudS.svc");
@@ -83,7 +83,7 @@ namespace Evnevo.Tests.SCloud
             // Unknown serial: no end date, no days.
             Assert.Equal(-1, client.AuthenticateEvnevoClub("S-OLD", out end, out server, out days, out strRet, out errCode));
             Assert.Equal((0, 20240401, 0, 2), (end, server, days, errCode));
-            // Barred serial.
+            // A stopped customer (black list level 3).
             Assert.Equal(-1, client.AuthenticateIxnera("S-BAR", out end, out server, out days, out strRet, out errCode));
             Assert.Equal(3, errCode);
         }
