@@ -17,6 +17,9 @@ namespace Evnevo.Tests.NbkDbUpdate
         readonly string dir = Path.Combine(Path.GetTempPath(), "nbkdbupdate-" + Guid.NewGuid().ToString("N"));
         readonly string path;
 
+        // Enlist=N: the test thread may carry an ambient System.Transactions transaction that another test left.
+        string Sqlite => "Data Source=" + path + ";Enlist=N";
+
         public DbUpdateTests()
         {
             Directory.CreateDirectory(dir);
@@ -53,7 +56,7 @@ namespace Evnevo.Tests.NbkDbUpdate
                                       + string.Concat(Enumerable.Range(0, 8).Select(i => $", yoko{i}_name TEXT(20)")),
                 ["MLBook"] = "id LONG", ["MLLink"] = "id LONG", ["MLRireki"] = "id LONG", ["BOOKKEEP"] = "id LONG",
             };
-            using (var conn = new SqliteConnection("Data Source=" + path))
+            using (var conn = new SqliteConnection(Sqlite))
             {
                 conn.Open();
                 foreach (var t in tables.Where(t => !leaveOut.Contains(t.Key)))
@@ -74,7 +77,7 @@ namespace Evnevo.Tests.NbkDbUpdate
 
         object Value(string sql)
         {
-            using (var conn = new SqliteConnection("Data Source=" + path))
+            using (var conn = new SqliteConnection(Sqlite))
             using (var cmd = new SqliteCommand(sql, conn))
             {
                 conn.Open();
@@ -84,7 +87,7 @@ namespace Evnevo.Tests.NbkDbUpdate
 
         List<string> Columns(string table)
         {
-            using (var conn = new SqliteConnection("Data Source=" + path))
+            using (var conn = new SqliteConnection(Sqlite))
             using (var cmd = new SqliteCommand($"PRAGMA table_info([{table}])", conn))
             {
                 conn.Open();
