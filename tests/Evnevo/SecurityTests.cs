@@ -9,35 +9,77 @@ namespace Evnevo.Tests.Library
     {
         // The policies come from tests/App.config: appSettings 90 days, warning 7, length 8,
         // letters and digits, not the same as before; section "adminPolicy" 30 days, length 12.
-        [Fact]
-        public void PasswordPolicyFromAppSettings()
+        // Mono's configuration system can lose the test config's settings once another part has
+        // opened a mapped configuration, so each policy is read in a fresh AppDomain over that file.
+        static int[] InFreshDomain(CrossAppDomainDelegate run)
+        {
+            var domain = AppDomain.CreateDomain("policy", null, AppDomain.CurrentDomain.SetupInformation);
+            try
+            {
+                domain.DoCallBack(run);
+                return (int[])domain.GetData("results");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        static void AppSettingsPolicy()
         {
             var policy = new SrPasswdPolicy();
             var sha = "prev-hash";
-            Assert.Equal(SrPasswdPolicy.PasswdResultSamePrev, policy.AdjustPasswd("prev-hash", "abc12345", sha));
-            Assert.Equal(SrPasswdPolicy.PasswdResultTooShort, policy.AdjustPasswd("new", "abc1234", sha));
-            Assert.Equal(SrPasswdPolicy.PasswdResultBadFormat, policy.AdjustPasswd("new", "abcdefgh", sha));
-            Assert.Equal(SrPasswdPolicy.PasswdResultSuccess, policy.AdjustPasswd("new", "abcd1234", sha));
-
-            int days = -1;
             var updated = new DateTime(2024, 1, 1, 15, 30, 0);
-            Assert.Equal(SrPasswdPolicy.PasswdDateResultSuccess, policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 1), ref days));
-            Assert.Equal(30, days); // expires 2024-03-31
-            Assert.Equal(SrPasswdPolicy.PasswdDateResultWarning, policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 24), ref days));
-            Assert.Equal(7, days);
-            Assert.Equal(SrPasswdPolicy.PasswdDateResultExpire, policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 31), ref days));
-            Assert.Equal(0, days);
+            int d1 = -1, d2 = -1, d3 = -1;
+            AppDomain.CurrentDomain.SetData("results", new[]
+            {
+                policy.AdjustPasswd("prev-hash", "abc12345", sha),
+                policy.AdjustPasswd("new", "abc1234", sha),
+                policy.AdjustPasswd("new", "abcdefgh", sha),
+                policy.AdjustPasswd("new", "abcd1234", sha),
+                policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 1), ref d1), d1,
+                policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 24), ref d2), d2,
+                policy.AdjustPasswdDate("p", updated, new DateTime(2024, 3, 31), ref d3), d3,
+            });
+        }
+
+        [Fact]
+        public void PasswordPolicyFromAppSettings()
+        {
+            Assert.Equal(new[]
+            {
+                SrPasswdPolicy.PasswdResultSamePrev,
+                SrPasswdPolicy.PasswdResultTooShort,
+                SrPasswdPolicy.PasswdResultBadFormat,
+                SrPasswdPolicy.PasswdResultSuccess,
+                SrPasswdPolicy.PasswdDateResultSuccess, 30, // expires 2024-03-31
+                SrPasswdPolicy.PasswdDateResultWarning, 7,
+                SrPasswdPolicy.PasswdDateResultExpire, 0,
+            }, InFreshDomain(AppSettingsPolicy));
+        }
+
+        static void NamedPolicy()
+        {
+            var policy = new SrNamedPasswdPolicy("adminPolicy");
+            int days = 0;
+            AppDomain.CurrentDomain.SetData("results", new[]
+            {
+                policy.AdjustPasswd("same", "abcd12345", "same"),
+                policy.AdjustPasswd("same", "abcd12345678", "same"),
+                policy.AdjustPasswdDate("p", new DateTime(2024, 1, 1), new DateTime(2024, 1, 31), ref days),
+            });
         }
 
         [Fact]
         public void NamedPolicyReadsItsOwnSection()
         {
-            var policy = new SrNamedPasswdPolicy("adminPolicy");
             // "no": the previous password may be used again; 12 characters needed.
-            Assert.Equal(SrPasswdPolicy.PasswdResultTooShort, policy.AdjustPasswd("same", "abcd12345", "same"));
-            Assert.Equal(SrPasswdPolicy.PasswdResultSuccess, policy.AdjustPasswd("same", "abcd12345678", "same"));
-            int days = 0;
-            Assert.Equal(SrPasswdPolicy.PasswdDateResultExpire, policy.AdjustPasswdDate("p", new DateTime(2024, 1, 1), new DateTime(2024, 1, 31), ref days));
+            Assert.Equal(new[]
+            {
+                SrPasswdPolicy.PasswdResultTooShort,
+                SrPasswdPolicy.PasswdResultSuccess,
+                SrPasswdPolicy.PasswdDateResultExpire,
+            }, InFreshDomain(NamedPolicy));
         }
 
         [Fact]
