@@ -29,7 +29,7 @@ using Evnevo.IACC.PassProtect;
 
 namespace DsamWebApi
 {
-    public sealed class DsamWebApiServer : IDisposable
+    public sealed partial class DsamWebApiServer : IDisposable
     {
         /// <summary>The client's common password: a placeholder in its code, shared here.</summary>
         public const string CommonPassword = "AES_COMMON_PASSWORD_PLACEHOLDER";
@@ -61,6 +61,7 @@ namespace DsamWebApi
                     _offices[kikCd] = _json.Deserialize<Dictionary<string, object>>(File.ReadAllText(file, Encoding.UTF8));
                 }
             }
+            LoadClinic(dataFolder);
         }
 
         /// <summary>What a master push stored: kind is MA1KamokuUpdate or MA1BumonUpdate.</summary>
@@ -256,9 +257,10 @@ namespace DsamWebApi
                     return code != 0 ? Op(code, "login refused") : Op(0, Rows(office, "OptionKanyoList").ToList());
                 case "OptionExclusionList":
                     return code != 0 ? Op(code, "login refused")
-                        : Op(0, Rows(office, "OptionExclusionList").Where(r => Str(r, "SbrCd") == null || Str(r, "SbrCd") == q["SbrCd"]).ToList());
+                        : Op(0, Rows(office, "OptionExclusionList").Concat(ClinicLockRows(q["KikCd"]))
+                            .Where(r => Str(r, "SbrCd") == null || Str(r, "SbrCd") == q["SbrCd"]).ToList());
             }
-            return null;
+            return Clinic(method, path, q, body, code, login);
         }
     }
 }
