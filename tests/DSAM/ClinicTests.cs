@@ -1,10 +1,17 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using DsamWebApi;
 using Evnevo.DSAM;
+using Evnevo.DSAM.ClinicEntities;
+using Evnevo.DSAM.ClinicModels;
+using Evnevo.DSAM.ClinicStructs;
 using Evnevo.DSAM.ClinicWeb;
+using Evnevo.DSAM.Mgrs;
+using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Web;
 using Xunit;
@@ -67,9 +74,9 @@ namespace Evnevo.Tests.DSAM
 
             // while yamada holds the client, suzuki cannot write its data
             var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
-            var put = ClientFactory.CreateOptionRestClient().UpdateClinicMonthData(Context(suzuki), Client, "[{\"Date\":20240401}]", ref logs);
+            var put = ClientFactory.CreateOptionRestClient().UpdateClinicMonthData(Context(suzuki), Client, "[{\"Date\":20240420,\"Lock\":1}]", ref logs);
             Assert.Equal(DsamResultCode.WriteLocked, put.ErrCode);
-            Assert.Empty(_fx.Server.ClinicRows(12345, Client, "ClinicMonthList"));
+            Assert.DoesNotContain(_fx.Server.ClinicRows(12345, Client, "ClinicMonthList"), r => Convert.ToInt32(r["Date"]) == 20240420);
 
             // MACancelClinicData finds yamada's lock in the option exclusion list and releases it
             string err;
@@ -79,6 +86,89 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(0, yamada.MACancelClinicData(Client, out err));
             Assert.Equal(DsamResultCode.WriteLocked, Lock(yamada).ErrCode);
             Assert.Equal(DsamResultCode.Succeeded, ClientFactory.CreateOptionRestClient().CancelExclusion(Context(suzuki), Client, SyncMode.Update, ref logs).ErrCode);
+        }
+
+        // MADownloadClinicData, MAGet/MAUpdateMRInfo, MASaveClinicData, MAUploadClinicData and MADeleteClinicData
+        // (v1). The download and the upload run inside the progress dialog, which Mono cannot load (WPF): the
+        // test runs what MADownloadOptionProc and MAUploadProc do there. The clinic folder lies under the shared
+        // documents folder that shell32 (the Windows API stand-in) gives, here below a temporary root.
+        [Fact]
+        public void MonthDataRoundTrip()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var logs = new SafeList<LogMgr.stLogData>();
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+                Assert.StartsWith(root, folder);
+
+                // download: lock, the month list of April into the client's XML files
+                Assert.Equal(DsamResultCode.Succeeded, Lock(ds).ErrCode);
+                var rest = ClientFactory.CreateOptionRestClient();
+                var month = rest.GetClinicMonthList(ctx, Client, 20240401, 20240430, ref logs);
+                Assert.Equal(DsamResultCode.Succeeded, month.ErrCode);
+                var mrMdl = new MRModel();
+                mrMdl.SetXmlFolderPath(folder);
+                ObservableCollection<MRModel> mrs;
+                mrMdl.LoadAll(out mrs);
+                if (mrs == null) { mrs = new ObservableCollection<MRModel>(); }
+                foreach (var webmonth in JsonUtil.Deserialize<IEnumerable<MRMonth>>(month.Result).OrderBy(m => m.Date))
+                {
+                    var webMR = webmonth.ToMRModel();
+                    webMR.SetXmlFolderPath(folder);
+                    var mror = mrs.FirstOrDefault(m => m.ID == webMR.ID);
+                    if (mror == null) { mrs.Add(webMR); continue; }
+                    foreach (var koma in webMR.Koma.Where(k => !mror.Koma.Any(l => l.ID == k.ID))) { mror.Koma.Add(koma); }
+                }
+                mrMdl.SaveAll(mrs);
+                Assert.NotEmpty(Directory.GetFiles(folder));
+
+                // the host reads a day, records the journal it made from it and saves
+                string err;
+                MRInfo day;
+                Assert.Equal(0, ds.MAGetMRInfo(Client, 20240405, out day, out err));
+                Assert.Equal(20240405, day.Nengappi);
+                Assert.Equal(905, ds.MAGetMRInfo(Client, 20240510, out day, out err));
+                Assert.Equal(0, ds.MAGetMRInfo(Client, 20240405, out day, out err));
+                day.MeisaiLock = 1;
+                day.TorikomiIAccDataNo = 3;
+                day.TorikomiDenSerNo[0] = 555;
+                Assert.Equal(0, ds.MAUpdateMRInfo(Client, ref day, out err));
+                Assert.Equal(0, ds.MASaveClinicData(Client, out err));
+
+                // upload: the lock is ours, the month list goes back, the lock is released
+                bool mine;
+                Assert.Equal(0, ds.CheckClinicExclusion(Client, out mine, out err));
+                Assert.True(mine);
+                var saved = new MRModel();
+                saved.SetXmlFolderPath(folder);
+                ObservableCollection<MRModel> savedColl;
+                saved.LoadAll(out savedColl);
+                var listMAMonth = saved.ToMRInfoList(savedColl).Select(i => i.ToMAMonth()).ToList();
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicMonthData(ctx, Client, JsonUtil.SerializeToString(listMAMonth), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(ctx, Client, SyncMode.Update, ref logs).ErrCode);
+
+                var row = _fx.Server.ClinicRows(12345, Client, "ClinicMonthList").Single(r => Convert.ToInt32(r["Date"]) == 20240405);
+                Assert.Equal(1, Convert.ToInt32(row["Lock"]));
+                Assert.Equal(3, Convert.ToInt32(row["IAccDataNo"]));
+                Assert.Equal(555, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)row["DenSerNoList"])[0])["DenSerNo"]));
+                // the other user can take the client now
+                Assert.Equal(DsamResultCode.Succeeded, Lock(Session("suzuki", "pass5678", login: false)).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(Context(Session("suzuki", "pass5678", login: false)), Client, SyncMode.Update, ref logs).ErrCode);
+
+                // MADeleteClinicData removes the local files
+                Assert.Equal(0, ds.MADeleteClinicData(Client, out err));
+                Assert.Empty(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
         }
 
         static ImportedDateInfo[] Imported(int month, int date, int time)
