@@ -14,9 +14,23 @@
  * S016 registered in another service only, S007 already registered, S010 no customer data,
  * S003 a cloud user exists (CheckRegistryUser). The term is judged against today's date.
  * A new cloud user (AddServiceUser) starts a free term of FreeDays days.
+ * For Evnevo.Bk.SCloud.Client it also keeps, by serial, the member and club terms and the club
+ * contracts, and answers:
+ *   GetServerNowDate            the server date (the data file's "now", else the clock; the terms
+ *                               above are judged against its date too).
+ *   Authenticate_Ixnera/_Wbk    the member ("term ixnera") or club ("term wbk") term: end date and
+ *                               server date; unknown serial: false, errCode 2; stopped customer (as
+ *                               S009): false, errCode 3; term over: false, the end date still given.
+ *   GetLastSrClubContract2/3    the serial's last club contract (latest start date) as DealStruct2
+ *                               (…3 adds SyuKb); accessKey must be Base64(SHA-256(UTF-16LE("SCloud"
+ *                               + server time yyyyMMddHHmm))) of this or the previous minute, and a
+ *                               stopped customer is refused (false); no contract: true, empty.
  * The data file (tab separated, '#' starts a comment line, '-' is an empty field) holds:
  *   customer <serial> <customerCode> <company> <name> <tel> <mail> <prefecture> [<toriKb> <black>]
  *   cloud    <serial> <cloudId> <password> <serviceTypes, comma separated> <free|paid> <end yyyyMMdd> [<withdrawn yyyyMMdd>]
+ *   now      <yyyy-MM-ddTHH:mm:ss>
+ *   term     <ixnera|wbk> <serial> <end yyyyMMdd>
+ *   deal     <serial> <contract serial> <ShinVer> <KyJi> <KySYmd yyyyMMdd> <KyEYmd yyyyMMdd> <SyuKb>
  * Usage: SCloudSStub <port> <data file>
  */
 using System;
@@ -25,6 +39,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Xml.Linq;
@@ -63,6 +78,9 @@ namespace SCloudSStub
         private readonly HttpListener _listener = new HttpListener();
         private readonly Dictionary<string, Customer> _customers = new Dictionary<string, Customer>();
         private readonly Dictionary<string, CloudUser> _users = new Dictionary<string, CloudUser>();
+        private readonly Dictionary<string, DateTime> _terms = new Dictionary<string, DateTime>();
+        private readonly List<string[]> _deals = new List<string[]>();
+        private DateTime? _now;
         private readonly object _lock = new object();
         private int _nextCloudId = 1;
         private Thread _thread;
@@ -94,6 +112,16 @@ namespace SCloudSStub
                             Withdrawn = f.Length > 7 && f[7].Length > 0 ? Ymd(f[7]) : (DateTime?)null,
                         };
                         break;
+                    case "now":
+                        _now = DateTime.ParseExact(f[1], "s", CultureInfo.InvariantCulture);
+                        break;
+                    case "term":
+                        _terms[f[1] + "\t" + Key(f[2])] = Ymd(f[3]);
+                        break;
+                    case "deal":
+                        f[1] = Key(f[1]);
+                        _deals.Add(f);
+                        break;
                     default:
                         throw new InvalidDataException("unknown line: " + line);
                 }
@@ -109,6 +137,25 @@ namespace SCloudSStub
         static DateTime Ymd(string s)
         {
             return DateTime.ParseExact(s, "yyyyMMdd", CultureInfo.InvariantCulture);
+        }
+
+        DateTime Now()
+        {
+            return _now ?? DateTime.Now;
+        }
+
+        static string Xml(DateTime dt)
+        {
+            return dt.ToString("yyyy-MM-ddTHH:mm:ss", CultureInfo.InvariantCulture);
+        }
+
+        // Base64(SHA-256(UTF-16LE("SCloud" + yyyyMMddHHmm)))
+        static string AccessKey(DateTime time)
+        {
+            using (var sha = SHA256.Create())
+            {
+                return Convert.ToBase64String(sha.ComputeHash(Encoding.Unicode.GetBytes("SCloud" + time.ToString("yyyyMMddHHmm", CultureInfo.InvariantCulture))));
+            }
         }
 
         public void Start()
@@ -205,6 +252,15 @@ namespace SCloudSStub
                     e.Add(reg.TryGetValue(f, out v) && v != null ? new XElement(D + f, v) : new XElement(D + f, new XAttribute(I + "nil", "true")));
                 }
             }
+            else if (value is XElement[])
+            {
+                // a data contract given member by member (DealStruct2)
+                e.Add(new XAttribute(XNamespace.Xmlns + "b", D.NamespaceName), (XElement[])value);
+            }
+            else if (value is DateTime)
+            {
+                e.Value = Xml((DateTime)value);
+            }
             else if (value is bool)
             {
                 e.Value = (bool)value ? "true" : "false";
@@ -273,9 +329,8 @@ namespace SCloudSStub
         /// </summary>
         string Check(string serial, string password)
         {
-            Customer c;
             CloudUser u;
-            if (_customers.TryGetValue(serial, out c) && (c.ToriKb != "0" || int.Parse(c.Black == string.Empty ? "0" : c.Black) >= 3))
+            if (Stopped(serial))
             {
                 return "S009";
             }
@@ -294,13 +349,19 @@ namespace SCloudSStub
             return Term(u);
         }
 
-        static string Term(CloudUser u)
+        bool Stopped(string serial)
         {
-            if (u.Withdrawn.HasValue && u.Withdrawn.Value <= DateTime.Today)
+            Customer c;
+            return _customers.TryGetValue(serial, out c) && (c.ToriKb != "0" || int.Parse(c.Black == string.Empty ? "0" : c.Black) >= 3);
+        }
+
+        string Term(CloudUser u)
+        {
+            if (u.Withdrawn.HasValue && u.Withdrawn.Value <= Now().Date)
             {
                 return "S011";
             }
-            if (u.End < DateTime.Today)
+            if (u.End < Now().Date)
             {
                 return u.Paid ? "S006" : "S005";
             }
@@ -413,7 +474,7 @@ namespace SCloudSStub
                                 {
                                     cloudId = string.Format("SC{0:D8}", _nextCloudId++);
                                 }
-                                _users[serial] = new CloudUser { CloudId = cloudId, End = DateTime.Today.AddDays(FreeDays) };
+                                _users[serial] = new CloudUser { CloudId = cloudId, End = Now().Date.AddDays(FreeDays) };
                             }
                             u = _users[serial];
                             u.Password = reg.TryGetValue("Password", out code) ? code : string.Empty;
@@ -457,6 +518,50 @@ namespace SCloudSStub
                             CloudId = u.CloudId, Password = u.Password, Services = new HashSet<int>(u.Services), Paid = u.Paid, End = u.End, Withdrawn = u.Withdrawn,
                         };
                         return Out(op + "Result", true, "strRet", "OK|更新|S000");
+                    }
+                case "GetServerNowDate":
+                    return Out(op + "Result", true, "dtServer", Now());
+                case "Authenticate_Ixnera":
+                case "Authenticate_Wbk":
+                    {
+                        serial = Key(Str(args, "serial"));
+                        DateTime end;
+                        bool known = _terms.TryGetValue((op == "Authenticate_Ixnera" ? "ixnera\t" : "wbk\t") + serial, out end);
+                        bool stopped = Stopped(serial);
+                        bool ok = known && !stopped && end >= Now().Date;
+                        return Out(op + "Result", ok, "dtKyYmd_SC", known ? end : DateTime.MinValue, "dtServer", Now(),
+                            "strRet", ok ? "OK|認証|S000" : stopped ? "NG|認証|S009" : known ? "NG|認証|S006" : "NG|認証|S001",
+                            "errCode", stopped ? 3 : known ? 0 : 2);
+                    }
+                case "GetLastSrClubContract2":
+                case "GetLastSrClubContract3":
+                    {
+                        serial = Key(Str(args, "serial"));
+                        string key = Str(args, "accessKey");
+                        if (key != AccessKey(Now()) && key != AccessKey(Now().AddMinutes(-1)))
+                        {
+                            return Out(op + "Result", false, "deal", new XElement[0], "strRet", "NG|契約|S901:access key");
+                        }
+                        if (Stopped(serial))
+                        {
+                            return Out(op + "Result", false, "deal", new XElement[0], "strRet", "NG|契約|S009");
+                        }
+                        var last = _deals.Where(d => d[1] == serial).OrderBy(d => d[5]).LastOrDefault();
+                        var members = new List<XElement>();
+                        if (last != null)
+                        {
+                            // DealStruct2's members in the order DataContractSerializer writes them
+                            members.Add(new XElement(D + "KyEYmd", Xml(Ymd(last[6]))));
+                            members.Add(new XElement(D + "KyJi", last[4]));
+                            members.Add(new XElement(D + "KySYmd", Xml(Ymd(last[5]))));
+                            members.Add(new XElement(D + "Serial", last[2]));
+                            members.Add(new XElement(D + "ShinVer", last[3]));
+                            if (op == "GetLastSrClubContract3")
+                            {
+                                members.Add(new XElement(D + "SyuKb", last[7]));
+                            }
+                        }
+                        return Out(op + "Result", true, "deal", members.ToArray(), "strRet", last != null ? "OK|契約|S000" : "OK|契約なし|S000");
                     }
                 default:
                     throw new NotSupportedException("operation not held by the stand-in: " + op);
