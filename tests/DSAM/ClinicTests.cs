@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DsamWebApi;
+using Evnevo.DSAM;
+using Evnevo.DSAM.ClinicEntities;
+using Evnevo.DSAM.ClinicModels;
+using Evnevo.DSAM.ClinicStructs;
+using Evnevo.DSAM.ClinicWeb;
+using Evnevo.DSAM.Mgrs;
+using Evnevo.DSAM.Utilities;
+using Evnevo.DSAM.Constants;
+using Evnevo.DSAM.Web;
+using Xunit;
+
+namespace Evnevo.Tests.DSAM
+{
+    // The clinic jobs against the main Web API stand-in (sample office 12345, client 9001, whose clinic rows
+    // are in stubs/DsamWebApi/data/12345.clinic.json).
+    public class ClinicTests : IClassFixture<DsamWebApiFixture>
+    {
+        const long Client = 9001;
+        readonly DsamWebApiFixture _fx;
+
+        public ClinicTests(DsamWebApiFixture fx) { _fx = fx; }
+
+        // The host's part: the session values, SetProxyInfo (loads Evnevo.DSAM.config), then the login
+        // AuthenticateProc runs inside the progress dialog.
+        static DSAccess Session(string userId, string password, bool login = true)
+        {
+            var ds = new DSAccess();
+            ds.SetKikCd(12345);
+            ds.SetUserId(userId);
+            ds.SetPassword(password);
+            ds.SetAccSerialNumber("SER-0001");
+            ds.SetProductCd("MA1");
+            ds.SetAccSymbol("AccMed");
+            var proxy = new ProxyInfo { UseProxy = false };
+            string err;
+            Assert.Equal(0, ds.SetProxyInfo(ref proxy, out err));
+            if (login)
+            {
+                var ctx = Context(ds);
+                Assert.Equal(DsamResultCode.Succeeded, ctx.Authenticate().ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, ctx.MacAddressMatch().ErrCode);
+            }
+            return ds;
+        }
+
+        static DsamContext Context(DSAccess ds)
+        {
+            return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
+        }
+
+        static SimpleResultOp Lock(DSAccess ds)
+        {
+            var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
+            return ClientFactory.CreateOptionRestClient().SendClinicExclusion(Context(ds), Client, "{\"SyncMode\":1}", ref logs);
+        }
+
+        [Fact]
+        public void AClientHasOneLockHolder()
+        {
+            var yamada = Session("yamada", "pass1234");
+            // suzuki's contract refuses his login (Auth/ 104), but the clinic calls carry his credentials
+            var suzuki = Session("suzuki", "pass5678", login: false);
+
+            Assert.Equal(DsamResultCode.Succeeded, Lock(yamada).ErrCode);
+            Assert.Equal(DsamResultCode.LockedMyself, Lock(yamada).ErrCode);
+            Assert.Equal(DsamResultCode.WriteLocked, Lock(suzuki).ErrCode);
+
+            // while yamada holds the client, suzuki cannot write its data
+            var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
+            var put = ClientFactory.CreateOptionRestClient().UpdateClinicMonthData(Context(suzuki), Client, "[{\"Date\":20240420,\"Lock\":1}]", ref logs);
+            Assert.Equal(DsamResultCode.WriteLocked, put.ErrCode);
+            Assert.DoesNotContain(_fx.Server.ClinicRows(12345, Client, "ClinicMonthList"), r => Convert.ToInt32(r["Date"]) == 20240420);
+
+            // MACancelClinicData finds yamada's lock in the option exclusion list and releases it
+            string err;
+            Assert.Equal(0, yamada.MACancelClinicData(Client, out err));
+            Assert.Equal(DsamResultCode.Succeeded, Lock(suzuki).ErrCode);
+            // yamada holds nothing now: cancelling again leaves suzuki's lock alone
+            Assert.Equal(0, yamada.MACancelClinicData(Client, out err));
+            Assert.Equal(DsamResultCode.WriteLocked, Lock(yamada).ErrCode);
+            Assert.Equal(DsamResultCode.Succeeded, ClientFactory.CreateOptionRestClient().CancelExclusion(Context(suzuki), Client, SyncMode.Update, ref logs).ErrCode);
+        }
+
+        // MADownloadClinicData, MAGet/MAUpdateMRInfo, MASaveClinicData, MAUploadClinicData and MADeleteClinicData
+        // (v1). The download and the upload run inside the progress dialog, which Mono cannot load (WPF): the
+        // test runs what MADownloadOptionProc and MAUploadProc do there. The clinic folder lies under the shared
+        // documents folder that shell32 (the Windows API stand-in) gives, here below a temporary root.
+        [Fact]
+        public void MonthDataRoundTrip()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var logs = new SafeList<LogMgr.stLogData>();
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+                Assert.StartsWith(root, folder);
+
+                // download: lock, the month list of April into the client's XML files
+                Assert.Equal(DsamResultCode.Succeeded, Lock(ds).ErrCode);
+                var rest = ClientFactory.CreateOptionRestClient();
+                var month = rest.GetClinicMonthList(ctx, Client, 20240401, 20240430, ref logs);
+                Assert.Equal(DsamResultCode.Succeeded, month.ErrCode);
+                var mrMdl = new MRModel();
+                mrMdl.SetXmlFolderPath(folder);
+                ObservableCollection<MRModel> mrs;
+                mrMdl.LoadAll(out mrs);
+                if (mrs == null) { mrs = new ObservableCollection<MRModel>(); }
+                foreach (var webmonth in JsonUtil.Deserialize<IEnumerable<MRMonth>>(month.Result).OrderBy(m => m.Date))
+                {
+                    var webMR = webmonth.ToMRModel();
+                    webMR.SetXmlFolderPath(folder);
+                    var mror = mrs.FirstOrDefault(m => m.ID == webMR.ID);
+                    if (mror == null) { mrs.Add(webMR); continue; }
+                    foreach (var koma in webMR.Koma.Where(k => !mror.Koma.Any(l => l.ID == k.ID))) { mror.Koma.Add(koma); }
+                }
+                mrMdl.SaveAll(mrs);
+                Assert.NotEmpty(Directory.GetFiles(folder));
+
+                // the host reads a day, records the journal it made from it and saves
+                string err;
+                MRInfo day;
+                Assert.Equal(0, ds.MAGetMRInfo(Client, 20240405, out day, out err));
+                Assert.Equal(20240405, day.Nengappi);
+                Assert.Equal(905, ds.MAGetMRInfo(Client, 20240510, out day, out err));
+                Assert.Equal(0, ds.MAGetMRInfo(Client, 20240405, out day, out err));
+                day.MeisaiLock = 1;
+                day.TorikomiIAccDataNo = 3;
+                day.TorikomiDenSerNo[0] = 555;
+                Assert.Equal(0, ds.MAUpdateMRInfo(Client, ref day, out err));
+                Assert.Equal(0, ds.MASaveClinicData(Client, out err));
+
+                // upload: the lock is ours, the month list goes back, the lock is released
+                bool mine;
+                Assert.Equal(0, ds.CheckClinicExclusion(Client, out mine, out err));
+                Assert.True(mine);
+                var saved = new MRModel();
+                saved.SetXmlFolderPath(folder);
+                ObservableCollection<MRModel> savedColl;
+                saved.LoadAll(out savedColl);
+                var listMAMonth = saved.ToMRInfoList(savedColl).Select(i => i.ToMAMonth()).ToList();
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicMonthData(ctx, Client, JsonUtil.SerializeToString(listMAMonth), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(ctx, Client, SyncMode.Update, ref logs).ErrCode);
+
+                var row = _fx.Server.ClinicRows(12345, Client, "ClinicMonthList").Single(r => Convert.ToInt32(r["Date"]) == 20240405);
+                Assert.Equal(1, Convert.ToInt32(row["Lock"]));
+                Assert.Equal(3, Convert.ToInt32(row["IAccDataNo"]));
+                Assert.Equal(555, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)row["DenSerNoList"])[0])["DenSerNo"]));
+                // the other user can take the client now
+                Assert.Equal(DsamResultCode.Succeeded, Lock(Session("suzuki", "pass5678", login: false)).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(Context(Session("suzuki", "pass5678", login: false)), Client, SyncMode.Update, ref logs).ErrCode);
+
+                // MADeleteClinicData removes the local files
+                Assert.Equal(0, ds.MADeleteClinicData(Client, out err));
+                Assert.Empty(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
+        }
+
+        static ImportedDateInfo[] Imported(int month, int date, int time)
+        {
+            return Enumerable.Range(1, 12).Select(m => new ImportedDateInfo
+            {
+                TorihikiMonth = m,
+                ShiwakeGetDate = m == month ? date : 0,
+                ShiwakeGetTime = m == month ? time : 0,
+            }).ToArray();
+        }
+
+        static int[] AutoSwk(DSAccess ds, int kind, int diff, int stored, ImportedDateInfo[] imported)
+        {
+            AutoSwkInfoList[] list;
+            int getDate, getTime;
+            string err;
+            Assert.Equal(0, ds.ClinicAutoSwkGetMr2(Client, kind, 20240401, 20240430, diff, imported, 12, out list, out getDate, out getTime, stored, "", out err));
+            Assert.Equal(int.Parse(DateTime.Now.ToString("yyyyMMdd")), getDate);
+            return list.Select(s => s.DenSerNo).ToArray();
+        }
+
+        [Fact]
+        public void AutoJournalListIsFilteredAndTakenIn()
+        {
+            var ds = Session("yamada", "pass1234");
+            var none = Imported(0, 0, 0);
+            // April, data kind 1: 101 and 102 (103 is kind 2, 104 is in May)
+            Assert.Equal(new[] { 101, 102 }, AutoSwk(ds, 1, 0, 1, none));
+            // every kind
+            Assert.Equal(new[] { 101, 102, 103 }, AutoSwk(ds, 0, 0, 1, none));
+            // not yet taken in: 102 was
+            Assert.Equal(new[] { 101, 103 }, AutoSwk(ds, 0, 0, 0, none));
+            // changed since April's last fetch (2024-04-10 00:00:00): 101 was changed on 04-06
+            Assert.Equal(new[] { 102, 103 }, AutoSwk(ds, 0, 1, 1, Imported(4, 20240410, 0)));
+
+            var list = AutoSwkOf(ds, 101);
+            Assert.Equal("窓口収入 4/5", list.Tekiyo);
+            Assert.Equal(52000m, list.DRKin);
+            Assert.Equal(Guid.Empty.ToByteArray(), list.DATT_Id);
+
+            // the entries taken in are marked on the server and no longer come as new
+            string err;
+            var taken = new[] { new ImportedSwkInfo { DataKbn = 1, UniCd = 9001, IAccDataNo = 1, DenSerNo = 101 } };
+            Assert.Equal(0, ds.ClinicAutoSwkUpdateMr2(Client, taken, 1, out err));
+            Assert.Equal(new[] { 103 }, AutoSwk(ds, 0, 0, 0, none));
+        }
+
+        static AutoSwkInfoList AutoSwkOf(DSAccess ds, int denSerNo)
+        {
+            AutoSwkInfoList[] list;
+            int getDate, getTime;
+            string err;
+            Assert.Equal(0, ds.ClinicAutoSwkGetMr2(Client, 0, 20240401, 20240430, 0, Imported(0, 0, 0), 12, out list, out getDate, out getTime, 1, "", out err));
+            return list.Single(s => s.DenSerNo == denSerNo);
+        }
+
+        [Fact]
+        public void SuitoMasterOfAKindComesInDisplayOrder()
+        {
+            var ds = Session("yamada", "pass1234");
+            SuitoMasterMR2[] master;
+            string err;
+            Assert.Equal(0, ds.GetClinicSuitoMasterMr2(Client, 1, out master, out err));
+            Assert.Equal(new[] { "窓口収入", "自費収入" }, master.Select(m => m.Name));
+            Assert.Equal(new[] { 1, 2 }, master.Select(m => m.JunNo));
+
+            // not logged in: no call
+            Assert.Equal(903, Session("yamada", "pass1234", login: false).GetClinicSuitoMasterMr2(Client, 1, out master, out err));
+        }
+    }
+}
