@@ -163,5 +163,32 @@ namespace Evnevo.Tests.DSAM
             Dictionary<int, byte[]> files;
             Assert.Equal(DsamResultCode.FileNotFound, Download(yamada, 9002, SyncMode.Read, out files).ErrCode);
         }
+
+        [Fact]
+        public void FileSendKeepsTheDocumentsWithTheirFileInfo()
+        {
+            var dir = NewDir();
+            var yamada = Session("yamada", "pass1234");
+            Assert.Equal(0, Login(yamada));
+            var zip = Backup(dir, "docs.zip", 300);
+            var infos = new[] { new DsamPDFFileInfo { no = 1, fName = "請求書.pdf", fSize = 12.5, pageNo = 2 } };
+            var before = _fx.Server.FileSendIds.Count;
+            string err;
+            int rc = yamada.FileSend(9001, infos, infos.Length, zip, out err);
+
+            // start, document, end: the stand-in keeps the zip and the file list
+            var id = Assert.Single(_fx.Server.FileSendIds.Skip(before));
+            var doc = Assert.Single(_fx.Server.SentDocuments(id));
+            Assert.Equal(File.ReadAllBytes(zip), doc.Item2);
+            Assert.Contains("\"fName\":\"請求書.pdf\"", doc.Item1);
+            Assert.Contains("\"pageNo\":2", doc.Item1);
+            // Then the job opens the portal page with Process.Start(url), which Mono cannot hand to a browser:
+            // the job reports 901 with that error (on Windows 0).
+            Assert.True(rc == 0 || (rc == 901 && err.Contains("Win32Exception")), rc + " " + err);
+
+            // an unknown client is refused at the start and nothing is kept
+            Assert.Equal(4, yamada.FileSend(9999, infos, infos.Length, zip, out err));
+            Assert.Equal(before + 1, _fx.Server.FileSendIds.Count);
+        }
     }
 }

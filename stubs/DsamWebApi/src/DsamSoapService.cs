@@ -60,6 +60,9 @@ namespace DsamWebApi
             return _syncLocks.TryGetValue($"{kikCd}/{uniKCd}", out holder) ? holder : null;
         }
 
+        /// <summary>The ids of the finished file sends.</summary>
+        public IList<string> FileSendIds => _fileSendsDone.Keys.ToList();
+
         /// <summary>The documents of a finished file send: (file info JSON, data) each.</summary>
         public IList<Tuple<string, byte[]>> SentDocuments(string fsGuid)
         {
