@@ -190,5 +190,41 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(4, yamada.FileSend(9999, infos, infos.Length, zip, out err));
             Assert.Equal(before + 1, _fx.Server.FileSendIds.Count);
         }
+
+        // The file jobs run inside the progress form; their DoWork procedures take no form, so they run here
+        // after the public call has set the job's values (under Mono the form itself ends the call with 901).
+        static void RunProc(DSAccess ds, string proc)
+        {
+            typeof(DSAccess).GetMethod(proc, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ds, new object[] { null, new System.ComponentModel.DoWorkEventArgs(null) });
+        }
+
+        [Fact]
+        public void ReturnedClaimsAreSentAndComeBackInTheClinicFiles()
+        {
+            var dir = NewDir();
+            var yamada = Session("yamada", "pass1234");
+            Assert.Equal(0, Login(yamada));
+            string err;
+            var bnf = new[]
+            {
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240401, Kubun = 1, Kingaku = 1200 },
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240401, Kubun = 2, Kingaku = 300 },
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240501, Kubun = 1, Kingaku = 800 },
+                // a self-pay amount of a month with no insured amount is not sent
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240601, Kubun = 2, Kingaku = 50 },
+            };
+            Assert.Equal(0, yamada.MAUploadBNFInfo(9001, bnf, bnf.Length, out err));
+
+            var graph = Path.Combine(dir, "graph.csv");
+            if (yamada.MADownloadClinicGraph(9001, 20240401, 20240430, 2, graph, out err) != 0) { RunProc(yamada, "MADownloadClinicGraphProc"); }
+            var lines = File.ReadAllLines(graph);
+            Assert.Contains("population 2", lines[0]);
+            Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,1200,300" }, lines.Skip(1));
+
+            var five = Path.Combine(dir, "five.csv");
+            if (yamada.MADownloadComp5TermSheet(9001, 20240630, five, out err) != 0) { RunProc(yamada, "MADownloadComp5TermSheetProc"); }
+            Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,1200,300", "20240501,800,0" }, File.ReadAllLines(five).Skip(1));
+        }
     }
 }

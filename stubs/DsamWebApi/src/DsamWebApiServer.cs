@@ -111,6 +111,14 @@ namespace DsamWebApi
                     ctx.Response.Close();
                     return;
                 }
+                var generated = ctx.Request.Url.AbsolutePath.StartsWith("/files/") ? GeneratedFile(ctx.Request.Url.AbsolutePath.Substring(7)) : null;
+                if (generated != null)
+                {
+                    ctx.Response.ContentType = "text/csv; charset=utf-8";
+                    ctx.Response.OutputStream.Write(generated, 0, generated.Length);
+                    ctx.Response.Close();
+                    return;
+                }
                 if (!ctx.Request.Url.AbsolutePath.StartsWith(new Uri(BaseUrl).AbsolutePath))
                 {
                     ctx.Response.StatusCode = 404;
@@ -277,7 +285,7 @@ namespace DsamWebApi
                         : Op(0, Rows(office, "OptionExclusionList").Concat(ClinicLockRows(q["KikCd"]))
                             .Where(r => Str(r, "SbrCd") == null || Str(r, "SbrCd") == q["SbrCd"]).ToList());
             }
-            return Clinic(method, path, q, body, code, login);
+            return Clinic(method, path, q, body, code, login) ?? Transfer(method, path, q, body, code);
         }
     }
 }
