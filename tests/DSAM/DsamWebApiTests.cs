@@ -34,6 +34,7 @@ namespace Evnevo.Tests.DSAM
                 $"<add key=\"WebApiUrl\" value=\"{Server.BaseUrl}\" />" +
                 $"<add key=\"OptionWebApiUrl\" value=\"{Server.BaseUrl}\" />" +
                 $"<add key=\"SoapUrl\" value=\"{Server.SoapUrl}\" />" +
+                $"<add key=\"BPWebApiUrl\" value=\"{Server.BaseUrl}\" />" +
                 "<add key=\"SplitSize\" value=\"1000\" />" +
                 "<add key=\"Timeout\" value=\"00:00:30\" />" +
                 "</appSettings></configuration>");

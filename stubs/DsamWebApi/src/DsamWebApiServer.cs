@@ -285,7 +285,7 @@ namespace DsamWebApi
                         : Op(0, Rows(office, "OptionExclusionList").Concat(ClinicLockRows(q["KikCd"]))
                             .Where(r => Str(r, "SbrCd") == null || Str(r, "SbrCd") == q["SbrCd"]).ToList());
             }
-            return Clinic(method, path, q, body, code, login) ?? Transfer(method, path, q, body, code);
+            return Clinic(method, path, q, body, code, login) ?? Transfer(method, path, q, body, code) ?? BatchPrint(method, path, q, body);
         }
     }
 }
