@@ -3,7 +3,7 @@ namespace Evnevo.CSAM
     /// <summary>
     /// 新規利用者登録画面 (ClCSAccess が呼ぶ名前)。画面そのものは ClAddUserForm。
     /// </summary>
-    public class AddUserForm : ClAddUserForm
+    internal class AddUserForm : ClAddUserForm
     {
         /// <summary>
         /// サブ製品記号

@@ -310,20 +310,32 @@ namespace Evnevo.Nbk.Cloud
 
             if (this.ShowProgress)
             {
-                ProgressForm progress = new ProgressForm();
-                progress.CanCancel      = false; // 安心データバンクはキャンセル機能なし
-                progress.ExplainMessage = message;
-                progress.ReportProgressMessage(this.FileName);
-
-                progress.RunWorker((sender, arg) =>
-                {
-                    result = func();
-                });
+                result = this.RunWithProgressForm(func, message);
             }
             else
             {
                 result = func();
             }
+
+            return result;
+        }
+
+        // ProgressForm (WPF の進行状況バーを持つ) を名指すのはこのメソッドだけにして、
+        // 進行状況を表示しない経路では WPF の型を読み込まないようにする。
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private string RunWithProgressForm(Func<string> func, string message)
+        {
+            string result = string.Empty;
+
+            ProgressForm progress = new ProgressForm();
+            progress.CanCancel      = false; // 安心データバンクはキャンセル機能なし
+            progress.ExplainMessage = message;
+            progress.ReportProgressMessage(this.FileName);
+
+            progress.RunWorker((sender, arg) =>
+            {
+                result = func();
+            });
 
             return result;
         }

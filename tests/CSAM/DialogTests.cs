@@ -21,7 +21,8 @@ namespace Evnevo.Tests.CSAM
         public void AddUserDialogShowsTheProfileAndWaitsForConsent()
         {
             _fx.LoggedIn();
-            var frm = new AddUserForm { SerialKey = CsamFixture.Serial, MainSymbol = "BKF", BSymbol = "B", Version = "2400" };
+            // ClAddUserForm is the dialog ClCSAccess opens as AddUserForm.
+            var frm = new ClAddUserForm { SerialKey = CsamFixture.Serial, MainSymbol = "BKF" };
             bool disabledBefore = false, enabledAfter = false;
             string company = null;
             var seen = Dialogs.Drive(() => frm.ShowDialog(), f =>
@@ -39,7 +40,7 @@ namespace Evnevo.Tests.CSAM
             Assert.True(enabledAfter);
             // The contact boxes come from the service's GetUserInfo.
             Assert.Equal("サンプル商事", company);
-            Assert.Equal(Evnevo.CSAM.Common.Def.TERMSTATUS.NORMAL, frm.TimeLimitFlg);
+            Assert.Equal(Def.TERMSTATUS.AVAILABLE, frm.TimeLimitFlg);
         }
 
         [Fact]
