@@ -70,27 +70,38 @@ namespace Evnevo.Tests.NbkCloud
         {
             var seen = new System.Collections.Generic.List<string>();
             var handled = new System.Collections.Generic.HashSet<Form>();
-            using (var timer = new Timer { Interval = 150 })
+            EventHandler scan = (s, e) =>
             {
-                timer.Tick += (s, e) =>
+                foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
                 {
-                    foreach (var f in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                    if (handled.Add(f))
                     {
-                        if (handled.Add(f))
+                        seen.Add(f.GetType().Name + ":" + f.Text);
+                        if (f.GetType().Name != "WaitingForm")
                         {
-                            seen.Add(f.GetType().Name + ":" + f.Text);
-                            if (f.GetType().Name != "WaitingForm")
-                            {
-                                // Posted, so that the tick returns and dialogs the handler opens
-                                // in turn are seen by the next ticks.
-                                var form = f;
-                                form.BeginInvoke((Action)(() => handle(form)));
-                            }
+                            // Posted, so that the scan returns and dialogs the handler opens in
+                            // turn are seen by the next scans.
+                            var form = f;
+                            form.BeginInvoke((Action)(() => handle(form)));
                         }
                     }
-                };
-                timer.Start();
-                job();
+                }
+            };
+            // The wait window may be up for a few milliseconds only: the loop's idle moments are
+            // scanned too.
+            Application.Idle += scan;
+            try
+            {
+                using (var timer = new Timer { Interval = 150 })
+                {
+                    timer.Tick += scan;
+                    timer.Start();
+                    job();
+                }
+            }
+            finally
+            {
+                Application.Idle -= scan;
             }
             return seen;
         }
