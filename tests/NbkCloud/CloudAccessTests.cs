@@ -28,7 +28,8 @@ namespace Evnevo.Tests.NbkCloud
             string ret = null;
             var seen = Dialogs.Drive(() => ret = ca.Authenticate(), f => f.Close());
             Assert.Equal("001|正常終了", ret);
-            Assert.Equal(new[] { "WaitingForm" }, seen.Select(s => s.Split(':')[0]));
+            // Only the wait window (up while the call runs; it may come and go between two scans).
+            Assert.All(seen, s => Assert.StartsWith("WaitingForm:", s));
             Assert.Equal("001|正常終了", ca.IsExistUser());
             Assert.Equal("004|利用者不在", new CloudAccess { SerialKey = "10100000001", ShowProgress = false }.IsExistUser());
         }

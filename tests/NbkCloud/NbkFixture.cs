@@ -90,6 +90,10 @@ namespace Evnevo.Tests.NbkCloud
             // The wait window may be up for a few milliseconds only: the loop's idle moments are
             // scanned too.
             Application.Idle += scan;
+            // The host's UI thread runs with the WinForms context (xunit puts its own on the test
+            // thread): background work of the dialogs reports back to this thread, as in the host.
+            var context = System.Threading.SynchronizationContext.Current;
+            System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             try
             {
                 using (var timer = new Timer { Interval = 150 })
@@ -102,6 +106,7 @@ namespace Evnevo.Tests.NbkCloud
             finally
             {
                 Application.Idle -= scan;
+                System.Threading.SynchronizationContext.SetSynchronizationContext(context);
             }
             return seen;
         }
