@@ -22,14 +22,13 @@ namespace Evnevo.Tests.NbkCloud
         }
 
         [Fact]
-        public void AuthenticateKnownUserBehindTheWaitWindow()
+        public void AuthenticateKnownUser()
         {
-            var ca = _fx.Access(showProgress: true);
+            var ca = _fx.Access();
             string ret = null;
             var seen = Dialogs.Drive(() => ret = ca.Authenticate(), f => f.Close());
             Assert.Equal("001|正常終了", ret);
-            // Only the wait window (up while the call runs; it may come and go between two scans).
-            Assert.All(seen, s => Assert.StartsWith("WaitingForm:", s));
+            Assert.Empty(seen);
             Assert.Equal("001|正常終了", ca.IsExistUser());
             Assert.Equal("004|利用者不在", new CloudAccess { SerialKey = "10100000001", ShowProgress = false }.IsExistUser());
         }

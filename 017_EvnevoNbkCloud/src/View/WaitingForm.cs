@@ -43,7 +43,16 @@ namespace Evnevo.Nbk.Cloud.View
             {
                 _error = e.Error;
                 _running = false;
-                Close();
+                // Without a WinForms context on the caller's thread the worker reports from a
+                // pool thread: the window is closed on its own thread.
+                if (InvokeRequired)
+                {
+                    BeginInvoke((Action)Close);
+                }
+                else
+                {
+                    Close();
+                }
             };
             Load += (s, e) =>
             {
