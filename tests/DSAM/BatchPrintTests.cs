@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
 using System.Reflection;
 using DsamWebApi;
 using Evnevo.DSAM;
@@ -70,6 +73,57 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(903, ds.BPsUpdatePrecheckFindings(7, new BPS_FindingsHead { BatchProc = 7 }, new BPS_FindingsBody[0], 0, out err));
             Assert.Equal(0, Session().BPsDownloadPrecheckFindings(7, out head, out body, out err));
             Assert.Empty(body);
+        }
+
+        // The jobs that run inside the progress dialog, whose form Mono cannot load (WPF): the test stores the
+        // input as the host's call does (_BPrSettings) and runs the job's DoWork procedure as the form would.
+        static readonly FieldInfo Settings = typeof(DSAccess).GetField("_BPrSettings", BindingFlags.NonPublic | BindingFlags.Instance);
+
+        static void RunProc(DSAccess ds, string proc)
+        {
+            typeof(DSAccess).GetMethod(proc, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(ds, new object[] { null, new DoWorkEventArgs(null) });
+        }
+
+        // D16: the general settings written by one session are what the next session downloads.
+        [Fact]
+        public void GeneralSettingsRoundTrip()
+        {
+            var settings = new BPR_GeneralSettings
+            {
+                OutputMotocho = true, OutputGetKes = false, OutputAoiro = true, OutputKakutei = true, OutputShohizei = false,
+                OutputBunseki = true, RetentionDays = 45, AllowMemberBatchPrint = true, BannerText = "3月分は20日締め",
+            };
+            var writer = Session();
+            Settings.SetValue(writer, settings);
+            RunProc(writer, "BPrUpdateGeneralSettingsProc");
+
+            var reader = Session();
+            RunProc(reader, "BPrDownloadGeneralSettingsProc");
+            Assert.Equal(settings, (BPR_GeneralSettings)Settings.GetValue(reader));
+        }
+
+        // D16: BPrUpdatePrinterGroup sends one group; another session's BPrGetPrinterGroup downloads all groups
+        // and finds it by type (the "256" source bin travels as -1); an unknown type gives no group.
+        [Fact]
+        public void PrinterGroupRoundTrip()
+        {
+            var tray = new BPR_GrpPrinterTray { SeqNo = 1, ReportKind = 3, PageID = 2, TrayName = "トレイ1", SourceBin = "256" };
+            var printer = new BPR_GrpPrinter { SeqNo = 1, PrinterName = "PR-01", TrayCount = 1, Trays = new List<BPR_GrpPrinterTray> { tray } };
+            var group = new BPR_PrinterGroup { GroupType = 4, UseGroup = true, Printers = new List<BPR_GrpPrinter> { printer } };
+            string err;
+            Assert.Equal(0, Session().BPrUpdatePrinterGroup(4, group, out err));
+            Assert.Equal(0, Session().BPrUpdatePrinterGroup(5, new BPR_PrinterGroup { GroupType = 5, Printers = new List<BPR_GrpPrinter>() }, out err));
+
+            var reader = Session();
+            BPR_PrinterGroup? read;
+            Assert.Equal(0, reader.BPrGetPrinterGroup(4, out read, out err));
+            Assert.True(read.Value.UseGroup);
+            var p = Assert.Single(read.Value.Printers);
+            Assert.Equal(new object[] { 1, "PR-01", 1 }, new object[] { p.SeqNo, p.PrinterName, p.TrayCount });
+            Assert.Equal(tray, Assert.Single(p.Trays));
+            Assert.Equal(0, reader.BPrGetPrinterGroup(6, out read, out err));
+            Assert.Null(read);
         }
     }
 }
