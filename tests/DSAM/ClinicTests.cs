@@ -227,6 +227,21 @@ namespace Evnevo.Tests.DSAM
         }
 
         [Fact]
+        public void Mr2MastersComeInDisplayOrder()
+        {
+            var ds = Session("yamada", "pass1234");
+            string err;
+            MRMstMr2[] months;
+            Assert.Equal(0, ds.MAGetClinicMonthMasterMr2(Client, out months, out err));
+            Assert.Equal(new[] { "国保", "社保", "自費診療" }, months.Select(m => m.Name));
+            // the pay master of one Kubun, by item and order
+            SMstMr2[] pay;
+            Assert.Equal(0, ds.MAGetClinicKyuyoMasterMr2(Client, 2, out pay, out err));
+            Assert.Equal(new[] { "健康保険", "厚生年金", "所得税" }, pay.Select(m => m.Name));
+            Assert.Equal(-1, pay[0].Sign);
+        }
+
+        [Fact]
         public void SuitoMasterOfAKindComesInDisplayOrder()
         {
             var ds = Session("yamada", "pass1234");
