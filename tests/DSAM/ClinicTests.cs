@@ -10,6 +10,7 @@ using Evnevo.DSAM.ClinicEntities;
 using Evnevo.DSAM.ClinicModels;
 using Evnevo.DSAM.ClinicStructs;
 using Evnevo.DSAM.ClinicWeb;
+using Evnevo.DSAM.Extensions;
 using Evnevo.DSAM.Mgrs;
 using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Constants;
@@ -163,6 +164,75 @@ namespace Evnevo.Tests.DSAM
                 // MADeleteClinicData removes the local files
                 Assert.Equal(0, ds.MADeleteClinicData(Client, out err));
                 Assert.Empty(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
+        }
+
+        // The v2 forms: MADownloadClinicDataMr2's month work, MAGet/MAUpdateMRInfoMr2, MASaveClinicDataMr2 and
+        // MAUploadClinicDataMr2's month work (the download and upload run inside the progress dialog).
+        [Fact]
+        public void Mr2MonthDataRoundTrip()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var logs = new SafeList<LogMgr.stLogData>();
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+
+                Assert.Equal(DsamResultCode.Succeeded, Lock(ds).ErrCode);
+                var rest = ClientFactory.CreateOptionRestClient();
+                var month = rest.GetClinicMonthListMr2(ctx, Client, 20240401, 20240430, ref logs);
+                Assert.Equal(DsamResultCode.Succeeded, month.ErrCode);
+                var mrMdl = new MRModelMr2();
+                mrMdl.SetXmlFolderPath(folder);
+                ObservableCollection<MRModelMr2> mrs;
+                mrMdl.LoadAll(out mrs);
+                if (mrs == null) { mrs = new ObservableCollection<MRModelMr2>(); }
+                foreach (var webmonth in JsonUtil.Deserialize<IEnumerable<MRMonthMr2>>(month.Result))
+                {
+                    var webMR = webmonth.ToMRModel();
+                    webMR.SetXmlFolderPath(folder);
+                    var mror = mrs.FirstOrDefault(m => m.ID == webMR.ID);
+                    if (mror == null) { mrs.Add(webMR); continue; }
+                    foreach (var koma in webMR.Koma.Where(k => !mror.Koma.Any(l => l.Date == k.Date))) { mror.Koma.Add(koma); }
+                }
+                mrMdl.SaveAll(mrs);
+
+                string err;
+                MRInfoMr2 day;
+                Assert.Equal(0, ds.MAGetMRInfoMr2(Client, 20240405, out day, out err));
+                Assert.Equal(41000m, day.GenShaho);
+                Assert.Equal(23000m, day.GenKokuho);
+                Assert.NotEqual(0, ds.MAGetMRInfoMr2(Client, 20240602, out day, out err));
+                Assert.Equal(0, ds.MAGetMRInfoMr2(Client, 20240408, out day, out err));
+                day.MeisaiLock = 1;
+                day.TorikomiIAccDataNo = 4;
+                day.TorikomiDenSerNo[0] = 777;
+                Assert.Equal(0, ds.MAUpdateMRInfoMr2(Client, ref day, out err));
+                Assert.Equal(0, ds.MASaveClinicDataMr2(Client, out err));
+
+                var saved = new MRModelMr2();
+                saved.SetXmlFolderPath(folder);
+                ObservableCollection<MRModelMr2> savedColl;
+                saved.LoadAll(out savedColl);
+                var list = saved.ToMRInfoList(savedColl).Select(i => i.ToMAMonth()).ToList();
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicMonthDataMr2(ctx, Client, list.SerializeToString(), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(ctx, Client, SyncMode.Update, ref logs).ErrCode);
+
+                var row = _fx.Server.ClinicRows(12345, Client, "ClinicMonthListMr2").Single(r => Convert.ToInt32(r["Date"]) == 20240408);
+                Assert.Equal(1, Convert.ToInt32(row["Lock"]));
+                Assert.Equal(4, Convert.ToInt32(row["IAccDataNo"]));
+                Assert.Equal(777, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)row["DenSerNoList"])[0])["DenSerNo"]));
+                var other = _fx.Server.ClinicRows(12345, Client, "ClinicMonthListMr2").Single(r => Convert.ToInt32(r["Date"]) == 20240405);
+                Assert.Equal(0, Convert.ToInt32(other["Lock"]));
             }
             finally
             {
