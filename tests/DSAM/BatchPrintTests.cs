@@ -1,10 +1,15 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
 using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using DsamWebApi;
 using Evnevo.DSAM;
 using Evnevo.DSAM.Constants;
+using Evnevo.DSAM.Utilities;
+using Evnevo.DSAM.Web;
 using Xunit;
 
 namespace Evnevo.Tests.DSAM
@@ -124,6 +129,65 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(tray, Assert.Single(p.Trays));
             Assert.Equal(0, reader.BPrGetPrinterGroup(6, out read, out err));
             Assert.Null(read);
+        }
+
+        // D16: the PDFs of an order, sent over SOAP as BPsUploadRepPdfFiles sends a sub-order's zip, are listed
+        // with their page counts (all, or one sub-order) and downloaded (one by URI, or a sub-order's all) equal
+        // to those sent; an order with no PDFs gives no list.
+        [Fact]
+        public void WorkPdfsRoundTrip()
+        {
+            var ds = Session();
+            var pdfs = new Dictionary<string, byte[]>
+            {
+                { "S1_9001.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 first") },
+                { "S1_9002.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 second") },
+                { "S2_9001.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 third") },
+            };
+            foreach (var sub in new[] { 1, 2 })
+            {
+                var zip = new MemoryStream();
+                using (var archive = new ZipArchive(zip, ZipArchiveMode.Create, true))
+                {
+                    foreach (var pdf in pdfs.Where(f => f.Key.StartsWith("S" + sub)))
+                    {
+                        using (var s = archive.CreateEntry(pdf.Key).Open()) { s.Write(pdf.Value, 0, pdf.Value.Length); }
+                    }
+                }
+                var units = pdfs.Keys.Where(f => f.StartsWith("S" + sub)).Select(f => new OrderSubNoListUnit { Order_sub_no = sub, Filename = f, Page_count = f.Length }).ToList();
+                using (var client = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
+                {
+                    Assert.Equal(DsamResultCode.Succeeded, client.Client.BatchPrintSendData(Context(ds), zip.ToArray(), 77, JsonUtil.SerializeToString(units)).ErrCode);
+                }
+            }
+
+            string err;
+            BPR_PDFList[] list;
+            Assert.Equal(0, ds.BPrDownloadWorkPDFList(12345, 77, null, out list, out err));
+            Assert.Equal(new[] { 1, 1, 2 }, list.Select(l => l.order_sub_no));
+            Assert.All(list, l => Assert.Equal(77, l.order_no));
+            Assert.Equal(new[] { 11, 11, 11 }, list.Select(l => l.page_count));
+            Assert.Equal(0, ds.BPrDownloadWorkPDFList(12345, 77, 2, out list, out err));
+            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsam-bp-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                string path;
+                Assert.Equal(0, ds.BPrDownloadWorkPDFUnit(Assert.Single(list).fileuri, work, out path, out err));
+                Assert.Equal(pdfs["S2_9001.pdf"], File.ReadAllBytes(path));
+
+                string[] paths;
+                Assert.Equal(0, ds.BPrDownloadWorkPDF(work, 12345, 77, 1, out paths, out err));
+                Assert.Equal(2, paths.Length);
+                Assert.All(paths, f => Assert.Equal(pdfs[Path.GetFileName(f)], File.ReadAllBytes(f)));
+            }
+            finally { Directory.Delete(work, true); }
+
+            Assert.NotEqual(0, ds.BPrDownloadWorkPDFList(12345, 78, null, out list, out err));
+        }
+
+        static DsamContext Context(DSAccess ds)
+        {
+            return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
         }
     }
 }

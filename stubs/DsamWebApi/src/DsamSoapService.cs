@@ -78,6 +78,7 @@ namespace DsamWebApi
             var name = reply.EndsWith("Async") ? reply.Substring(0, reply.Length - 5) : reply;
             Func<string, string> p = n => (string)op.Element(Tns + n);
             Func<string, byte[]> bytes = n => Convert.FromBase64String(p(n) ?? string.Empty);
+            if (name.StartsWith("BatchPrint")) { return BatchPrintSoap(reply, name, op); }
             lock (_soapLock)
             {
                 switch (name)
