@@ -89,7 +89,7 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(DsamResultCode.Succeeded, ClientFactory.CreateOptionRestClient().CancelExclusion(Context(suzuki), Client, SyncMode.Update, ref logs).ErrCode);
         }
 
-        // MADownloadClinicData, MAGet/MAUpdateMRInfo, MASaveClinicData, MAUploadClinicData and MADeleteClinicData
+        // MADownloadClinicData, MAGet/MAUpdateMRInfo, MAGetShinkobi, MASaveClinicData, MAUploadClinicData and MADeleteClinicData
         // (v1). The download and the upload run inside the progress dialog, which Mono cannot load (WPF): the
         // test runs what MADownloadOptionProc and MAUploadProc do there. The clinic folder lies under the shared
         // documents folder that shell32 (the Windows API stand-in) gives, here below a temporary root.
@@ -128,8 +128,13 @@ namespace Evnevo.Tests.DSAM
                 mrMdl.SaveAll(mrs);
                 Assert.NotEmpty(Directory.GetFiles(folder));
 
-                // the host reads a day, records the journal it made from it and saves
+                // MAGetShinkobi: the server's MR lock date while no local day is locked
                 string err;
+                int shinkobi;
+                Assert.Equal(0, ds.MAGetShinkobi(Client, out shinkobi, out err));
+                Assert.Equal(20240331, shinkobi);
+
+                // the host reads a day, records the journal it made from it and saves
                 MRInfo day;
                 Assert.Equal(0, ds.MAGetMRInfo(Client, 20240405, out day, out err));
                 Assert.Equal(20240405, day.Nengappi);
@@ -140,6 +145,9 @@ namespace Evnevo.Tests.DSAM
                 day.TorikomiDenSerNo[0] = 555;
                 Assert.Equal(0, ds.MAUpdateMRInfo(Client, ref day, out err));
                 Assert.Equal(0, ds.MASaveClinicData(Client, out err));
+                // now the newest locked local day is later than the server's date
+                Assert.Equal(0, ds.MAGetShinkobi(Client, out shinkobi, out err));
+                Assert.Equal(20240405, shinkobi);
 
                 // upload: the lock is ours, the month list goes back, the lock is released
                 bool mine;
