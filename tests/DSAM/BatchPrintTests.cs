@@ -189,5 +189,30 @@ namespace Evnevo.Tests.DSAM
         {
             return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
         }
+
+        // D16: the last print dates BPrUpdateLastPrintDate sends are the print records BPrDownloadAchievement
+        // reads for the year-months asked (its DoWork procedure, as the form runs it; dates as yyyymmdd).
+        [Fact]
+        public void PrintRecordsRoundTrip()
+        {
+            var ds = Session();
+            Func<string, int, string, BPR_MonthPrintInfo> month = (ym, ksan, last) => new BPR_MonthPrintInfo { YearMonth = ym, KessanFlag = ksan, LastPrintDate = last };
+            string err;
+            Assert.Equal(0, ds.BPrUpdateLastPrintDate(new[]
+            {
+                new BPR_JMonthPrintInfo { uni_k_cd = 9001, MonthPrintInfoList = new[] { month("2024/03/01", 1, "2024/04/15"), month("2024/04/01", 0, "2024/05/02") } },
+                new BPR_JMonthPrintInfo { uni_k_cd = 9002, MonthPrintInfoList = new[] { month("2024/04/01", 0, "2024/05/01") } },
+            }, out err));
+            // a later print of the same month replaces its date
+            Assert.Equal(0, ds.BPrUpdateLastPrintDate(new[] { new BPR_JMonthPrintInfo { uni_k_cd = 9002, MonthPrintInfoList = new[] { month("2024/04/01", 0, "2024/05/20") } } }, out err));
+
+            var fields = typeof(DSAccess);
+            fields.GetField("_From_YM", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, "2024/04");
+            fields.GetField("_To_YM", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, "2024/06");
+            RunProc(ds, "BPrDownloadAchievementProc");
+            var read = (BPR_MonthAchieveInfo[])fields.GetField("_BPrMonthAchieveInfo", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
+            Assert.Equal(new[] { "9001 20240401 0 20240502", "9002 20240401 0 20240520" },
+                read.Select(r => $"{r.JCode} {r.YearMonth} {r.KessanFlag} {r.LastPrintDate}").OrderBy(r => r));
+        }
     }
 }

@@ -4,15 +4,54 @@
 // the whole document, a GET answers it), the printer groups (PrinterGroup/: a POST replaces the group of
 // its group_type, a GET answers {"PrinterGroupList":[...]}) and the pre-check findings (PrecheckIndication/,
 // one document per batch_proc_clss: a POST replaces it, a GET answers it, or nothing when none was sent).
+// Print records: BatchPrintLastDate/ POSTs [{uni_k_cd, MonthList:[{year_month, ksan_flg, last_print_date}]}]
+// kept per client, year-month and closing flag (a later POST of the same month replaces the date);
+// BatchPrintMonthAchieve/ answers the records from from_year_month to to_year_month (compared by the
+// first six digits, yyyymm), the client code as jigyosho_cd.
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
+using System.Linq;
 
 namespace DsamWebApi
 {
     public sealed partial class DsamWebApiServer
     {
         readonly ConcurrentDictionary<string, string> _bpDocs = new ConcurrentDictionary<string, string>();
+
+        readonly ConcurrentDictionary<string, SortedDictionary<string, Dictionary<string, object>>> _bpRecords = new ConcurrentDictionary<string, SortedDictionary<string, Dictionary<string, object>>>();
+
+        static string YearMonth(string text)
+        {
+            var digits = new string((text ?? string.Empty).Where(char.IsDigit).ToArray());
+            return digits.Length >= 6 ? digits.Substring(0, 6) : digits;
+        }
+
+        string PrintRecords(string method, NameValueCollection q, string body)
+        {
+            var records = _bpRecords.GetOrAdd(q["kikcd"], _ => new SortedDictionary<string, Dictionary<string, object>>());
+            lock (records)
+            {
+                if (method == "POST")
+                {
+                    foreach (var client in _json.Deserialize<List<Dictionary<string, object>>>(body))
+                    {
+                        foreach (var month in Rows(client, "MonthList"))
+                        {
+                            records[$"{Str(client, "uni_k_cd")}/{YearMonth(Str(month, "year_month"))}/{Str(month, "ksan_flg")}"] = new Dictionary<string, object>
+                            {
+                                { "jigyosho_cd", Str(client, "uni_k_cd") }, { "year_month", Str(month, "year_month") },
+                                { "ksan_flg", month["ksan_flg"] }, { "last_print_date", Str(month, "last_print_date") },
+                            };
+                        }
+                    }
+                    return Op(0, null);
+                }
+                string from = YearMonth(q["from_year_month"]), to = YearMonth(q["to_year_month"]);
+                return Op(0, records.Values.Where(r => string.CompareOrdinal(YearMonth(Str(r, "year_month")), from) >= 0
+                    && string.CompareOrdinal(YearMonth(Str(r, "year_month")), to) <= 0).ToList());
+            }
+        }
 
         string BatchPrint(string method, string path, NameValueCollection q, string body)
         {
@@ -35,11 +74,16 @@ namespace DsamWebApi
                         ? $"{name}/{Str(_json.Deserialize<Dictionary<string, object>>(body), "batch_proc_clss")}"
                         : $"{name}/{q["batch_proc_clss"]}";
                     break;
+                case "BatchPrintLastDate":
+                case "BatchPrintMonthAchieve":
+                    key = "records";
+                    break;
                 default:
                     return null;
             }
             int code = Login(login, out office, out user);
             if (code != 0) { return Op(code, "login refused"); }
+            if (key == "records") { return PrintRecords(method, q, body); }
             key = q["kikcd"] + "/" + key;
             if (name == "PrinterGroup")
             {
