@@ -214,5 +214,32 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(new[] { "9001 20240401 0 20240502", "9002 20240401 0 20240520" },
                 read.Select(r => $"{r.JCode} {r.YearMonth} {r.KessanFlag} {r.LastPrintDate}").OrderBy(r => r));
         }
+
+        // D16: report settings written for two report kinds are read back per kind (BPrUpdateReportSettingsProc,
+        // BPrDownloadReportSettingsProc, as the form runs them); a second write of a kind replaces it.
+        [Fact]
+        public void ReportSettingsRoundTrip()
+        {
+            var ds = Session();
+            var type = typeof(DSAccess);
+            var settings = type.GetField("_BPrRepSettings", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<int, int, BPR_ReportSettings> report = (kind, margin) => new BPR_ReportSettings
+            {
+                ReportKind = kind, LeftMargin1 = margin, TopMargin1 = 12, PrintDate = true, PrintDateStyle = 2, PrintHojoMotocho = 1, PaperType = 9,
+                PrinterTrayArray = new[] { new BPR_PrinterTray { PageID = 1, PrinterName = "PR-01", TrayName = "トレイ2", SourceBin = "7" } },
+            };
+            settings.SetValue(ds, new[] { report(3, 10), report(5, 20) });
+            RunProc(ds, "BPrUpdateReportSettingsProc");
+            settings.SetValue(ds, new[] { report(5, 25) });
+            RunProc(ds, "BPrUpdateReportSettingsProc");
+
+            var reader = Session();
+            type.GetField("_tyohyo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(reader, 5);
+            RunProc(reader, "BPrDownloadReportSettingsProc");
+            var read = Assert.Single((BPR_ReportSettings[])settings.GetValue(reader));
+            Assert.Equal(new object[] { 5, 25, 12, true, 2, 1, 9 },
+                new object[] { read.ReportKind, read.LeftMargin1, read.TopMargin1, read.PrintDate, read.PrintDateStyle, read.PrintHojoMotocho, read.PaperType });
+            Assert.Equal(new[] { "1 PR-01 トレイ2 7" }, read.PrinterTrayArray.Select(t => $"{t.PageID} {t.PrinterName} {t.TrayName} {t.SourceBin}"));
+        }
     }
 }

@@ -1,7 +1,8 @@
 // The batch-print API stand-in (BPWebApiUrl, S3), served by the same listener under /api/: the query
 // carries kikcd, userid and pass (AES, as every other query value). Per office it keeps the settings
-// documents (RengoBatchPrint/, SocietyBatchPrint/, PrintReport/ per target and tyohyo: a POST replaces
-// the whole document, a GET answers it), the printer groups (PrinterGroup/: a POST replaces the group of
+// documents (RengoBatchPrint/, SocietyBatchPrint/: a POST replaces the whole document, a GET answers it),
+// the report settings (PrintReport/: a POST replaces the settings of each report kind (tyohyo) it lists,
+// a GET answers the list of the tyohyo asked; the POST names no target, so target does not filter), the printer groups (PrinterGroup/: a POST replaces the group of
 // its group_type, a GET answers {"PrinterGroupList":[...]}) and the pre-check findings (PrecheckIndication/,
 // one document per batch_proc_clss: a POST replaces it, a GET answers it, or nothing when none was sent).
 // Print records: BatchPrintLastDate/ POSTs [{uni_k_cd, MonthList:[{year_month, ksan_flg, last_print_date}]}]
@@ -67,7 +68,7 @@ namespace DsamWebApi
                     key = name;
                     break;
                 case "PrintReport":
-                    key = $"{name}/{q["target"]}/{q["tyohyo"]}";
+                    key = name;
                     break;
                 case "PrecheckIndication":
                     key = method == "POST"
@@ -85,6 +86,25 @@ namespace DsamWebApi
             if (code != 0) { return Op(code, "login refused"); }
             if (key == "records") { return PrintRecords(method, q, body); }
             key = q["kikcd"] + "/" + key;
+            if (name == "PrintReport")
+            {
+                lock (_bpDocs)
+                {
+                    string all;
+                    var reports = _bpDocs.TryGetValue(key, out all) ? _json.Deserialize<List<Dictionary<string, object>>>(all) : new List<Dictionary<string, object>>();
+                    if (method == "POST")
+                    {
+                        foreach (var report in _json.Deserialize<List<Dictionary<string, object>>>(body))
+                        {
+                            reports.RemoveAll(r => Str(r, "tyohyo") == Str(report, "tyohyo"));
+                            reports.Add(report);
+                        }
+                        _bpDocs[key] = _json.Serialize(reports);
+                        return Op(0, null);
+                    }
+                    return Op(0, reports.Where(r => Str(r, "tyohyo") == q["tyohyo"]).ToList());
+                }
+            }
             if (name == "PrinterGroup")
             {
                 lock (_bpDocs)
