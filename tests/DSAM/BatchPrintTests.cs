@@ -241,5 +241,42 @@ namespace Evnevo.Tests.DSAM
                 new object[] { read.ReportKind, read.LeftMargin1, read.TopMargin1, read.PrintDate, read.PrintDateStyle, read.PrintHojoMotocho, read.PaperType });
             Assert.Equal(new[] { "1 PR-01 トレイ2 7" }, read.PrinterTrayArray.Select(t => $"{t.PageID} {t.PrinterName} {t.TrayName} {t.SourceBin}"));
         }
+
+        // D16: orders sent as BPrUpdateOrderState sends them (BPrUpdateOrder, the first step of its DoWork) take
+        // the office's next order numbers; a second send of an order replaces its row; BPrDownloadOrders (its
+        // DoWork procedure) reads the rows back, only those of the branch codes asked.
+        [Fact]
+        public void OrdersRoundTrip()
+        {
+            var ds = Session();
+            var type = typeof(DSAccess);
+            var update = type.GetMethod("BPrUpdateOrder", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, int, string, BPR_Order> order = (scode, state, map) => new BPR_Order
+            {
+                SeqNo = 1, SCode = scode, SName = "支部" + scode, JCode = "J0001", JName = "北町医院", uni_k_cd = 9001, StDate = 20240401, EdDate = 20250331,
+                TargetYear = "2024", NumOfMonths = 3, StartOfMonths = 1, EndOfMonths = 3, OrderKind = 10, State = state, PrintNum_GL = 2,
+                ReportMap = map,
+            };
+            string map = "0001" + new string('0', 27), map2 = "00011" + new string('0', 26);
+            Assert.Equal(0, (int)update.Invoke(ds, new object[] { order("501", 0, map), null }));
+            Assert.Equal(0, (int)update.Invoke(ds, new object[] { order("502", 0, map), null }));
+            var read = DownloadOrders(ds, 501, 502);
+            Assert.Equal(2, read.Length);
+            Assert.Equal(read[0].OrderNo + 1, read[1].OrderNo);
+
+            var changed = order("501", 3, map2);
+            changed.OrderNo = read[0].OrderNo;
+            Assert.Equal(0, (int)update.Invoke(ds, new object[] { changed, null }));
+            var row = Assert.Single(DownloadOrders(Session(), 501, 501));
+            Assert.Equal(new object[] { read[0].OrderNo, 1, "501", "支部501", "J0001", 9001, 20240401, 20250331, "2024", 3, 10, 3, 2, map2 },
+                new object[] { row.OrderNo, row.SeqNo, row.SCode, row.SName, row.JCode, row.uni_k_cd, row.StDate, row.EdDate, row.TargetYear, row.NumOfMonths, row.OrderKind, row.State, row.PrintNum_GL, row.ReportMap });
+        }
+
+        static BPR_Order[] DownloadOrders(DSAccess ds, int from, int to)
+        {
+            typeof(DSAccess).GetField("_Findinfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, new BPR_FindInfo { SCodeFrom = from, SCodeTo = to, SName = "", OrderdayFrom = "", OrderdayTo = "", PrintdayFrom = "", PrintdayTo = "", ShidoKbn = "" });
+            RunProc(ds, "BPrDownloadOrdersProc");
+            return (BPR_Order[])typeof(DSAccess).GetField("_BPrOrders", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
+        }
     }
 }

@@ -9,6 +9,15 @@
 // kept per client, year-month and closing flag (a later POST of the same month replaces the date);
 // BatchPrintMonthAchieve/ answers the records from from_year_month to to_year_month (compared by the
 // first six digits, yyyymm), the client code as jigyosho_cd.
+// Orders: BatchPrintOrder/ POSTs {order_no, BPODataList:[rows per order_sub_no]}; order_no 0 takes the next
+// number of the office (answered as OrderNo), a row of a known order/sub-order replaces it. A GET answers the
+// rows whose kik_cd lies in from_kikcd..to_kikcd (an empty bound is open). BatchPrintAchieve/ POSTs
+// {order_no, BPADataList, BPODataList, BatchPrintList}: the achievement rows (per order/sub-order/print_achieve,
+// answered joined onto their order row), the order rows and the month states it carries; its GET filters as
+// the order GET. State per client and period (kai_day_s): BatchPrintOrderStatus/ POSTs {BatchPrintList:[...]}
+// (an order_status_* of -1 leaves the stored state), BatchPrintSWKMonth/ answers
+// [{uni_k_cd, BatchPrintList, SWKMonthList}] for target_unikcd.
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Collections.Specialized;
@@ -21,6 +30,96 @@ namespace DsamWebApi
         readonly ConcurrentDictionary<string, string> _bpDocs = new ConcurrentDictionary<string, string>();
 
         readonly ConcurrentDictionary<string, SortedDictionary<string, Dictionary<string, object>>> _bpRecords = new ConcurrentDictionary<string, SortedDictionary<string, Dictionary<string, object>>>();
+
+        readonly ConcurrentDictionary<string, BpOffice> _bpOrders = new ConcurrentDictionary<string, BpOffice>();
+
+        sealed class BpOffice
+        {
+            public int LastOrderNo;
+            public readonly SortedDictionary<string, Dictionary<string, object>> Orders = new SortedDictionary<string, Dictionary<string, object>>();
+            public readonly SortedDictionary<string, Dictionary<string, object>> Achieves = new SortedDictionary<string, Dictionary<string, object>>();
+            public readonly SortedDictionary<string, Dictionary<string, object>> States = new SortedDictionary<string, Dictionary<string, object>>();
+        }
+
+        static string OrderKey(object orderNo, Dictionary<string, object> row, string more = null)
+        {
+            return $"{Convert.ToInt32(orderNo):D9}/{Convert.ToInt32(row["order_sub_no"]):D4}" + (more == null ? string.Empty : "/" + more);
+        }
+
+        static void PutOrders(BpOffice office, int orderNo, Dictionary<string, object> doc)
+        {
+            foreach (var row in Rows(doc, "BPODataList"))
+            {
+                row["order_no"] = orderNo;
+                office.Orders[OrderKey(orderNo, row)] = row;
+            }
+        }
+
+        static void PutStates(BpOffice office, Dictionary<string, object> doc)
+        {
+            foreach (var state in Rows(doc, "BatchPrintList"))
+            {
+                Dictionary<string, object> kept;
+                var key = $"{Str(state, "uni_k_cd")}/{Str(state, "kai_day_s")}";
+                if (!office.States.TryGetValue(key, out kept)) { office.States[key] = kept = new Dictionary<string, object>(); }
+                foreach (var field in state.Where(f => !f.Key.StartsWith("order_status") || Convert.ToInt32(f.Value) != -1))
+                {
+                    kept[field.Key] = field.Value;
+                }
+            }
+        }
+
+        static bool InKikRange(Dictionary<string, object> row, NameValueCollection q)
+        {
+            long kik = Convert.ToInt64(row.ContainsKey("kik_cd") ? row["kik_cd"] : 0), bound;
+            return (!long.TryParse(q["from_kikcd"], out bound) || kik >= bound) && (!long.TryParse(q["to_kikcd"], out bound) || kik <= bound);
+        }
+
+        string Orders(string name, string method, NameValueCollection q, string body)
+        {
+            var office = _bpOrders.GetOrAdd(q["kikcd"], _ => new BpOffice());
+            lock (office)
+            {
+                if (method == "POST")
+                {
+                    var doc = _json.Deserialize<Dictionary<string, object>>(body);
+                    if (name == "BatchPrintOrderStatus") { PutStates(office, doc); return Op(0, null); }
+                    int orderNo = Convert.ToInt32(doc.ContainsKey("order_no") ? doc["order_no"] : 0);
+                    if (name == "BatchPrintOrder")
+                    {
+                        if (orderNo <= 0) { orderNo = ++office.LastOrderNo; }
+                        PutOrders(office, orderNo, doc);
+                        return _json.Serialize(new Dictionary<string, object> { { "ErrCode", "0" }, { "Result", Enc(string.Empty) }, { "OrderNo", orderNo } });
+                    }
+                    PutOrders(office, orderNo, doc);
+                    PutStates(office, doc);
+                    foreach (var row in Rows(doc, "BPADataList"))
+                    {
+                        row["order_no"] = orderNo;
+                        office.Achieves[OrderKey(orderNo, row, Str(row, "print_achieve"))] = row;
+                    }
+                    return Op(0, null);
+                }
+                if (name == "BatchPrintSWKMonth")
+                {
+                    var uniKCd = q["target_unikcd"];
+                    return Op(0, new[] { new Dictionary<string, object>
+                    {
+                        { "uni_k_cd", Convert.ToInt32(uniKCd) },
+                        { "BatchPrintList", office.States.Values.Where(s => Str(s, "uni_k_cd") == uniKCd).ToList() },
+                        { "SWKMonthList", new object[0] },
+                    } });
+                }
+                if (name == "BatchPrintOrder") { return Op(0, office.Orders.Values.Where(r => InKikRange(r, q)).ToList()); }
+                return Op(0, office.Achieves.Select(a =>
+                {
+                    Dictionary<string, object> order;
+                    var row = office.Orders.TryGetValue(OrderKey(a.Value["order_no"], a.Value), out order) ? new Dictionary<string, object>(order) : new Dictionary<string, object>();
+                    foreach (var field in a.Value) { row[field.Key] = field.Value; }
+                    return row;
+                }).Where(r => InKikRange(r, q)).ToList());
+            }
+        }
 
         static string YearMonth(string text)
         {
@@ -79,12 +178,19 @@ namespace DsamWebApi
                 case "BatchPrintMonthAchieve":
                     key = "records";
                     break;
+                case "BatchPrintOrder":
+                case "BatchPrintAchieve":
+                case "BatchPrintOrderStatus":
+                case "BatchPrintSWKMonth":
+                    key = "orders";
+                    break;
                 default:
                     return null;
             }
             int code = Login(login, out office, out user);
             if (code != 0) { return Op(code, "login refused"); }
             if (key == "records") { return PrintRecords(method, q, body); }
+            if (key == "orders") { return Orders(name, method, q, body); }
             key = q["kikcd"] + "/" + key;
             if (name == "PrintReport")
             {
