@@ -272,6 +272,45 @@ namespace Evnevo.Tests.DSAM
                 new object[] { row.OrderNo, row.SeqNo, row.SCode, row.SName, row.JCode, row.uni_k_cd, row.StDate, row.EdDate, row.TargetYear, row.NumOfMonths, row.OrderKind, row.State, row.PrintNum_GL, row.ReportMap });
         }
 
+        // D16: BPrAddPrintRecord's procedure sends a print record with its order; a fully output monthly order
+        // also sets the state of its months (April-June of a fiscal year from April: order_status_4..6, 5 = skip).
+        // BPrDownloadPrintRecords (its DoWork procedure) reads the record back; BPrDownloadState reads the states,
+        // where a later closing order of the same period adds its state and leaves the months' states.
+        [Fact]
+        public void PrintRecordAndStateRoundTrip()
+        {
+            var ds = Session();
+            var type = typeof(DSAccess);
+            var map = "0001" + new string('0', 27);
+            Func<int, BPR_Order> order = kind => new BPR_Order
+            {
+                OrderNo = 900, SeqNo = 1, SCode = "601", SName = "支部601", JCode = "J0101", JName = "東町医院", uni_k_cd = 9101, StDate = 20240401, EdDate = 20250331,
+                TargetYear = "2024", NumOfMonths = 3, StartOfMonths = 1, EndOfMonths = 3, OrderKind = kind, State = 2, OutputCount = 2, OrderCount = 2, ReportMap = map,
+            };
+            var record = new BPR_PrintRecord
+            {
+                OrderNo = 900, SeqNo = 1, PrtNo = 1, SCode = "601", SName = "支部601", uni_k_cd = 9101, JCode = "J0101", JName = "東町医院",
+                StDate = 20240401, EdDate = 20250331, TargetYear = "2024", PrintDateTime = "2024/07/01 10:00:00", ReportMap = map, PrintNum_GL = 2,
+            };
+            string err;
+            Assert.Equal(0, ds.BPrAddPrintRecordProc(order(10), record, true, out err));
+
+            type.GetField("_Findinfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, new BPR_FindInfo { SCodeFrom = 601, SCodeTo = 601, SName = "", OrderdayFrom = "", OrderdayTo = "", PrintdayFrom = "", PrintdayTo = "", ShidoKbn = "" });
+            RunProc(ds, "BPrDownloadPrintRecordsProc");
+            var read = Assert.Single((BPR_PrintRecord[])type.GetField("_BPrPrtRecords", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds));
+            Assert.Equal(new object[] { 900, 1, 1, "601", "支部601", 9101, "J0101", 20240401, "2024/07/01 10:00:00", 2 },
+                new object[] { read.OrderNo, read.SeqNo, read.PrtNo, read.SCode, read.SName, read.uni_k_cd, read.JCode, read.StDate, read.PrintDateTime, read.PrintNum_GL });
+
+            Assert.Equal(0, ds.BPrAddPrintRecordProc(order(20), record, true, out err));
+            type.GetField("_UniKCdList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, new[] { 9101 });
+            RunProc(ds, "BPrDownloadStateProc");
+            var states = (Dictionary<int, List<OrderStates>>)type.GetField("_BPrOrderStateMap", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
+            var s = Assert.Single(states[9101]);
+            Assert.Equal(new[] { 20240401, 20250331, -1, -1, -1, 5, 5, 5, -1, -1, -1, -1, -1, -1, 5, -1 },
+                new[] { s.kai_day_s, s.kai_day_e, s.order_status_1, s.order_status_2, s.order_status_3, s.order_status_4, s.order_status_5, s.order_status_6,
+                    s.order_status_7, s.order_status_8, s.order_status_9, s.order_status_10, s.order_status_11, s.order_status_12, s.order_status_ksan, s.order_status_analys });
+        }
+
         static BPR_Order[] DownloadOrders(DSAccess ds, int from, int to)
         {
             typeof(DSAccess).GetField("_Findinfo", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, new BPR_FindInfo { SCodeFrom = from, SCodeTo = to, SName = "", OrderdayFrom = "", OrderdayTo = "", PrintdayFrom = "", PrintdayTo = "", ShidoKbn = "" });

@@ -15,7 +15,7 @@
 // {order_no, BPADataList, BPODataList, BatchPrintList}: the achievement rows (per order/sub-order/print_achieve,
 // answered joined onto their order row), the order rows and the month states it carries; its GET filters as
 // the order GET. State per client and period (kai_day_s): BatchPrintOrderStatus/ POSTs {BatchPrintList:[...]}
-// (an order_status_* of -1 leaves the stored state), BatchPrintSWKMonth/ answers
+// (a new period is kept as sent; for a known one an order_status_* of -1 leaves the stored state), BatchPrintSWKMonth/ answers
 // [{uni_k_cd, BatchPrintList, SWKMonthList}] for target_unikcd.
 using System;
 using System.Collections.Concurrent;
@@ -61,7 +61,7 @@ namespace DsamWebApi
             {
                 Dictionary<string, object> kept;
                 var key = $"{Str(state, "uni_k_cd")}/{Str(state, "kai_day_s")}";
-                if (!office.States.TryGetValue(key, out kept)) { office.States[key] = kept = new Dictionary<string, object>(); }
+                if (!office.States.TryGetValue(key, out kept)) { office.States[key] = state; continue; }
                 foreach (var field in state.Where(f => !f.Key.StartsWith("order_status") || Convert.ToInt32(f.Value) != -1))
                 {
                     kept[field.Key] = field.Value;
