@@ -249,6 +249,93 @@ namespace Evnevo.Tests.DSAM
             }
         }
 
+        // GetClinicCommitList (the commit and tax part of MADownloadOptionProc), MAGet/MAUpdateBHDInfo,
+        // MAGet/MAUpdateDDInfo, MASaveClinicData and MAUploadProc's commit and tax work. MADownloadClinicData sets
+        // the term, the client and the folder before the progress dialog starts; the test sets them the same way.
+        [Fact]
+        public void CommitAndTaxListsRoundTrip()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var logs = new SafeList<LogMgr.stLogData>();
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+                ctx.OptionFolderPath = folder;
+                ctx.SDate = 20240315;
+                ctx.EDate = 20240630;
+                typeof(DSAccess).GetField("_uniKCd", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, Client);
+                typeof(DSAccess).GetField("_syncMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, SyncMode.Update);
+                Assert.Equal(DsamResultCode.Succeeded, Lock(ds).ErrCode);
+                ds.GetClinicCommitList(folder);
+
+                // the term runs by whole months (March to June): August stays on the server
+                string err;
+                BHDInfo bhd;
+                Assert.Equal(0, ds.MAGetBHDInfo(Client, 20240301, out bhd, out err));
+                Assert.Equal(1, bhd.MeisaiLock);
+                Assert.Equal(180000m, bhd.IryoTandokuIppan);
+                Assert.Equal(905, ds.MAGetBHDInfo(Client, 20240801, out bhd, out err));
+                Assert.Equal(0, ds.MAGetBHDInfo(Client, 20240401, out bhd, out err));
+                Assert.Equal(6100m, bhd.KokuhobunSeikyuTensu);
+                bhd.MeisaiLock = 1;
+                bhd.TorikomiIAccDataNo = 5;
+                bhd.TorikomiDenSerNo[0] = 888;
+                Assert.Equal(0, ds.MAUpdateBHDInfo(Client, ref bhd, out err));
+
+                DDInfo dd;
+                Assert.Equal(0, ds.MAGetDDInfo(Client, 20240401, out dd, out err));
+                Assert.Equal(20240620, dd.ShahoFurikomibi);
+                Assert.Equal(198000m, dd.ShinryoHoshuKakuteigaku);
+                Assert.Equal(87000m, dd.KokuhoShiharaigaku);
+                dd.MeisaiLock = 1;
+                dd.TorikomiIAccDataNo = 6;
+                dd.TorikomiDenSerNo[0] = 999;
+                Assert.Equal(0, ds.MAUpdateDDInfo(Client, ref dd, out err));
+                Assert.Equal(0, ds.MASaveClinicData(Client, out err));
+
+                // upload: both lists from the saved files go back, then the lock is released
+                var bhdModel = new BHDModel();
+                bhdModel.SetXmlFolderPath(folder);
+                ObservableCollection<BHDModel> bhdColl;
+                bhdModel.LoadAll(out bhdColl);
+                var listBhd = bhdColl.Select(b => new MABHD
+                {
+                    Date = b.Date.ToInt(), Lock = b.Lock == true ? 1 : 0, IAccDataNo = b.IAccDataNo,
+                    DenSerNoList = b.DenSerNoList.Select(n => new DenSerNoList { DenSerNo = n }).ToList(),
+                }).ToList();
+                var ddModel = new DDModel();
+                ddModel.SetXmlFolderPath(folder);
+                ObservableCollection<DDModel> ddColl;
+                ddModel.LoadAll(out ddColl);
+                var listDd = ddColl.Select(b => new MADD
+                {
+                    Date = b.Date.ToInt(), Lock = b.Lock == true ? 1 : 0, IAccDataNo = b.IAccDataNo,
+                    DenSerNoList = b.DenSerNoList.Select(n => new DenSerNoList { DenSerNo = n }).ToList(),
+                }).ToList();
+                var rest = ClientFactory.CreateOptionRestClient();
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicCommitData(ctx, Client, JsonUtil.SerializeToString(listBhd), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicTaxData(ctx, Client, JsonUtil.SerializeToString(listDd), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(ctx, Client, SyncMode.Update, ref logs).ErrCode);
+
+                var commit = _fx.Server.ClinicRows(12345, Client, "ClinicCommitList").Single(r => Convert.ToInt32(r["Date"]) == 20240401);
+                Assert.Equal(1, Convert.ToInt32(commit["Lock"]));
+                Assert.Equal(5, Convert.ToInt32(commit["IAccDataNo"]));
+                Assert.Equal(888, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)commit["DenSerNoList"])[0])["DenSerNo"]));
+                var tax = _fx.Server.ClinicRows(12345, Client, "ClinicTaxList").Single(r => Convert.ToInt32(r["Date"]) == 20240401);
+                Assert.Equal(6, Convert.ToInt32(tax["IAccDataNo"]));
+                Assert.Equal(999, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)tax["DenSerNoList"])[0])["DenSerNo"]));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
+        }
+
         static ImportedDateInfo[] Imported(int month, int date, int time)
         {
             return Enumerable.Range(1, 12).Select(m => new ImportedDateInfo
