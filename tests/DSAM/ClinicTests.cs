@@ -336,6 +336,97 @@ namespace Evnevo.Tests.DSAM
             }
         }
 
+        // The pay lists of v2: MADownloadClinicDataMr2's quick (Kubun 1, SK) and storm (Kubun 2, SS) work,
+        // MAGet/MAUpdateSKInfoMr2, MAGet/MAUpdateSSInfoMr2, MASaveClinicDataMr2 and MAUploadClinicDataMr2's pay work.
+        [Fact]
+        public void Mr2PayListsRoundTrip()
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var logs = new SafeList<LogMgr.stLogData>();
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+                Assert.Equal(DsamResultCode.Succeeded, Lock(ds).ErrCode);
+                var rest = ClientFactory.CreateOptionRestClient();
+
+                // download: the months of 2024-03-15 to 2024-06-30 start on 20240301 and 20240601
+                var sk = rest.GetClinicKyuyoDataMr2(ctx, Client, 20240301, 20240601, 1, ref logs);
+                Assert.Equal(DsamResultCode.Succeeded, sk.ErrCode);
+                var skMdl = new SKModelMr2();
+                skMdl.SetXmlFolderPath(folder);
+                skMdl.SaveAll(new ObservableCollection<SKModelMr2>(JsonUtil.Deserialize<IEnumerable<SK_MR2>>(sk.Result).OrderBy(c => c.Date).Select(c => c.ToSKModel())));
+                var ss = rest.GetClinicKyuyoDataMr2(ctx, Client, 20240301, 20240601, 2, ref logs);
+                Assert.Equal(DsamResultCode.Succeeded, ss.ErrCode);
+                var ssMdl = new SSModelMr2();
+                ssMdl.SetXmlFolderPath(folder);
+                ssMdl.SaveAll(new ObservableCollection<SSModelMr2>(JsonUtil.Deserialize<IEnumerable<SS_MR2>>(ss.Result).OrderBy(c => c.Date).Select(c => c.ToSSModel())));
+
+                // April holds one row of each Kubun; July lies outside the term
+                string err;
+                SKInfoMr2 skInfo;
+                Assert.Equal(0, ds.MAGetSKInfoMr2(Client, 20240301, out skInfo, out err));
+                Assert.Equal(401, skInfo.TorikomiDenSerNo[0]);
+                Assert.Equal(905, ds.MAGetSKInfoMr2(Client, 20240701, out skInfo, out err));
+                Assert.Equal(0, ds.MAGetSKInfoMr2(Client, 20240401, out skInfo, out err));
+                Assert.Equal(920000m, skInfo.SikyuItem1);
+                Assert.Equal("4月給与", skInfo.Memo);
+                SSInfoMr2 ssInfo;
+                Assert.Equal(0, ds.MAGetSSInfoMr2(Client, 20240401, out ssInfo, out err));
+                Assert.Equal(2, ssInfo.Zinin);
+                Assert.Equal(25000m, ssInfo.KoujoItem3);
+                Assert.Equal(905, ds.MAGetSSInfoMr2(Client, 20240301, out ssInfo, out err));
+                Assert.Equal(0, ds.MAGetSSInfoMr2(Client, 20240401, out ssInfo, out err));
+
+                skInfo.MeisaiLock = 1;
+                skInfo.TorikomiIAccDataNo = 7;
+                skInfo.TorikomiDenSerNo[0] = 1001;
+                Assert.Equal(0, ds.MAUpdateSKInfoMr2(Client, ref skInfo, out err));
+                ssInfo.TorikomiIAccDataNo = 8;
+                ssInfo.TorikomiDenSerNo[0] = 1002;
+                Assert.Equal(0, ds.MAUpdateSSInfoMr2(Client, ref ssInfo, out err));
+                Assert.Equal(0, ds.MASaveClinicDataMr2(Client, out err));
+
+                // upload: each saved list goes back under its Kubun
+                ObservableCollection<SKModelMr2> sks;
+                skMdl.LoadAll(out sks);
+                var listSk = sks.Select(m => new MASK_MR2
+                {
+                    Date = m.Date.ToInt(), Kubun = 1, Lock = m.Lock == true ? 1 : 0, IAccDataNo = m.IAccDataNo,
+                    DenSerNoList = m.DenSerNoList.Select(n => new DenSerNoList { DenSerNo = n }).ToList(),
+                }).ToList();
+                ObservableCollection<SSModelMr2> sss;
+                ssMdl.LoadAll(out sss);
+                var listSs = sss.Select(m => new MASS_MR2
+                {
+                    Date = m.Date.ToInt(), Kubun = 2, Lock = m.Lock == true ? 1 : 0, IAccDataNo = m.IAccDataNo,
+                    DenSerNoList = m.DenSerNoList.Select(n => new DenSerNoList { DenSerNo = n }).ToList(),
+                }).ToList();
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicKyuyoDataMr2(ctx, Client, listSk.SerializeToString(), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.UpdateClinicKyuyoDataMr2(ctx, Client, listSs.SerializeToString(), ref logs).ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, rest.CancelExclusion(ctx, Client, SyncMode.Update, ref logs).ErrCode);
+
+                var rows = _fx.Server.ClinicRows(12345, Client, "ClinicKyuyoListMr2");
+                Assert.Equal(4, rows.Count);
+                var quick = rows.Single(r => Convert.ToInt32(r["Date"]) == 20240401 && Convert.ToInt32(r["Kubun"]) == 1);
+                Assert.Equal(1, Convert.ToInt32(quick["Lock"]));
+                Assert.Equal(7, Convert.ToInt32(quick["IAccDataNo"]));
+                Assert.Equal(1001, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)quick["DenSerNoList"])[0])["DenSerNo"]));
+                var storm = rows.Single(r => Convert.ToInt32(r["Date"]) == 20240401 && Convert.ToInt32(r["Kubun"]) == 2);
+                Assert.Equal(0, Convert.ToInt32(storm["Lock"]));
+                Assert.Equal(8, Convert.ToInt32(storm["IAccDataNo"]));
+                Assert.Equal(1002, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)storm["DenSerNoList"])[0])["DenSerNo"]));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
+        }
+
         static ImportedDateInfo[] Imported(int month, int date, int time)
         {
             return Enumerable.Range(1, 12).Select(m => new ImportedDateInfo
