@@ -226,5 +226,30 @@ namespace Evnevo.Tests.DSAM
             if (yamada.MADownloadComp5TermSheet(9001, 20240630, five, out err) != 0) { RunProc(yamada, "MADownloadComp5TermSheetProc"); }
             Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,1200,300", "20240501,800,0" }, File.ReadAllLines(five).Skip(1));
         }
+
+        [Fact]
+        public void ThreeTermSheetReplacesTheFileWithTheRowsOfItsTerm()
+        {
+            var dir = NewDir();
+            var yamada = Session("yamada", "pass1234");
+            Assert.Equal(0, Login(yamada));
+            string err;
+            var bnf = new[]
+            {
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240301, Kubun = 1, Kingaku = 500 },
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240401, Kubun = 1, Kingaku = 700 },
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240601, Kubun = 1, Kingaku = 900 },
+                new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240601, Kubun = 2, Kingaku = 90 },
+            };
+            Assert.Equal(0, yamada.MAUploadBNFInfo(9002, bnf, bnf.Length, out err));
+
+            // an existing file is replaced
+            var three = Path.Combine(dir, "three.csv");
+            File.WriteAllText(three, "old");
+            if (yamada.MADownloadComp3TermSheet(9002, 20240401, 20240630, 4, three, out err) != 0) { RunProc(yamada, "MADownloadComp3TermSheetProc"); }
+            var lines = File.ReadAllLines(three);
+            Assert.Contains("three-term sheet 12345/9002 population 4", lines[0]);
+            Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,700,0", "20240601,900,90" }, lines.Skip(1));
+        }
     }
 }
