@@ -131,19 +131,21 @@ namespace Evnevo.Tests.DSAM
             Assert.Null(read);
         }
 
-        // D16: the PDFs of an order, sent over SOAP as BPsUploadRepPdfFiles sends a sub-order's zip, are listed
-        // with their page counts (all, or one sub-order) and downloaded (one by URI, or a sub-order's all) equal
-        // to those sent; an order with no PDFs gives no list.
+        // D17/D16: the PDFs of an order, each sub-order's zip sent over SOAP by BPsUploadRepPdfFiles (the second step
+        // of BPsUploadOrder's procedure), are listed with their page counts (all, or one sub-order) and downloaded
+        // (one by URI, or a sub-order's all) equal to those sent; an order with no PDFs gives no list.
         [Fact]
         public void WorkPdfsRoundTrip()
         {
             var ds = Session();
+            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsam-bp-" + Guid.NewGuid().ToString("N"))).FullName;
             var pdfs = new Dictionary<string, byte[]>
             {
                 { "S1_9001.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 first") },
                 { "S1_9002.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 second") },
                 { "S2_9001.pdf", System.Text.Encoding.ASCII.GetBytes("%PDF-1.4 third") },
             };
+            var type = typeof(DSAccess);
             foreach (var sub in new[] { 1, 2 })
             {
                 var zip = new MemoryStream();
@@ -154,11 +156,14 @@ namespace Evnevo.Tests.DSAM
                         using (var s = archive.CreateEntry(pdf.Key).Open()) { s.Write(pdf.Value, 0, pdf.Value.Length); }
                     }
                 }
-                var units = pdfs.Keys.Where(f => f.StartsWith("S" + sub)).Select(f => new OrderSubNoListUnit { Order_sub_no = sub, Filename = f, Page_count = f.Length }).ToList();
-                using (var client = new ClientHelper<IACCClient>(ClientFactory.CreateIACCClient))
-                {
-                    Assert.Equal(DsamResultCode.Succeeded, client.Client.BatchPrintSendData(Context(ds), zip.ToArray(), 77, JsonUtil.SerializeToString(units)).ErrCode);
-                }
+                var path = Path.Combine(work, $"order{sub}.zip");
+                File.WriteAllBytes(path, zip.ToArray());
+                type.GetField("_zipPath", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, path);
+                type.GetField("_order_no", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, 77);
+                type.GetField("_orderSubNoList", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds,
+                    pdfs.Keys.Where(f => f.StartsWith("S" + sub)).Select(f => new OrderSubNoListUnit { Order_sub_no = sub, Filename = f, Page_count = f.Length }).ToList());
+                var args = new object[] { null };
+                Assert.Equal(0, (int)type.GetMethod("BPsUploadRepPdfFiles", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ds, args));
             }
 
             string err;
@@ -168,7 +173,6 @@ namespace Evnevo.Tests.DSAM
             Assert.All(list, l => Assert.Equal(77, l.order_no));
             Assert.Equal(new[] { 11, 11, 11 }, list.Select(l => l.page_count));
             Assert.Equal(0, ds.BPrDownloadWorkPDFList(12345, 77, 2, out list, out err));
-            var work = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsam-bp-" + Guid.NewGuid().ToString("N"))).FullName;
             try
             {
                 string path;
@@ -309,6 +313,88 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(new[] { 20240401, 20250331, -1, -1, -1, 5, 5, 5, -1, -1, -1, -1, -1, -1, 5, -1 },
                 new[] { s.kai_day_s, s.kai_day_e, s.order_status_1, s.order_status_2, s.order_status_3, s.order_status_4, s.order_status_5, s.order_status_6,
                     s.order_status_7, s.order_status_8, s.order_status_9, s.order_status_10, s.order_status_11, s.order_status_12, s.order_status_ksan, s.order_status_analys });
+        }
+
+        // D17: BPsSetSettings keeps the settings for BPsGetSettings and sends the society document, BPsUpdateReportSettings
+        // the report settings. BPsDownloadSettings and BPsDownloadReportSettings read them back in procedures that begin
+        // by requiring the progress form, which Mono cannot load (WPF), so the test reads through the calls they make.
+        [Fact]
+        public void SocietyAndReportSettingsAreSent()
+        {
+            var ds = Session();
+            var mine = new BPS_Settings { R_BatchPrint = true, R_Report = new bool[8], R_Busu = new int[8], S_BatchPrint = true, S_Report = new bool[13], KamokuOption = 2, GH_Sheet2 = 4 };
+            mine.R_Report[2] = true;
+            mine.R_Busu[1] = 3;
+            mine.S_Report[12] = true;
+            string err;
+            Assert.Equal(0, ds.BPsSetSettings(mine, out err));
+            Assert.Equal(0, ds.BPsUpdateReportSettings(new[] { new BPS_ReportSettings { Report = 7, PaperSize = 9, LeftMgn1 = 15, DispDateTime = 2, DispJName = 1 } }, 1, out err));
+            BPS_Settings kept;
+            Assert.Equal(0, ds.BPsGetSettings(out kept, out err));
+            Assert.Equal(new object[] { true, true, 3, true, 2 }, new object[] { kept.R_BatchPrint, kept.R_Report[2], kept.R_Busu[1], kept.S_Report[12], kept.KamokuOption });
+
+            var ctx = Context(Session());
+            var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
+            var client = ClientFactory.CreateBatchPrintRestClient();
+            var doc = JsonUtil.Deserialize<RengokaiShokokaiSettings>(client.GetSocietyBatchPrint(ctx, ref logs).Result).ShokokaiBatchPrint;
+            Assert.Equal(new[] { 1, 1, 3, 1, 1, 2, 4 }, new[] { doc.rengo_select_batchprint, doc.rengo_GL_ksan, doc.rengo_printnum_GL_ksan,
+                doc.shokokai_select_batchprint, doc.shokokai_CTR, doc.ledger_target_kamoku, doc.BPBX_out_sheet2 });
+            var report = Assert.Single(JsonUtil.Deserialize<List<PrintReport>>(client.GetPrintReport(ctx, 0, 7, ref logs).Result));
+            Assert.Equal(new[] { 7, 9, 15, 1, 2, 1 }, new[] { report.tyohyo, report.paper_size, report.margin_left1, report.day_print, report.day_type, report.knynm_print });
+        }
+
+        // D17: the steps of BPsDownloadOrderStateInfo's procedure (which requires the progress form): each client's
+        // settings (BPsDownloadJigyoshoSettings, kept for BPsGetJSettings), then its states per period joined with the
+        // period's journal counts and the client's master row; a state of 12 (report failed) reads as 9.
+        [Fact]
+        public void OrderStatesJoinJournalCountsAndClientSettings()
+        {
+            var ds = Session();
+            DsamWebApiTests.DownloadMasters(ds);
+            string err;
+            BPS_JigyoshoSettings js, cached;
+            Assert.Equal(0, ds.BPsDownloadJigyoshoSettings(9001, out js, out err));
+            Assert.Equal(new[] { true, true, false, true, false, true, false, true },
+                new[] { js.R_BatchPrint, js.AllowMotocho, js.AllowGetKes, js.AllowAoiro, js.AllowKakutei, js.AllowShohizei, js.AllowBunseki, js.ProvideOnlyKessan });
+            Assert.Equal(0, ds.BPsGetJSettings(9001, out cached, out err));
+            Assert.Equal(js, cached);
+
+            var type = typeof(DSAccess);
+            var states = new List<OrderStates> { new OrderStates { uni_k_cd = 9001, kai_day_s = 20240101, kai_day_e = 20241231, order_status_1 = 4, order_status_2 = 12, order_status_3 = 9,
+                order_status_4 = -1, order_status_5 = -1, order_status_6 = -1, order_status_7 = -1, order_status_8 = -1, order_status_9 = -1, order_status_10 = -1,
+                order_status_11 = -1, order_status_12 = -1, order_status_ksan = -1, order_status_analys = -1 } };
+            Assert.Equal(0, (int)type.GetMethod("BPsUpdateBPStates", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ds, new object[] { 1, states, null }));
+            var args = new object[] { new List<string> { "9001" }, null, null };
+            Assert.Equal(0, (int)type.GetMethod("BPsDownloadStateAndCount", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(ds, args));
+            var s = Assert.Single((List<BPS_OrderState>)args[1]);
+            Assert.Equal(new object[] { 9001, 2024, 20240101, 20241231, "K001", "青空商店", 1 }, new object[] { s.UniKCd, s.Year, s.StDate, s.EdDate, s.KnyCd, s.KnyName, s.ShidoKubun });
+            Assert.Equal(new[] { 4, 9, 9, -1 }, s.BPState.Take(4));
+            Assert.Equal(new[] { 31, 28, 40, 35, 0 }, s.SwkCount.Take(5));
+        }
+
+        // D17: BPsUploadBPOrder (the first step of BPsUploadOrder's procedure) sends an order's rows and gets the office's
+        // next order number; BPrDownloadOrders reads the rows back with their report map and copies.
+        [Fact]
+        public void UploadedOrderTakesTheNextOrderNumber()
+        {
+            var ds = Session();
+            var upload = typeof(DSAccess).GetMethod("BPsUploadBPOrder", BindingFlags.NonPublic | BindingFlags.Instance);
+            var map = "0001" + new string('0', 27);
+            Func<int, BPS_Order> order = seq => new BPS_Order
+            {
+                UniKCd = 9001, StDate = 20240101, EdDate = 20241231, KshCode = "0012-0034", KnyCd = "K001", KnyName = "青空商店", OrderSeqNo = seq, Kessan = "2024",
+                NumOfMonths = 3, Month1 = 1, Month2 = 3, OrderDate = 20240415, OrderTime = 930, OrderKind = 10, OrderDetail = "", NumOfReports = 1, ReportMap = map,
+                RepCopies = Enumerable.Range(0, 31).Select(i => i == 3 ? 2 : 0).ToArray(),
+            };
+            var first = new object[] { "701", "支部701", new[] { order(1), order(2) }, 0, null };
+            Assert.Equal(0, (int)upload.Invoke(ds, first));
+            var second = new object[] { "701", "支部701", new[] { order(1) }, 0, null };
+            Assert.Equal(0, (int)upload.Invoke(ds, second));
+            Assert.Equal((int)first[3] + 1, (int)second[3]);
+
+            var rows = DownloadOrders(ds, 701, 701);
+            Assert.Equal(new[] { $"{first[3]} 1", $"{first[3]} 2", $"{second[3]} 1" }, rows.Select(r => $"{r.OrderNo} {r.SeqNo}"));
+            Assert.All(rows, r => Assert.Equal(new object[] { "701", 9001, map, 2 }, new object[] { r.SCode, r.uni_k_cd, r.ReportMap, r.PrintNum_GL }));
         }
 
         static BPR_Order[] DownloadOrders(DSAccess ds, int from, int to)

@@ -94,7 +94,7 @@ namespace Evnevo.Tests.DSAM
         }
 
         // What BuildMasterCacheProc runs inside the progress form: the six lists into the cache.
-        static void DownloadMasters(DSAccess ds)
+        internal static void DownloadMasters(DSAccess ds)
         {
             var ctx = Context(ds);
             var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();

@@ -12,12 +12,11 @@ using Xunit;
 namespace Evnevo.Tests.KTL
 {
     // Starts the KTL stand-in on a free port with a fresh data folder, writes
-    // Evnevo.KTLWebAPI.Client.config next to the program (three URLs have no setter) and puts the
-    // xdg-open stand-in first on PATH.
+    // Evnevo.KTLWebAPI.Client.config next to the program (three URLs have no setter).
     public sealed class KtlFixture : IDisposable
     {
         public readonly KtlServer Server;
-        public readonly string Base, Data, OpenLog;
+        public readonly string Base, Data;
         readonly string _config = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Evnevo.KTLWebAPI.Client.config");
 
         public KtlFixture()
@@ -33,10 +32,6 @@ namespace Evnevo.Tests.KTL
                 $"<add key=\"WebMinkakuUrl\" value=\"{Base}web/minkaku\" /></appSettings></configuration>");
             Server = new KtlServer(port, Data);
             Server.Start();
-            string stubs = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(KtlFixture).Assembly.Location), "../../../../stubs/xdg-open"));
-            Environment.SetEnvironmentVariable("PATH", stubs + ":" + Environment.GetEnvironmentVariable("PATH"));
-            OpenLog = Path.Combine(Data, "xdg-open.log");
-            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", OpenLog);
         }
 
         public static int FreePort()

@@ -1,6 +1,8 @@
 // The batch-print API stand-in (BPWebApiUrl, S3), served by the same listener under /api/: the query
 // carries kikcd, userid and pass (AES, as every other query value). Per office it keeps the settings
-// documents (RengoBatchPrint/, SocietyBatchPrint/: a POST replaces the whole document, a GET answers it),
+// documents (RengoBatchPrint/, SocietyBatchPrint/: a POST replaces the whole document, a GET answers it; the
+// SocietyBatchPrint/ GET answers both as {RengoBatchPrint, ShokokaiBatchPrint}), JigyoshoReport/ (GET: the row of
+// unikcd in the data file's JigyoshoReportList),
 // the report settings (PrintReport/: a POST replaces the settings of each report kind (tyohyo) it lists,
 // a GET answers the list of the tyohyo asked; the POST names no target, so target does not filter), the printer groups (PrinterGroup/: a POST replaces the group of
 // its group_type, a GET answers {"PrinterGroupList":[...]}) and the pre-check findings (PrecheckIndication/,
@@ -16,7 +18,8 @@
 // answered joined onto their order row), the order rows and the month states it carries; its GET filters as
 // the order GET. State per client and period (kai_day_s): BatchPrintOrderStatus/ POSTs {BatchPrintList:[...]}
 // (a new period is kept as sent; for a known one an order_status_* of -1 leaves the stored state), BatchPrintSWKMonth/ answers
-// [{uni_k_cd, BatchPrintList, SWKMonthList}] for target_unikcd.
+// [{uni_k_cd, BatchPrintList, SWKMonthList}] for each client of target_unikcd (comma-separated), the journal counts
+// per period from the data file's SWKMonthList.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -75,7 +78,7 @@ namespace DsamWebApi
             return (!long.TryParse(q["from_kikcd"], out bound) || kik >= bound) && (!long.TryParse(q["to_kikcd"], out bound) || kik <= bound);
         }
 
-        string Orders(string name, string method, NameValueCollection q, string body)
+        string Orders(string name, string method, NameValueCollection q, string body, IEnumerable<Dictionary<string, object>> swkMonths)
         {
             var office = _bpOrders.GetOrAdd(q["kikcd"], _ => new BpOffice());
             lock (office)
@@ -102,13 +105,12 @@ namespace DsamWebApi
                 }
                 if (name == "BatchPrintSWKMonth")
                 {
-                    var uniKCd = q["target_unikcd"];
-                    return Op(0, new[] { new Dictionary<string, object>
+                    return Op(0, q["target_unikcd"].Split(',').Select(uniKCd => new Dictionary<string, object>
                     {
                         { "uni_k_cd", Convert.ToInt32(uniKCd) },
                         { "BatchPrintList", office.States.Values.Where(s => Str(s, "uni_k_cd") == uniKCd).ToList() },
-                        { "SWKMonthList", new object[0] },
-                    } });
+                        { "SWKMonthList", swkMonths.Where(s => Str(s, "uni_k_cd") == uniKCd).ToList() },
+                    }).ToList());
                 }
                 if (name == "BatchPrintOrder") { return Op(0, office.Orders.Values.Where(r => InKikRange(r, q)).ToList()); }
                 return Op(0, office.Achieves.Select(a =>
@@ -167,6 +169,7 @@ namespace DsamWebApi
                     key = name;
                     break;
                 case "PrintReport":
+                case "JigyoshoReport":
                     key = name;
                     break;
                 case "PrecheckIndication":
@@ -190,7 +193,8 @@ namespace DsamWebApi
             int code = Login(login, out office, out user);
             if (code != 0) { return Op(code, "login refused"); }
             if (key == "records") { return PrintRecords(method, q, body); }
-            if (key == "orders") { return Orders(name, method, q, body); }
+            if (key == "orders") { return Orders(name, method, q, body, Rows(office, "SWKMonthList")); }
+            if (name == "JigyoshoReport") { return Op(0, Rows(office, "JigyoshoReportList").FirstOrDefault(r => Str(r, "uni_k_cd") == q["unikcd"])); }
             key = q["kikcd"] + "/" + key;
             if (name == "PrintReport")
             {
@@ -233,7 +237,12 @@ namespace DsamWebApi
                 _bpDocs[key] = body;
                 return Op(0, null);
             }
-            string doc;
+            string doc, rengo;
+            if (name == "SocietyBatchPrint")
+            {
+                return Op(0, "{\"RengoBatchPrint\":" + (_bpDocs.TryGetValue(q["kikcd"] + "/RengoBatchPrint", out rengo) ? rengo : "null")
+                    + ",\"ShokokaiBatchPrint\":" + (_bpDocs.TryGetValue(key, out doc) ? doc : "null") + "}");
+            }
             return Op(0, _bpDocs.TryGetValue(key, out doc) ? doc : null);
         }
     }
