@@ -94,11 +94,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetKanyoListResult GetKanyoList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "KanyoList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetKanyoListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetKanyoListResult>("KanyoList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -106,11 +102,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetUserListResult GetUserList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "UserList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetUserListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetUserListResult>("UserList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -118,11 +110,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetKanyoUserListResult GetKanyoUserList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "KanyoUserList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetKanyoUserListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetKanyoUserListResult>("KanyoUserList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -130,11 +118,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetGroupListResult GetGroupList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "GroupList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetGroupListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetGroupListResult>("GroupList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -142,11 +126,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetTantoListResult GetTantoList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "TantoList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetTantoListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetTantoListResult>("TantoList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -154,11 +134,7 @@ namespace Evnevo.DSAM.Web
         /// </summary>
         public GetExclusionListResult GetExclusionList(int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas)
         {
-            var builder = new UriBuilder(this._baseUrl + "ExclusionList/");
-            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
-            var result = this.Get<GetExclusionListResult>(builder.Uri);
-            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
-            return result;
+            return this.GetList<GetExclusionListResult>("ExclusionList/", kikCd, userId, password, userClassification, ref logdatas);
         }
 
         /// <summary>
@@ -202,6 +178,15 @@ namespace Evnevo.DSAM.Web
             builder.Query = queries.ToQueryString();
             var result = this.Post<SimpleResultOp>(builder.Uri, data);
             AddLog(ref logdatas, "POST", builder.Uri, result.ErrCode, result.Result);
+            return result;
+        }
+
+        private T GetList<T>(string path, int kikCd, string userId, string password, int userClassification, ref SafeList<LogMgr.stLogData> logdatas) where T : ResultBase, new()
+        {
+            var builder = new UriBuilder(this._baseUrl + path);
+            builder.Query = AuthQuery(kikCd, userId, password, userClassification).ToQueryString();
+            var result = this.Get<T>(builder.Uri);
+            AddLog(ref logdatas, "GET", builder.Uri, result.ErrCode, result.ErrMessage);
             return result;
         }
 
