@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using System.ComponentModel;
 using System.Linq;
 using System.Reflection;
 using DsamWebApi;
@@ -11,6 +10,7 @@ using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Web;
 using Xunit;
+using static Evnevo.Tests.DSAM.DsamWebApiTests;
 
 namespace Evnevo.Tests.DSAM
 {
@@ -36,8 +36,7 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(0, ds.SetProxyInfo(ref proxy, out err));
             if (login)
             {
-                var ctx = (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
-                Assert.Equal(DsamResultCode.Succeeded, ctx.Authenticate().ErrCode);
+                Assert.Equal(DsamResultCode.Succeeded, Context(ds).Authenticate().ErrCode);
             }
             return ds;
         }
@@ -83,12 +82,6 @@ namespace Evnevo.Tests.DSAM
         // The jobs that run inside the progress dialog, whose form Mono cannot load (WPF): the test stores the
         // input as the host's call does (_BPrSettings) and runs the job's DoWork procedure as the form would.
         static readonly FieldInfo Settings = typeof(DSAccess).GetField("_BPrSettings", BindingFlags.NonPublic | BindingFlags.Instance);
-
-        static void RunProc(DSAccess ds, string proc)
-        {
-            typeof(DSAccess).GetMethod(proc, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(ds, new object[] { null, new DoWorkEventArgs(null) });
-        }
 
         // D16: the general settings written by one session are what the next session downloads.
         [Fact]
@@ -187,11 +180,6 @@ namespace Evnevo.Tests.DSAM
             finally { Directory.Delete(work, true); }
 
             Assert.NotEqual(0, ds.BPrDownloadWorkPDFList(12345, 78, null, out list, out err));
-        }
-
-        static DsamContext Context(DSAccess ds)
-        {
-            return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
         }
 
         // D16: the last print dates BPrUpdateLastPrintDate sends are the print records BPrDownloadAchievement
@@ -350,7 +338,7 @@ namespace Evnevo.Tests.DSAM
         public void OrderStatesJoinJournalCountsAndClientSettings()
         {
             var ds = Session();
-            DsamWebApiTests.DownloadMasters(ds);
+            DownloadMasters(ds);
             string err;
             BPS_JigyoshoSettings js, cached;
             Assert.Equal(0, ds.BPsDownloadJigyoshoSettings(9001, out js, out err));

@@ -16,6 +16,7 @@ using Evnevo.DSAM.Utilities;
 using Evnevo.DSAM.Constants;
 using Evnevo.DSAM.Web;
 using Xunit;
+using static Evnevo.Tests.DSAM.DsamWebApiTests;
 
 namespace Evnevo.Tests.DSAM
 {
@@ -51,15 +52,27 @@ namespace Evnevo.Tests.DSAM
             return ds;
         }
 
-        static DsamContext Context(DSAccess ds)
-        {
-            return (DsamContext)typeof(DSAccess).GetField("_ctx", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(ds);
-        }
-
         static SimpleResultOp Lock(DSAccess ds)
         {
             var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
             return ClientFactory.CreateOptionRestClient().SendClinicExclusion(Context(ds), Client, "{\"SyncMode\":1}", ref logs);
+        }
+
+        // Runs a test with the Windows API stand-in's folders below a fresh temporary root, then removes it.
+        static void InStubRoot(Action<string> body)
+        {
+            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
+            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
+            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
+            try
+            {
+                body(root);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
+                if (Directory.Exists(root)) { Directory.Delete(root, true); }
+            }
         }
 
         [Fact]
@@ -96,10 +109,7 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void MonthDataRoundTrip()
         {
-            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
-            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
-            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
-            try
+            InStubRoot(root =>
             {
                 var ds = Session("yamada", "pass1234");
                 var ctx = Context(ds);
@@ -172,12 +182,7 @@ namespace Evnevo.Tests.DSAM
                 // MADeleteClinicData removes the local files
                 Assert.Equal(0, ds.MADeleteClinicData(Client, out err));
                 Assert.Empty(Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0]);
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
-                if (Directory.Exists(root)) { Directory.Delete(root, true); }
-            }
+            });
         }
 
         // The v2 forms: MADownloadClinicDataMr2's month work, MAGet/MAUpdateMRInfoMr2, MASaveClinicDataMr2 and
@@ -185,10 +190,7 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void Mr2MonthDataRoundTrip()
         {
-            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
-            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
-            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
-            try
+            InStubRoot(root =>
             {
                 var ds = Session("yamada", "pass1234");
                 var ctx = Context(ds);
@@ -241,12 +243,7 @@ namespace Evnevo.Tests.DSAM
                 Assert.Equal(777, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)row["DenSerNoList"])[0])["DenSerNo"]));
                 var other = _fx.Server.ClinicRows(12345, Client, "ClinicMonthListMr2").Single(r => Convert.ToInt32(r["Date"]) == 20240405);
                 Assert.Equal(0, Convert.ToInt32(other["Lock"]));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
-                if (Directory.Exists(root)) { Directory.Delete(root, true); }
-            }
+            });
         }
 
         // GetClinicCommitList (the commit and tax part of MADownloadOptionProc), MAGet/MAUpdateBHDInfo,
@@ -255,10 +252,7 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void CommitAndTaxListsRoundTrip()
         {
-            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
-            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
-            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
-            try
+            InStubRoot(root =>
             {
                 var ds = Session("yamada", "pass1234");
                 var ctx = Context(ds);
@@ -328,12 +322,7 @@ namespace Evnevo.Tests.DSAM
                 var tax = _fx.Server.ClinicRows(12345, Client, "ClinicTaxList").Single(r => Convert.ToInt32(r["Date"]) == 20240401);
                 Assert.Equal(6, Convert.ToInt32(tax["IAccDataNo"]));
                 Assert.Equal(999, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)tax["DenSerNoList"])[0])["DenSerNo"]));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
-                if (Directory.Exists(root)) { Directory.Delete(root, true); }
-            }
+            });
         }
 
         // The pay lists of v2: MADownloadClinicDataMr2's quick (Kubun 1, SK) and storm (Kubun 2, SS) work,
@@ -341,10 +330,7 @@ namespace Evnevo.Tests.DSAM
         [Fact]
         public void Mr2PayListsRoundTrip()
         {
-            var root = Path.Combine(Path.GetTempPath(), "dsam-clinic-" + Guid.NewGuid().ToString("N"));
-            var oldRoot = Environment.GetEnvironmentVariable("WINAPI_STUB_ROOT");
-            Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", root);
-            try
+            InStubRoot(root =>
             {
                 var ds = Session("yamada", "pass1234");
                 var ctx = Context(ds);
@@ -419,12 +405,7 @@ namespace Evnevo.Tests.DSAM
                 Assert.Equal(0, Convert.ToInt32(storm["Lock"]));
                 Assert.Equal(8, Convert.ToInt32(storm["IAccDataNo"]));
                 Assert.Equal(1002, Convert.ToInt32(((Dictionary<string, object>)((System.Collections.ArrayList)storm["DenSerNoList"])[0])["DenSerNo"]));
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("WINAPI_STUB_ROOT", oldRoot);
-                if (Directory.Exists(root)) { Directory.Delete(root, true); }
-            }
+            });
         }
 
         static ImportedDateInfo[] Imported(int month, int date, int time)

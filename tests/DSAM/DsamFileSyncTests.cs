@@ -193,7 +193,7 @@ namespace Evnevo.Tests.DSAM
 
         // The file jobs run inside the progress form; their DoWork procedures take no form, so they run here
         // after the public call has set the job's values (under Mono the form itself ends the call with 901).
-        static void RunProc(DSAccess ds, string proc)
+        internal static void RunProc(DSAccess ds, string proc)
         {
             typeof(DSAccess).GetMethod(proc, BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(ds, new object[] { null, new System.ComponentModel.DoWorkEventArgs(null) });
