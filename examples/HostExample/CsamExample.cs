@@ -3,7 +3,9 @@
 // Evnevo.CSAM.config next to the DLL points SoapUrl at the CSAMS stand-in (stubs/CsamsStub, port 8030).
 // Authenticate → IsExistUser → storage volumes → GetFileListEx (all products) → the attendance data:
 // companies, input users and attendance records added and read back, time-clock records of company 1.
+// Like the host it hands its window (here a hidden one) as ParentWnd, the owner of the dialogs.
 using System;
+using System.Windows.Forms;
 using Evnevo.CSAM;
 
 namespace HostExample
@@ -17,7 +19,8 @@ namespace HostExample
                 Console.Error.WriteLine("usage: HostExample csam <serial> <password> [product]");
                 return 2;
             }
-            var cs = new ClCSAccess { SerialKey = args[0], Password = args[1], ProductInfo = args.Length > 2 ? args[2] : "BKF" };
+            var host = new Form();
+            var cs = new ClCSAccess { SerialKey = args[0], Password = args[1], ProductInfo = args.Length > 2 ? args[2] : "BKF", ParentWnd = host.Handle.ToInt64() };
             cs.SetProxyInfo("");
             string ret = cs.Authenticate();
             Console.WriteLine("Authenticate: " + ret);

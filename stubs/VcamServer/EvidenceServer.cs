@@ -19,6 +19,7 @@ namespace VcamServer
     {
         // errCode values of the API (the client adds 20000)
         public const int ErrUnknownUser = 22, ErrAuthFailure = 32, ErrNullToken = 40, ErrFileNotFound = 73;
+        public const int ErrInvalidSrcDattId = 64, ErrInvalidDstDattId = 65;
         const int InvoicePageSize = 10;
 
         readonly HttpListener _listener = new HttpListener();
@@ -260,7 +261,8 @@ namespace VcamServer
         JObject ReplaceDattID(JObject p, long uniCCd)
         {
             string src = (string)p["SrcNendoId"], dst = (string)p["DstNendoId"];
-            if (string.IsNullOrEmpty(src) || string.IsNullOrEmpty(dst)) return Answer(30, null, "nendo id");
+            if (string.IsNullOrEmpty(src)) return Answer(ErrInvalidSrcDattId, null, "source nendo id");
+            if (string.IsNullOrEmpty(dst)) return Answer(ErrInvalidDstDattId, null, "destination nendo id");
             var moved = Evidence.Where(e => (long)e["UniCCd"] == uniCCd && (string)e["NendoId"] == src).ToList();
             foreach (var e in moved) e["NendoId"] = dst;
             Replacements.Add(uniCCd + ":" + src + "->" + dst);

@@ -185,12 +185,13 @@ namespace Evnevo.Tests.NbkCloud
             ca.RevisionDateSvc = "2024/03/01";
             ca.ShouldConfirm = true;
             bool startDisabled = false;
-            string text = null;
+            string text = null, caption = null;
             Dialogs.Drive(() => ca.DisplayLicenseForm(), f =>
             {
                 text = Dialogs.Find<TextBox>(f, "txtLicense").Text;
                 var start = Dialogs.Find<Button>(f, "btnStart");
                 startDisabled = !start.Enabled;
+                caption = start.Text;
                 Dialogs.Find<CheckBox>(f, "chkAgree").Checked = true;
                 start.PerformClick();
             });
@@ -198,6 +199,7 @@ namespace Evnevo.Tests.NbkCloud
             // A user of the service sees the continued-use terms, as text.
             Assert.Contains("改定", text);
             Assert.DoesNotContain("<", text);
+            Assert.Equal("同意して利用を続ける", caption);
             Assert.True(ca.CanUseSadb);
             Assert.True(ca.IsScreenDisplay);
             Assert.Equal("OK|正常終了|S000 11.0 2024/04/01", ca.GetAgree());

@@ -6,6 +6,7 @@
  * anywhere in the process.
  */
 using Evnevo.Bk.SCloud.Client.Properties;
+using Evnevo.Wrt.Client.Helper;
 using Evnevo.Wrt.Client.SCloudS;
 using System;
 using System.Net;

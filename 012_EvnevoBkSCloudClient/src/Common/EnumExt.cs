@@ -5,6 +5,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using Evnevo.Wrt.Client.Helper;
 
 namespace Evnevo.Bk.SCloud.Client.Common
 {
@@ -14,7 +15,7 @@ namespace Evnevo.Bk.SCloud.Client.Common
 
         static private readonly ReadOnlyCollection<string> KEY_STRING = Array.AsReadOnly(keystring);
 
-        public static string ToStr(this ProxyHelper.KeyName k)
+        public static string ToStr(ProxyHelper.KeyName k)
         {
             // Works only while the enum values 0 to 5 follow this array's order.
             int i = (int)k;
