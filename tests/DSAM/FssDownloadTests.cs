@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using Evnevo.DSAM;
 using Evnevo.DSAM.ComDef.FileShareService;
+using Evnevo.DSAM.Constants.FileShareService;
 using Evnevo.DSAM.Web.FileShareService;
 using FssApi;
 using Xunit;
@@ -53,12 +54,12 @@ namespace Evnevo.Tests.DSAM
 
         public FssDownloadTests(FssApiFixture fx) { _fx = fx; }
 
-        static DSAccess Session()
+        static DSAccess Session(string password = "pass1234")
         {
             var ds = new DSAccess();
             ds.SetKikCd(12345);
             ds.SetUserId("yamada");
-            ds.SetPassword("pass1234");
+            ds.SetPassword(password);
             ds.SetProductCd("MA1");
             var proxy = new ProxyInfo { UseProxy = false };
             string err;
@@ -99,7 +100,7 @@ namespace Evnevo.Tests.DSAM
         }
 
         [Fact]
-        public void AnUnknownClientOrFileGivesTheHttpStatusCode()
+        public void AnUnknownClientOrFileOrAWrongLoginIsRefused()
         {
             var ds = Session();
             // 30000 + HTTP 404
@@ -108,6 +109,12 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(30404, Work(ds, "FssDownloadFileProc", 2999, "trial-balance-202404.csv").ErrCode);
             Assert.Equal(30404, Work(ds, "FssDownloadFileProc", 2001, "missing.csv").ErrCode);
             Assert.Null(Field<string>(ds, "_filePath"));
+
+            // A wrong password: the service's authentication error for the list, HTTP 401 for the download.
+            ds = Session("wrong");
+            Assert.Equal((int)FssResultCode.eServiceAuthError, Work(ds, "FssDownloadFileListProc", 2001).ErrCode);
+            Assert.Null(Field<FssFileInfo[]>(ds, "_fssFileInfos"));
+            Assert.Equal((int)FssResultCode.eHttpUnauthorized, Work(ds, "FssDownloadFileProc", 2001, "trial-balance-202404.csv").ErrCode);
         }
     }
 }

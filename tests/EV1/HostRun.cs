@@ -14,7 +14,7 @@ namespace Evnevo.Tests.EV1
 {
     public sealed class HostRun : IDisposable
     {
-        static readonly string[] Files = { "EV1.exe", "EV1.exe.config", "Ma1Host.exe", "Evnevo.VCAM.dll", "Evnevo.VCAM.dll.config", "Newtonsoft.Json.dll", "WinMsg.dll",
+        static readonly string[] Files = { "EV1.exe", "EV1.exe.config", "Ma1Host.exe", "Evnevo.VCAM.dll", "Evnevo.VCAM.dll.config", "Evnevo.MLCL.dll", "Newtonsoft.Json.dll", "WinMsg.dll",
             "System.Buffers.dll", "System.Memory.dll", "System.Numerics.Vectors.dll", "System.Resources.Extensions.dll", "System.Runtime.CompilerServices.Unsafe.dll", "libwinapi.so" };
 
         readonly Process _host;
