@@ -19,7 +19,8 @@ namespace Evnevo.VCAM.ComDef {
     /// <returns>ユーザー区分型</returns>
     public static UserClassification ToUserClassification(this string source) {
       try {
-        return (UserClassification)Enum.Parse(typeof(UserClassification), source);
+        var result = (UserClassification)Enum.Parse(typeof(UserClassification), source);
+        return Enum.IsDefined(typeof(UserClassification), result) ? result : UserClassification.Unknown;
       }
       catch {
         return UserClassification.Unknown;
