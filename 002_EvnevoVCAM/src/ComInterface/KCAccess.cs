@@ -80,6 +80,11 @@ namespace Evnevo.VCAM.ComInterface {
         return KCAMErrCode.sSucceeded;
       }
       catch (Exception ex) {
+        if (_traceListener != null) {
+          Logging.RemoveListener(_traceListener);
+          _traceListener.Dispose();
+          _traceListener = null;
+        }
         exceptionMsg = ex.ToString();
         return KCAMErrCode.eExceptionOccurred;
       }
