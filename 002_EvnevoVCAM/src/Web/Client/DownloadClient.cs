@@ -67,6 +67,7 @@ namespace Evnevo.VCAM.Web.Client
         public void SendRequest()
         {
             RestReturn = null;
+            ReturnResult = null;
             FinalErrCode = KCAMErrCode.eFailed;
 
             try

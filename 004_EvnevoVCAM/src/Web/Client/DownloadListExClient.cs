@@ -78,6 +78,7 @@ namespace Evnevo.VCAM.Web.Client
         public void SendRequest()
         {
             this._restReturn = null;
+            this._returnResult = null;
             this._finalErrCode = KCAMErrCode.eFailed;
 
             try
