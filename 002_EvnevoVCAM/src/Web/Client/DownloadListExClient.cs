@@ -30,6 +30,7 @@ namespace Evnevo.VCAM.Web.Client
         public void SendRequest()
         {
             _restReturn = null;
+            _returnResult = null;
 
             _finalErrCode = KCAMErrCode.eFailed;
             try
