@@ -139,14 +139,23 @@ namespace Evnevo.VCAM.Web.Client
                                 rawBody = false;
                             }
 
-                            return rawBody
-                                ? await ReadRawRestReturnAsync(response).ConfigureAwait(false)
-                                : await ReadRestReturnAsync(response).ConfigureAwait(false);
+                            // 本文読み取り中もタイムアウトで応答を破棄し、読み取りを中断する
+                            using (cts.Token.Register(() => response.Dispose()))
+                            {
+                                return rawBody
+                                    ? await ReadRawRestReturnAsync(response).ConfigureAwait(false)
+                                    : await ReadRestReturnAsync(response).ConfigureAwait(false);
+                            }
                         }
                     }
                     catch (OperationCanceledException ex)
                     {
                         // タイムアウトは冪等でないためリトライしない
+                        return CreateManualErrorReturn(KCAMErrCode.eTimeOut, ex.Message);
+                    }
+                    catch (Exception ex) when (cts.IsCancellationRequested)
+                    {
+                        // 本文読み取り中のタイムアウト(応答破棄による例外)
                         return CreateManualErrorReturn(KCAMErrCode.eTimeOut, ex.Message);
                     }
                     catch (HttpRequestException ex) when (IsNameResolutionFailure(ex))
