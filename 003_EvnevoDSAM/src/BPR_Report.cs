@@ -59,7 +59,7 @@ namespace Evnevo.DSAM
             hashCode = hashCode * -1521134295 + PrintOnlyKsnSwk.GetHashCode();
             hashCode = hashCode * -1521134295 + PaperType.GetHashCode();
             hashCode = hashCode * -1521134295 + PaperOrientation.GetHashCode();
-            hashCode = hashCode * -1521134295 + EqualityComparer<BPR_PrinterTray[]>.Default.GetHashCode(PrinterTrayArray);
+            hashCode = hashCode * -1521134295 + (PrinterTrayArray == null ? 0 : PrinterTrayArray.Aggregate(0, (h, tray) => h * -1521134295 + EqualityComparer<BPR_PrinterTray>.Default.GetHashCode(tray)));
             return hashCode;
         }
     }
