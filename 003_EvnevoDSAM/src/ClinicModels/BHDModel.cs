@@ -51,6 +51,8 @@ namespace Evnevo.DSAM.ClinicModels
             Lock = false;
             IsSynced = false;
             IsUpdated = false;
+            IAccDataNo = 0;
+            DenSerNoList = new ObservableCollection<int>();
             MedicGeneral = 0;
             Medic7Rate = 0;
             MedicPerson = 0;
@@ -100,6 +102,8 @@ namespace Evnevo.DSAM.ClinicModels
                     return;
                 }
                 Lock                   = bhd.Lock;
+                IAccDataNo             = bhd.IAccDataNo;
+                DenSerNoList           = bhd.DenSerNoList;
                 IsSynced               = bhd.IsSynced;
                 IsUpdated              = bhd.IsUpdated;
                 MedicGeneral           = bhd.MedicGeneral;
