@@ -404,6 +404,8 @@ namespace Evnevo.DSAM.ClinicModels
             // below can set IsUpdated again: a MedicService of 500 reset to 0 counts as a change.
             this.IsSynced = false;
             this.IsUpdated = false;
+            this.IAccDataNo = 0;
+            this.DenSerNoList = new ObservableCollection<int>();
 
             DateTime nextMonth = this.Date.AddMonths(1);//2.1
             DateTime endDateTime = nextMonth.AddDays( - 1);//1.31　
@@ -498,8 +500,10 @@ namespace Evnevo.DSAM.ClinicModels
                     ? model.NationalDate
                     : new DateTime(this.Date.Year, this.Date.Month, 1, new System.Globalization.GregorianCalendar());
 
-                // Only the lock, the flags, the dates and the amounts are copied; IAccDataNo and
-                // DenSerNoList keep the values this instance already holds.
+                // The lock, the flags, the dates, the linked payment, its clearing list and the
+                // amounts are copied from the stored record.
+                this.IAccDataNo = model.IAccDataNo;
+                this.DenSerNoList = model.DenSerNoList;
                 this.MedicService = model.MedicService;
                 this.MedicSource = model.MedicSource;
                 this.MedicSpecific = model.MedicSpecific;
