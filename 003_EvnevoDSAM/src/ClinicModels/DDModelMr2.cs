@@ -35,6 +35,8 @@ namespace Evnevo.DSAM.ClinicModels
             this.Lock = false;
             this.IsSynced = false;
             this.IsUpdated = false;
+            this.IAccDataNo = 0;
+            this.DenSerNoList = new ObservableCollection<int>();
             this.SocialDate = new DateTime(this.Date.Year, this.Date.Month, 1);
             this.MedicService = 0;
             this.MedicSource = 0;
@@ -96,6 +98,8 @@ namespace Evnevo.DSAM.ClinicModels
                 }
 
                 this.IsSynced = model.IsSynced;
+                this.IAccDataNo = model.IAccDataNo;
+                this.DenSerNoList = model.DenSerNoList;
                 this.IsUpdated = model.IsUpdated;
                 this.Lock = model.Lock;
                 this.SocialDate = model.SocialDate == DateTime.MinValue ? new DateTime(this.Date.Year, this.Date.Month, 1) : model.SocialDate;
