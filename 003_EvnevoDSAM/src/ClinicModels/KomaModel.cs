@@ -155,7 +155,7 @@ namespace Evnevo.DSAM.ClinicModels
       set
       {
         this._ampm = value;
-        this._NotifyPropertyChanged("AM");
+        this._NotifyPropertyChanged("AMPM");
       }
     }
 
