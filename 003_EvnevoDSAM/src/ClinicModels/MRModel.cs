@@ -286,6 +286,7 @@ namespace Evnevo.DSAM.ClinicModels
             Batch_Visitor = 0;
             Batch_Revisitor = 0;
             Batch_Koma = 0;
+            Batch_OPeople = 0;
             Batch_I = 0;
             Batch_O = 0;
             Batch_UI = 0;
@@ -466,7 +467,8 @@ namespace Evnevo.DSAM.ClinicModels
             MRModel tmpMR = new MRModel();
             if (Date.Day < 8)
             {
-                tmpMR.Date = targetDate;
+                tmpMR.SetXmlFolderPath(System.IO.Path.GetDirectoryName(FilePath));
+                tmpMR.Date = Date.AddDays(-7);
                 tmpMR.Load();
             }
 
@@ -503,7 +505,10 @@ namespace Evnevo.DSAM.ClinicModels
 
         public bool IsBatchFlgTrue(DateTime dtStart, DateTime dtEnd)
         {
-            LoadAll(out ObservableCollection<MRModel> collection);
+            if (!LoadAll(out ObservableCollection<MRModel> collection))
+            {
+                return false;
+            }
             return collection.Where(x => x.Date.ToInt("yyyyMM") >= dtStart.ToInt("yyyyMM") &&
                     x.Date.ToInt("yyyyMM") <= dtEnd.ToInt("yyyyMM") && x.BatchFlg).Count() > 0; // 「>0」はtrueを意味する
         }
