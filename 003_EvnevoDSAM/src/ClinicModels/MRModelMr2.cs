@@ -173,6 +173,7 @@ namespace Evnevo.DSAM.ClinicModels
                 else
                 {
                     this.Koma = model.Koma;
+                    this.BatchFlg = model.BatchFlg;
                     this.IsUpdated = model.IsUpdated;
                 }
             }
