@@ -57,7 +57,7 @@ namespace Evnevo.DSAM.ClinicModels
         {
             // The division is done in double and truncated to an int, so 3 of 8 gives 37.5 and
             // shows 37.
-            get { return (int)((double)_now / (double)Total * 100.0); }
+            get { return Total == 0 ? 0 : (int)((double)_now / (double)Total * 100.0); }
         }
 
         /// <summary>
