@@ -52,6 +52,9 @@ namespace Evnevo.DSAM.ClinicModels
             IsUpdated = false;
 
             Zinin = 0;
+            Memo = string.Empty;
+            IAccDataNo = 0;
+            DenSerNoList = new ObservableCollection<int>();
             SikyuItem1 = decimal.Zero;
             KoujoItem1 = decimal.Zero;
             KoujoItem2 = decimal.Zero;
@@ -117,6 +120,8 @@ namespace Evnevo.DSAM.ClinicModels
 
                 Zinin = data.Zinin;
                 Memo = data.Memo;
+                IAccDataNo = data.IAccDataNo;
+                DenSerNoList = data.DenSerNoList;
                 SikyuItem1 = data.SikyuItem1;
                 KoujoItem1 = data.KoujoItem1;
                 KoujoItem2 = data.KoujoItem2;
