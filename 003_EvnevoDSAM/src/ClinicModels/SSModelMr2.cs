@@ -44,6 +44,9 @@ namespace Evnevo.DSAM.ClinicModels
             ChoseiItem7 = 0;
             EtcItem1 = 0;
             EtcItem2 = 0;
+            Memo = null;
+            IAccDataNo = 0;
+            DenSerNoList = new ObservableCollection<int>();
         }
 
         #region プロパティ
@@ -425,6 +428,8 @@ namespace Evnevo.DSAM.ClinicModels
                 this.IsUpdated = model.IsUpdated;
                 this.Zinin = model.Zinin;
                 this.Memo = model.Memo;
+                this.IAccDataNo = model.IAccDataNo;
+                this.DenSerNoList = model.DenSerNoList;
                 this.SikyuItem1 = model.SikyuItem1;
                 this.KoujoItem1 = model.KoujoItem1;
                 this.KoujoItem2 = model.KoujoItem2;
