@@ -66,9 +66,17 @@ namespace Evnevo.DSAM.ClinicModels
         public void Save()
         {
             string password = Password;
-            Password = (this.SavePassword == true)? Password: string.Empty;
-            _SaveProc(this);
-            Password = password;
+            bool showPasswordIsEnabled = ShowPassword_IsEnabled;
+            try
+            {
+                Password = (this.SavePassword == true)? Password: string.Empty;
+                _SaveProc(this);
+            }
+            finally
+            {
+                Password = password;
+                ShowPassword_IsEnabled = showPasswordIsEnabled;
+            }
         }
 
 
