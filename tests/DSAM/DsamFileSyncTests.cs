@@ -211,7 +211,7 @@ namespace Evnevo.Tests.DSAM
                 new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240401, Kubun = 1, Kingaku = 1200 },
                 new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240401, Kubun = 2, Kingaku = 300 },
                 new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240501, Kubun = 1, Kingaku = 800 },
-                // a self-pay amount of a month with no insured amount is not sent
+                // a self-pay amount of a month with no insured amount is sent too
                 new Evnevo.DSAM.ClinicStructs.BNFInfo { Nengetsu = 20240601, Kubun = 2, Kingaku = 50 },
             };
             Assert.Equal(0, yamada.MAUploadBNFInfo(9001, bnf, bnf.Length, out err));
@@ -224,7 +224,7 @@ namespace Evnevo.Tests.DSAM
 
             var five = Path.Combine(dir, "five.csv");
             if (yamada.MADownloadComp5TermSheet(9001, 20240630, five, out err) != 0) { RunProc(yamada, "MADownloadComp5TermSheetProc"); }
-            Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,1200,300", "20240501,800,0" }, File.ReadAllLines(five).Skip(1));
+            Assert.Equal(new[] { "Date,SumHoken,SumFree", "20240401,1200,300", "20240501,800,0", "20240601,0,50" }, File.ReadAllLines(five).Skip(1));
         }
 
         [Fact]

@@ -35,7 +35,12 @@ namespace Evnevo.DSAM.ClinicStructs
                     hoken.SumFree = free.SumFree;
                     bnfList[index] = hoken;
                 }
+                else
+                {
+                    bnfList.Add(free);
+                }
             }
+            bnfList = bnfList.OrderBy(b => b.Date).ToList();
             return bnfList;
         }
     }
