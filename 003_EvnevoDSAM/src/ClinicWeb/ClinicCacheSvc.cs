@@ -32,6 +32,7 @@ namespace Evnevo.DSAM.ClinicWeb {
             _bhdList.Clear();
             _ddList.Clear();
             _exclusionList.Clear();
+            _lockList.Clear();
         }
 
         public IQueryable<MRInfo> MRMonthEntities => _mrMonthQueryable;

@@ -40,6 +40,7 @@ namespace Evnevo.DSAM.ClinicWeb {
             _skList.Clear();
             _ssList.Clear();
             _exclusionList.Clear();
+            _lockList.Clear();
         }
 
         public IQueryable<MRInfoMr2> MRMonthEntities => _mrMonthQueryable;
