@@ -34,6 +34,8 @@ namespace Evnevo.DSAM.ClinicWeb
             builder.Query = queries.ToQueryString();
 
             var result = this.Get<SimpleResultOp>(builder.Uri);
+            queries.Remove(_paramNamePassword);
+            builder.Query = queries.ToQueryString();
             logdatas.Add(new Mgrs.LogMgr.stLogData()
             {
                 processTime = DateTime.Now,
@@ -61,6 +63,8 @@ namespace Evnevo.DSAM.ClinicWeb
             builder.Query = queries.ToQueryString();
 
             var result = this.Get<SimpleResultOp>(builder.Uri);
+            queries.Remove(_paramNamePassword);
+            builder.Query = queries.ToQueryString();
             logdatas.Add(new Mgrs.LogMgr.stLogData()
             {
                 processTime = DateTime.Now,
@@ -88,6 +92,8 @@ namespace Evnevo.DSAM.ClinicWeb
             builder.Query = queries.ToQueryString();
 
             var result = this.Get<SimpleResultOp>(builder.Uri);
+            queries.Remove(_paramNamePassword);
+            builder.Query = queries.ToQueryString();
             logdatas.Add(new Mgrs.LogMgr.stLogData()
             {
                 processTime = DateTime.Now,
