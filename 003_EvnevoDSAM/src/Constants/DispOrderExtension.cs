@@ -21,7 +21,8 @@ namespace Evnevo.DSAM.Constants {
         /// <returns>表示順序</returns>
         public static DispOrder ToDispOrder(this string source) {
             try {
-                return (DispOrder)Enum.Parse(typeof(DispOrder), source);
+                var result = (DispOrder)Enum.Parse(typeof(DispOrder), source);
+                return Enum.IsDefined(typeof(DispOrder), result) ? result : DispOrder.None;
             }
             catch {
                 return DispOrder.None;
