@@ -21,7 +21,8 @@ namespace Evnevo.DSAM.Constants {
         /// <returns>DSAMファイル種別</returns>
         public static DsamFileType ToDsamFileType(this string source) {
             try {
-                return (DsamFileType)Enum.Parse(typeof(DsamFileType), source);
+                var result = (DsamFileType)Enum.Parse(typeof(DsamFileType), source);
+                return Enum.IsDefined(typeof(DsamFileType), result) ? result : DsamFileType.Unknown;
             }
             catch {
                 return DsamFileType.Unknown;
