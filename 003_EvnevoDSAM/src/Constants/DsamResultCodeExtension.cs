@@ -21,7 +21,8 @@ namespace Evnevo.DSAM.Constants {
         /// <returns>DSAM結果コード</returns>
         public static DsamResultCode ToDsamResultCode(this string source) {
             try {
-                return (DsamResultCode)Enum.Parse(typeof(DsamResultCode), source);
+                var result = (DsamResultCode)Enum.Parse(typeof(DsamResultCode), source);
+                return Enum.IsDefined(typeof(DsamResultCode), result) ? result : DsamResultCode.UnknownCode;
             }
             catch {
                 return DsamResultCode.UnknownCode;
