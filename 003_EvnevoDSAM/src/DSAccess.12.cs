@@ -326,27 +326,29 @@ namespace Evnevo.DSAM
 
             try
             {
-                var frm = new ProgressForm();
-                frm.ParentWnd = _parentWnd;
-                frm.CanCancel = false;               // キャンセルボタンを無効化する	
-                frm.ReportProgressMessage("事業所情報を取得中です。しばらくお待ちください...");
-                frm.Text = _progressWndText;
-                frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
-                frm.RunWorker(BPrDownloadStateProc);
-
-                if (frm.DialogResult == DialogResult.OK)
+                using (var frm = new ProgressForm())
                 {
-                    // 戻り値が正常なら成否コード、不正なら例外('901')
-                    var result = frm.Result as ResultBase;
-                    errorMessage = result.ErrMessage;
-                    return (int)result.ErrCode;
-                }
-                else if (frm.DialogResult == DialogResult.Abort)
-                {
-                    throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
-                }
+                    frm.ParentWnd = _parentWnd;
+                    frm.CanCancel = false;               // キャンセルボタンを無効化する	
+                    frm.ReportProgressMessage("事業所情報を取得中です。しばらくお待ちください...");
+                    frm.Text = _progressWndText;
+                    frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
+                    frm.RunWorker(BPrDownloadStateProc);
 
-                throw new InvalidOperationException();
+                    if (frm.DialogResult == DialogResult.OK)
+                    {
+                        // 戻り値が正常なら成否コード、不正なら例外('901')
+                        var result = frm.Result as ResultBase;
+                        errorMessage = result.ErrMessage;
+                        return (int)result.ErrCode;
+                    }
+                    else if (frm.DialogResult == DialogResult.Abort)
+                    {
+                        throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
+                    }
+
+                    throw new InvalidOperationException();
+                }
             }
             catch (Exception ex)
             {
@@ -371,6 +373,7 @@ namespace Evnevo.DSAM
                 ServicePointManagerConfig.Inst().Setup();
 
                 _BPrOrderStateMap.Clear();
+                e.Result = new SimpleResult();
                 foreach (var cKCd in _UniKCdList)
                 {
                     var result = ClientFactory.CreateBatchPrintRestClient()
@@ -669,29 +672,31 @@ namespace Evnevo.DSAM
 
             try
             {
-                var frm = new ProgressForm();
-                frm.ParentWnd = _parentWnd;
-                frm.CanCancel = false;               // キャンセルボタンを無効化する
-                frm.ReportProgressMessage("印刷設定情報を取得中です。しばらくお待ちください...");
-                frm.Text = _progressWndText;
-                frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
-                frm.RunWorker(BPrDownloadGeneralSettingsProc);
-
-                if (frm.DialogResult == DialogResult.OK)
+                using (var frm = new ProgressForm())
                 {
-                    // 戻り値が正常なら成否コード、不正なら例外('901')
-                    var result = frm.Result as ResultBase;
-                    errorMessage = result.ErrMessage;
-                    settings = _BPrSettings;
+                    frm.ParentWnd = _parentWnd;
+                    frm.CanCancel = false;               // キャンセルボタンを無効化する
+                    frm.ReportProgressMessage("印刷設定情報を取得中です。しばらくお待ちください...");
+                    frm.Text = _progressWndText;
+                    frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
+                    frm.RunWorker(BPrDownloadGeneralSettingsProc);
 
-                    return (int)result.ErrCode;
-                }
-                else if (frm.DialogResult == DialogResult.Abort)
-                {
-                    throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
-                }
+                    if (frm.DialogResult == DialogResult.OK)
+                    {
+                        // 戻り値が正常なら成否コード、不正なら例外('901')
+                        var result = frm.Result as ResultBase;
+                        errorMessage = result.ErrMessage;
+                        settings = _BPrSettings;
 
-                throw new InvalidOperationException();
+                        return (int)result.ErrCode;
+                    }
+                    else if (frm.DialogResult == DialogResult.Abort)
+                    {
+                        throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
+                    }
+
+                    throw new InvalidOperationException();
+                }
             }
             catch (Exception ex)
             {
@@ -752,27 +757,29 @@ namespace Evnevo.DSAM
 
             try
             {
-                var frm = new ProgressForm();
-                frm.ParentWnd = _parentWnd;
-                frm.CanCancel = false;               // キャンセルボタンを無効化する
-                frm.ReportProgressMessage("印刷設定情報を更新中です。しばらくお待ちください...");
-                frm.Text = _progressWndText;
-                frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
-                frm.RunWorker(BPrUpdateGeneralSettingsProc);
-
-                if (frm.DialogResult == DialogResult.OK)
+                using (var frm = new ProgressForm())
                 {
-                    // 戻り値が正常なら成否コード、不正なら例外('901')
-                    var result = frm.Result as ResultBase;
-                    errorMessage = result.ErrMessage;
-                    return (int)result.ErrCode;
-                }
-                else if (frm.DialogResult == DialogResult.Abort)
-                {
-                    throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
-                }
+                    frm.ParentWnd = _parentWnd;
+                    frm.CanCancel = false;               // キャンセルボタンを無効化する
+                    frm.ReportProgressMessage("印刷設定情報を更新中です。しばらくお待ちください...");
+                    frm.Text = _progressWndText;
+                    frm.WindowState = (_progresshide) ? FormWindowState.Minimized : FormWindowState.Normal;
+                    frm.RunWorker(BPrUpdateGeneralSettingsProc);
 
-                throw new InvalidOperationException();
+                    if (frm.DialogResult == DialogResult.OK)
+                    {
+                        // 戻り値が正常なら成否コード、不正なら例外('901')
+                        var result = frm.Result as ResultBase;
+                        errorMessage = result.ErrMessage;
+                        return (int)result.ErrCode;
+                    }
+                    else if (frm.DialogResult == DialogResult.Abort)
+                    {
+                        throw new DsamException("別スレッドの処理で例外が発生しました", frm.Error);
+                    }
+
+                    throw new InvalidOperationException();
+                }
             }
             catch (Exception ex)
             {
