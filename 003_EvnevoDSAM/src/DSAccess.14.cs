@@ -157,6 +157,11 @@ namespace Evnevo.DSAM
 
                     }
 
+                    if ((int)res.ErrCode != 0)
+                    {
+                        break;
+                    }
+
                     startIndex += limitCount;
                 }
 
@@ -196,9 +201,10 @@ namespace Evnevo.DSAM
                 return 903;
             }
 
+            ProgressForm dlg = null;
             try
             {
-                var dlg = new ProgressForm();
+                dlg = new ProgressForm();
                 dlg.ParentWnd = _parentWnd;
                 dlg.CanCancel = false;
                 dlg.ReportProgressMessage("印字別帳票設定情報を取得中です。しばらくお待ちください...");
@@ -223,6 +229,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return 901;
+            }
+            finally
+            {
+                if (dlg != null) dlg.Dispose();
             }
         }
 
@@ -297,9 +307,10 @@ namespace Evnevo.DSAM
                 return 903;
             }
 
+            ProgressForm dlg = null;
             try
             {
-                var dlg = new ProgressForm();
+                dlg = new ProgressForm();
                 dlg.ParentWnd = _parentWnd;
                 dlg.CanCancel = false;
                 dlg.ReportProgressMessage("各種設定情報を取得中です。しばらくお待ちください...");
@@ -323,6 +334,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return 901;
+            }
+            finally
+            {
+                if (dlg != null) dlg.Dispose();
             }
         }
 
@@ -379,8 +394,8 @@ namespace Evnevo.DSAM
                         _SBSSettings.R_BatchPrint = ((ret.ShokokaiBatchPrint.rengo_select_batchprint == 1)
                             && (_SBSSettings.AllowMotocho || _SBSSettings.AllowGetKes || _SBSSettings.AllowAoiro || _SBSSettings.AllowKakutei || _SBSSettings.AllowShohizei || _SBSSettings.AllowBunseki));
                         _SBSSettings.R_Report[0] = ((ret.ShokokaiBatchPrint.rengo_GL_month == 1) && _SBSSettings.AllowMotocho);
-                        _SBSSettings.R_Report[2] = ((ret.ShokokaiBatchPrint.rengo_GL_ksan == 1) && _SBSSettings.AllowGetKes);
-                        _SBSSettings.R_Report[1] = ((ret.ShokokaiBatchPrint.rengo_BPB_month == 1) && _SBSSettings.AllowMotocho);
+                        _SBSSettings.R_Report[1] = ((ret.ShokokaiBatchPrint.rengo_GL_ksan == 1) && _SBSSettings.AllowMotocho);
+                        _SBSSettings.R_Report[2] = ((ret.ShokokaiBatchPrint.rengo_BPB_month == 1) && _SBSSettings.AllowGetKes);
                         _SBSSettings.R_Report[3] = ((ret.ShokokaiBatchPrint.rengo_BPB_ksan == 1) && _SBSSettings.AllowGetKes);
                         _SBSSettings.R_Report[4] = ((ret.ShokokaiBatchPrint.rengo_BRFS == 1) && _SBSSettings.AllowAoiro);
                         _SBSSettings.R_Report[5] = ((ret.ShokokaiBatchPrint.rengo_AR == 1) && _SBSSettings.AllowBunseki);
