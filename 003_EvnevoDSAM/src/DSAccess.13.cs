@@ -30,9 +30,10 @@ namespace Evnevo.DSAM
                 return (int)DsamResultCode.NotInitialized;
             }
 
+            ProgressForm progressForm = null;
             try
             {
-                ProgressForm progressForm = new ProgressForm();
+                progressForm = new ProgressForm();
                 progressForm.ParentWnd = _parentWnd;
                 progressForm.CanCancel = false;
                 progressForm.ReportProgressMessage("帳票別印字設定情報を取得中です。しばらくお待ちください...");
@@ -57,6 +58,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return (int)DsamResultCode.ClientException;
+            }
+            finally
+            {
+                if (progressForm != null) progressForm.Dispose();
             }
         }
 
@@ -139,9 +144,10 @@ namespace Evnevo.DSAM
                 return (int)DsamResultCode.NotInitialized;
             }
 
+            ProgressForm progressForm = null;
             try
             {
-                ProgressForm progressForm = new ProgressForm();
+                progressForm = new ProgressForm();
                 progressForm.ParentWnd = _parentWnd;
                 progressForm.CanCancel = false;
                 progressForm.ReportProgressMessage("帳票別印字設定情報を更新中です。しばらくお待ちください...");
@@ -165,6 +171,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return (int)DsamResultCode.ClientException;
+            }
+            finally
+            {
+                if (progressForm != null) progressForm.Dispose();
             }
         }
 
@@ -602,9 +612,10 @@ namespace Evnevo.DSAM
                 return (int)DsamResultCode.NotInitialized;
             }
 
+            ProgressForm progressForm = null;
             try
             {
-                ProgressForm progressForm = new ProgressForm();
+                progressForm = new ProgressForm();
                 progressForm.ParentWnd = _parentWnd;
                 progressForm.CanCancel = false;
                 progressForm.ReportProgressMessage("一括印刷実績情報を取得中です。しばらくお待ちください...");
@@ -629,6 +640,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return (int)DsamResultCode.ClientException;
+            }
+            finally
+            {
+                if (progressForm != null) progressForm.Dispose();
             }
         }
 
@@ -721,9 +736,10 @@ namespace Evnevo.DSAM
                 return (int)DsamResultCode.NotInitialized;
             }
 
+            ProgressForm progressForm = null;
             try
             {
-                ProgressForm progressForm = new ProgressForm();
+                progressForm = new ProgressForm();
                 progressForm.ParentWnd = _parentWnd;
                 progressForm.CanCancel = false;
                 progressForm.ReportProgressMessage("事業所情報を取得中です。しばらくお待ちください...");
@@ -746,6 +762,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return (int)DsamResultCode.ClientException;
+            }
+            finally
+            {
+                if (progressForm != null) progressForm.Dispose();
             }
         }
 

@@ -70,8 +70,9 @@ namespace Evnevo.DSAM
             if (!_ctx.IsAuthenticated) {
                 return 903;
             } 
+            ProgressForm fm = null;
             try {
-                var fm = new ProgressForm {
+                fm = new ProgressForm {
                     ParentWnd = this._parentWnd,
                     CanCancel = false
                 };
@@ -93,6 +94,7 @@ namespace Evnevo.DSAM
                 return 901;
             } finally {
                 Stage = this._stage;
+                if (fm != null) fm.Dispose();
             }
         }
 

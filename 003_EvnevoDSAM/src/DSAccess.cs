@@ -170,6 +170,7 @@ namespace Evnevo.DSAM
         public int DownloadMasterData(out string errorMessage)
         {
             int num;
+            ProgressForm progressWnd = null;
             try
             {
                 if (!this._ctx.IsAuthenticated)
@@ -179,7 +180,7 @@ namespace Evnevo.DSAM
                 }
                 else
                 {
-                    ProgressForm progressWnd = new ProgressForm();
+                    progressWnd = new ProgressForm();
                     progressWnd.ParentWnd = this._parentWnd;
                     progressWnd.CanCancel = false;
                     progressWnd.ReportProgressMessage("最新の同期情報を取得中です。しばらくお待ちください...");
@@ -202,6 +203,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 num = (int)ResultCode.DS_TRANSAC_ABNORMAL;
+            }
+            finally
+            {
+                if (progressWnd != null) progressWnd.Dispose();
             }
             return num;
         }
