@@ -435,8 +435,8 @@ namespace Evnevo.DSAM
                     /*[社中]連絡所*/
                     rengo_select_batchprint = SbpSettings.R_BatchPrint != false ? 1 : 0,
                     rengo_GL_month = SbpSettings.R_Report[0] != false ? 1 : 0,
-                    rengo_GL_ksan = SbpSettings.R_Report[2] != false ? 1 : 0,
-                    rengo_BPB_month = SbpSettings.R_Report[1] != false ? 1 : 0,
+                    rengo_GL_ksan = SbpSettings.R_Report[1] != false ? 1 : 0,
+                    rengo_BPB_month = SbpSettings.R_Report[2] != false ? 1 : 0,
                     rengo_BPB_ksan = SbpSettings.R_Report[3] != false ? 1 : 0,
                     rengo_BRFS = SbpSettings.R_Report[4] != false ? 1 : 0,
                     rengo_AR = SbpSettings.R_Report[5] != false ? 1 : 0,

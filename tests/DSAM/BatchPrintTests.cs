@@ -311,7 +311,7 @@ namespace Evnevo.Tests.DSAM
         {
             var ds = Session();
             var mine = new BPS_Settings { R_BatchPrint = true, R_Report = new bool[8], R_Busu = new int[8], S_BatchPrint = true, S_Report = new bool[13], KamokuOption = 2, GH_Sheet2 = 4 };
-            mine.R_Report[2] = true;
+            mine.R_Report[1] = true;
             mine.R_Busu[1] = 3;
             mine.S_Report[12] = true;
             string err;
@@ -319,7 +319,7 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(0, ds.BPsUpdateReportSettings(new[] { new BPS_ReportSettings { Report = 7, PaperSize = 9, LeftMgn1 = 15, DispDateTime = 2, DispJName = 1 } }, 1, out err));
             BPS_Settings kept;
             Assert.Equal(0, ds.BPsGetSettings(out kept, out err));
-            Assert.Equal(new object[] { true, true, 3, true, 2 }, new object[] { kept.R_BatchPrint, kept.R_Report[2], kept.R_Busu[1], kept.S_Report[12], kept.KamokuOption });
+            Assert.Equal(new object[] { true, true, 3, true, 2 }, new object[] { kept.R_BatchPrint, kept.R_Report[1], kept.R_Busu[1], kept.S_Report[12], kept.KamokuOption });
 
             var ctx = Context(Session());
             var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
