@@ -171,23 +171,25 @@ namespace Evnevo.DSAM
         {
             try
             {
-                var p = new ProgressForm();
-                p.ParentWnd = parentWnd;
-                p.CanCancel = canCencel;
-                p.ReportProgressMessage(ProgressMsg);
-                p.Text = WndText;
-                p.WindowState = (_progresshide ? FormWindowState.Minimized : FormWindowState.Normal);
-                p.RunWorker(new DoWorkEventHandler(handlerProc));
-                switch (p.DialogResult)
+                using (var p = new ProgressForm())
                 {
-                    case DialogResult.OK:
-                        var result = p.Result as ResultExternal;
-                        errorMessage = result.ErrMessage;
-                        return (int)result.ErrCode;
-                    case DialogResult.Abort:
-                        throw new DsamException("別スレッドの処理で例外が発生しました", p.Error);
-                    default:
-                        throw new InvalidOperationException();
+                    p.ParentWnd = parentWnd;
+                    p.CanCancel = canCencel;
+                    p.ReportProgressMessage(ProgressMsg);
+                    p.Text = WndText;
+                    p.WindowState = (_progresshide ? FormWindowState.Minimized : FormWindowState.Normal);
+                    p.RunWorker(new DoWorkEventHandler(handlerProc));
+                    switch (p.DialogResult)
+                    {
+                        case DialogResult.OK:
+                            var result = p.Result as ResultExternal;
+                            errorMessage = result.ErrMessage;
+                            return (int)result.ErrCode;
+                        case DialogResult.Abort:
+                            throw new DsamException("別スレッドの処理で例外が発生しました", p.Error);
+                        default:
+                            throw new InvalidOperationException();
+                    }
                 }
             }
             catch (Exception ex)
