@@ -74,6 +74,11 @@ namespace Evnevo.DSAM
                                 webkomaList.Add(b.ToBHDModel());
                             }
                         }
+                        else if (result.ErrCode != (int)DsamResultCode.Succeeded)
+                        {
+                            results.Add(result);
+                            throw new InvalidOperationException("GetClinicCommitList failed. ErrCode=" + result.ErrCode);
+                        }
                         results.Add(result);
                         dataSdate = dataSdate + 20000;
                         if (dataSdate + 20000 < lastEdate)
@@ -155,6 +160,11 @@ namespace Evnevo.DSAM
                                 webkomaList.Add(b.ToDDModel());
                             }
                         }
+                        else if (result.ErrCode != (int)DsamResultCode.Succeeded)
+                        {
+                            results.Add(result);
+                            throw new InvalidOperationException("GetClinicTaxList failed. ErrCode=" + result.ErrCode);
+                        }
                         results.Add(result);
                         dataSdate = dataSdate + 20000;
                         if (dataSdate + 20000 < lastEdate)
@@ -197,6 +207,8 @@ namespace Evnevo.DSAM
             }, docSettingEvent);
 
             AutoResetEvent.WaitAll(new WaitHandle[] { dictDataEvent, docSettingEvent });
+            dictDataEvent.Dispose();
+            docSettingEvent.Dispose();
             return;
         }
 
