@@ -188,6 +188,7 @@ namespace Evnevo.DSAM
 
         public int UploadFiles(long uniKCd, byte syncMode, ref KanyosakiInfo kanyosakiInfo, DsamFileInfo[] dsamFiles, int arraySize, out string errorMessage)
         {
+            ProgressForm progress = null;
             try
             {
                 errorMessage = null;
@@ -219,7 +220,8 @@ namespace Evnevo.DSAM
 
                 while (true)
                 {
-                    var progress = new ProgressForm();
+                    if (progress != null) progress.Dispose();
+                    progress = new ProgressForm();
                     progress.ParentWnd = _parentWnd;
                     progress.ReportProgressMessage("アップロード準備中です。しばらくお待ちください...");
                     progress.Text = _progressWndText;
@@ -258,10 +260,15 @@ namespace Evnevo.DSAM
                 errorMessage = exc.ToString();
                 return 901;
             }
+            finally
+            {
+                if (progress != null) progress.Dispose();
+            }
         }
 
         public int CancelSynchroMode(long uniKCd, out string errorMessage)
         {
+            ProgressForm progress = null;
             try
             {
                 errorMessage = null;
@@ -273,7 +280,7 @@ namespace Evnevo.DSAM
 
                 _uniKCd = uniKCd;
 
-                var progress = new ProgressForm();
+                progress = new ProgressForm();
                 progress.ParentWnd = _parentWnd;
                 progress.CanCancel = false;
                 progress.ReportProgressMessage("取得データ破棄中です。しばらくお待ちください...");
@@ -300,10 +307,15 @@ namespace Evnevo.DSAM
                 errorMessage = exc.ToString();
                 return 901;
             }
+            finally
+            {
+                if (progress != null) progress.Dispose();
+            }
         }
 
         public int DownloadFiles(long uniKCd, byte syncMode, out DsamFileInfo[] dsamFiles, out string errorMessage)
         {
+            ProgressForm progress = null;
             try
             {
                 errorMessage = null;
@@ -317,7 +329,7 @@ namespace Evnevo.DSAM
                 _uniKCd = uniKCd;
                 _syncMode = SyncModeExtension.ToSyncMode(syncMode);
 
-                var progress = new ProgressForm();
+                progress = new ProgressForm();
                 progress.ParentWnd = _parentWnd;
                 progress.ReportProgressMessage("ダウンロード準備中です。しばらくお待ちください...");
                 progress.Text = _progressWndText;
@@ -344,6 +356,10 @@ namespace Evnevo.DSAM
                 errorMessage = exc.ToString();
                 dsamFiles = null;
                 return 901;
+            }
+            finally
+            {
+                if (progress != null) progress.Dispose();
             }
         }
 
@@ -417,8 +433,8 @@ namespace Evnevo.DSAM
             try
             {
                 string param0 = "\"KikCd\":\"" + _ctx.KikCd.ToString() + "\"";
-                string param1 = "\"UserId\":\"" + _ctx.UserId + "\"";
-                string param2 = "\"Password\":\"" + _ctx.Password + "\"";
+                string param1 = "\"UserId\":\"" + HttpUtility.JavaScriptStringEncode(_ctx.UserId) + "\"";
+                string param2 = "\"Password\":\"" + HttpUtility.JavaScriptStringEncode(_ctx.Password) + "\"";
                 string param3 = "{" + param0 + "," + param1 + "," + param2 + "}";
                 param3 = HttpUtility.UrlEncode(Encrypt(param3));
 
@@ -441,8 +457,8 @@ namespace Evnevo.DSAM
             try
             {
                 string param0 = "\"KikCd\":\"" + _ctx.KikCd.ToString() + "\"";
-                string param1 = "\"UserId\":\"" + _ctx.UserId + "\"";
-                string param2 = "\"Password\":\"" + _ctx.Password + "\"";
+                string param1 = "\"UserId\":\"" + HttpUtility.JavaScriptStringEncode(_ctx.UserId) + "\"";
+                string param2 = "\"Password\":\"" + HttpUtility.JavaScriptStringEncode(_ctx.Password) + "\"";
                 string param3 = "\"UniKCd\":\"" + uniKCd.ToString() + "\"";
                 string param4 = "{" + param0 + "," + param1 + "," + param2 + "," + param3 + "}";
                 param4 = HttpUtility.UrlEncode(Encrypt(param4));
