@@ -63,6 +63,8 @@ public partial class DSAccess : IDSAccess
         SafeList<Exception> exceptions;
         SafeList<ResultBase> results;
         List<AutoResetEvent> eventHandles = new List<AutoResetEvent>();
+        var timeoutLock = new object();
+        var timedOut = false;
         try
         {
             // マスタ更新実行
@@ -78,7 +80,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetKanyoList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.KanyoList)
                         {
@@ -111,7 +114,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetUserList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.UserList)
                         {
@@ -143,7 +147,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetKanyoUserList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.KanyoUserList)
                         {
@@ -175,7 +180,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetGroupList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.GroupList)
                         {
@@ -207,7 +213,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetTantoList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.TantoList)
                         {
@@ -239,7 +246,8 @@ public partial class DSAccess : IDSAccess
                 try
                 {
                     var res = ClientFactory.CreateRestClient().GetExclusionList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int) _ctx.UserClass, ref logdatas);
-                    if (res.ErrCode == 0)
+                    lock (timeoutLock)
+                    if (res.ErrCode == 0 && !timedOut)
                     {
                         foreach (var item in res.ExclusionList)
                         {
@@ -276,6 +284,7 @@ public partial class DSAccess : IDSAccess
             var arr = eventHandles.ToArray();
             if (!WaitHandle.WaitAll(arr, ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20))))
             {
+                lock (timeoutLock) { timedOut = true; _ctx.Service.ClearAll(); }
                 throw new TimeoutException("wait timeout");
             }
 
@@ -300,7 +309,7 @@ public partial class DSAccess : IDSAccess
             // ログファイル出力を行う
             LogMgr logwriter = new LogMgr();
             logwriter.WriteLog(_ctx.ProductCd, logdatas);
-            eventHandles.ForEach(item => item.Close());
+            if (!timedOut) eventHandles.ForEach(item => item.Close());
         }
     }
 
@@ -337,7 +346,7 @@ public partial class DSAccess : IDSAccess
                           return SendFile(helper, cancellationToken, _ctx, _kanyo.UniKCd, uploadId, f.FilePath, (int) f.FileType);
                       }
                                          )
-                      .ContinueIfSucceeded(() => { helper.Client.KanyoDataUpdateEx(_ctx, uploadId, _kanyo); }) // 被保険者テーブル更新
+                      .ContinueIfSucceeded(() => { return helper.Client.KanyoDataUpdateEx(_ctx, uploadId, _kanyo); }) // 被保険者テーブル更新
                       .ContinueIfSucceeded(() =>
                       {
                           form.ReportProgressMessage("アップロード中です。しばらくお待ちください...");
@@ -478,6 +487,23 @@ public partial class DSAccess : IDSAccess
                 }
             }
             e.Cancel = true;
+        }
+        catch (Exception)
+        {
+            helper.ReleaseClient();
+            try
+            {
+                if (Directory.Exists(workPath))
+                    Directory.Delete(workPath, true);
+            }
+            catch { }
+            try
+            {
+                if (requireSyncCancel)
+                    helper.Client.SyncCancelEx(_ctx, _uniKCd);
+            }
+            catch { }
+            throw;
         }
         finally
         {
@@ -634,9 +660,10 @@ public partial class DSAccess : IDSAccess
 
     private static int ShowProcess(DoWorkEventHandler doWork, IWin32Window parent, string text, string message, bool canCancel, out string errorMessage)
     {
+        ProgressForm frm = null;
         try
         {
-            var frm = new ProgressForm();
+            frm = new ProgressForm();
             frm.ParentWnd = parent;
             frm.Text = text;
             frm.ReportProgressMessage(message);
@@ -674,6 +701,10 @@ public partial class DSAccess : IDSAccess
         {
             errorMessage = ex.ToString();
             return 901;
+        }
+        finally
+        {
+            if (frm != null) { frm.Dispose(); }
         }
     }
 
