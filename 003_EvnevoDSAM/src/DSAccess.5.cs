@@ -36,6 +36,8 @@ namespace Evnevo.DSAM
 
             List<AutoResetEvent> autoEvents = new List<AutoResetEvent>();
             SafeList<LogMgr.stLogData> logdatas = new SafeList<LogMgr.stLogData>();
+            bool isTimeout = false;
+            var timeoutLock = new object();
 
             try
             {
@@ -49,7 +51,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetOptionKanyoList(_ctx, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             var option_Kanyos = JsonUtil.Deserialize<IEnumerable<OptionKanyo>>(ret.Result);
                             foreach (var item in option_Kanyos)
@@ -81,7 +84,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetKanyoList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.KanyoList)
                             {
@@ -113,7 +117,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetUserList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.UserList)
                             {
@@ -145,7 +150,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetKanyoUserList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.KanyoUserList)
                             {
@@ -176,7 +182,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetGroupList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.GroupList)
                             {
@@ -208,7 +215,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetTantoList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.TantoList)
                             {
@@ -240,7 +248,8 @@ namespace Evnevo.DSAM
                     try
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetExclusionList(_ctx.KikCd, _ctx.UserId, _ctx.Password, (int)_ctx.UserClass, ref logdatas);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in ret.ExclusionList)
                             {
@@ -273,10 +282,11 @@ namespace Evnevo.DSAM
                     {
                         var ret = ClientFactory.CreateOptionRestClient().GetOptionExclusionList(_ctx, 15, ref logdatas);
                         IEnumerable<OptionExclusion> option_Exclusions =
-                                      string.IsNullOrEmpty(ret.Result)
+                                      ret.ErrCode != DsamResultCode.Succeeded || string.IsNullOrEmpty(ret.Result)
                                           ? new List<OptionExclusion>()
                                           : JsonUtil.Deserialize<IEnumerable<OptionExclusion>>(ret.Result);
-                        if (ret.ErrCode == DsamResultCode.Succeeded)
+                        lock (timeoutLock)
+                        if (ret.ErrCode == DsamResultCode.Succeeded && !isTimeout)
                         {
                             foreach (var item in option_Exclusions)
                             {
@@ -310,9 +320,12 @@ namespace Evnevo.DSAM
                     ThreadPool.QueueUserWorkItem(method, autoEvent);
                 }
                 var handles = autoEvents.ToArray();
-                bool isTimeout = !WaitHandle.WaitAll(handles, ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20)));
+                isTimeout = !WaitHandle.WaitAll(handles, ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20)));
                 if (isTimeout)
+                {
+                    lock (timeoutLock) { _ctx.Service.ClearAll(); }
                     throw new TimeoutException("wait timeout");
+                }
                 if (exceptions.Count > 0)
                 {
                     _ctx.Service.ClearAll();
@@ -340,6 +353,7 @@ namespace Evnevo.DSAM
             {
                 LogMgr logMgr = new LogMgr();
                 logMgr.WriteLog(_ctx.ProductCd, logdatas);
+                if (!isTimeout)
                 autoEvents.ForEach((item) =>
                 {
                     item.Close();
