@@ -242,6 +242,8 @@ namespace Evnevo.DSAM
                 var waitHandles = handles.ToArray();
                 if (!WaitHandle.WaitAll(waitHandles, ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20))))
                 {
+                    //別スレッドが処理中のためハンドルは閉じない
+                    handles.Clear();
                     throw new TimeoutException("wait timeout");
                 }
 
