@@ -464,6 +464,12 @@ namespace Evnevo.DSAM
 
             try
             {
+                if (!_ctx.IsAuthenticated)
+                {
+                    errorMessage = null;
+                    return 903;
+                }
+
                 var bnfInfoList = BNFInfos.ToBNFList();
 
                 if (bnfInfoList.Count == 0)
@@ -552,22 +558,30 @@ namespace Evnevo.DSAM
             }
 
             string tempFile = Path.GetTempFileName();
-            var request = (HttpWebRequest)WebRequest.Create(result.Result);
-            request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
-            using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
+            try
             {
-                using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
+                var request = (HttpWebRequest)WebRequest.Create(result.Result);
+                request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
+                using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
                 {
-                    while (true)
+                    using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
                     {
-                        byte[] buffer = reader.ReadBytes(1024);
-                        if (buffer.Length == 0)
+                        while (true)
                         {
-                            break;
+                            byte[] buffer = reader.ReadBytes(1024);
+                            if (buffer.Length == 0)
+                            {
+                                break;
+                            }
+                            writer.Write(buffer);
                         }
-                        writer.Write(buffer);
                     }
                 }
+            }
+            catch
+            {
+                File.Delete(tempFile);
+                throw;
             }
 
             if (File.Exists(_filePath))
@@ -645,22 +659,30 @@ namespace Evnevo.DSAM
             }
 
             string tempFile = Path.GetTempFileName();
-            var request = (HttpWebRequest)WebRequest.Create(result.Result);
-            request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
-            using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
+            try
             {
-                using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
+                var request = (HttpWebRequest)WebRequest.Create(result.Result);
+                request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
+                using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
                 {
-                    while (true)
+                    using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
                     {
-                        byte[] buffer = reader.ReadBytes(1024);
-                        if (buffer.Length == 0)
+                        while (true)
                         {
-                            break;
+                            byte[] buffer = reader.ReadBytes(1024);
+                            if (buffer.Length == 0)
+                            {
+                                break;
+                            }
+                            writer.Write(buffer);
                         }
-                        writer.Write(buffer);
                     }
                 }
+            }
+            catch
+            {
+                File.Delete(tempFile);
+                throw;
             }
 
             if (File.Exists(_filePath))
@@ -736,22 +758,30 @@ namespace Evnevo.DSAM
             }
 
             string tempFile = Path.GetTempFileName();
-            var request = (HttpWebRequest)WebRequest.Create(result.Result);
-            request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
-            using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
+            try
             {
-                using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
+                var request = (HttpWebRequest)WebRequest.Create(result.Result);
+                request.Timeout = (int)ConfigHelper.Default.Timeout.TotalMilliseconds;
+                using (var reader = new BinaryReader(((HttpWebResponse)request.GetResponse()).GetResponseStream()))
                 {
-                    while (true)
+                    using (var writer = new BinaryWriter(new FileStream(tempFile, FileMode.Create, FileAccess.Write, FileShare.None)))
                     {
-                        byte[] buffer = reader.ReadBytes(1024);
-                        if (buffer.Length == 0)
+                        while (true)
                         {
-                            break;
+                            byte[] buffer = reader.ReadBytes(1024);
+                            if (buffer.Length == 0)
+                            {
+                                break;
+                            }
+                            writer.Write(buffer);
                         }
-                        writer.Write(buffer);
                     }
                 }
+            }
+            catch
+            {
+                File.Delete(tempFile);
+                throw;
             }
 
             if (File.Exists(_filePath))
