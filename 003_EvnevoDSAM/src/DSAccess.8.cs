@@ -107,12 +107,14 @@ namespace Evnevo.DSAM
                                             mror.Koma.Add(chkkm);
                                         }
                                     }
-                                    mror.Koma.OrderBy(k => k.ID);
+                                    List<KomaModelMr2> sortedKoma = mror.Koma.OrderBy(k => k.ID).ToList();
+                                    mror.Koma.Clear();
+                                    sortedKoma.ForEach(k => mror.Koma.Add(k));
                                     mrs[idx] = mror;
                                 }
                             }
 
-                            mrs.OrderBy(m => m.Date);
+                            mrs = new ObservableCollection<MRModelMr2>(mrs.OrderBy(m => m.Date));
                         }
                         mrMdl.SaveAll(mrs);
                         results.Add(result);
@@ -312,6 +314,8 @@ namespace Evnevo.DSAM
                 WaitHandle[] handles = resetEvents.ToArray();
                 if (!WaitHandle.WaitAll(handles, ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20))))
                 {
+                    //未完了のスレッドがSetするためハンドルは閉じない
+                    resetEvents.Clear();
                     throw new TimeoutException("wait timeout");
                 }
                 if (exceptions.Count > 0)
