@@ -325,6 +325,11 @@ namespace Evnevo.DSAM
                 ImportedDates_Rest = ImportedDates_Rest.TrimEnd(new char[] { ',' });
 
                 var result = ClientFactory.CreateOptionRestClient().GetClinicAutoSwkMR2(_ctx, UniKCd, DataKbn, SDate, EDate, Diff, ImportedDates_Rest, Stored, DataGetTime, ref documentData);
+                if (result.ErrCode != DsamResultCode.Succeeded)
+                {
+                    errorMessage = result.Result;
+                    return (int)result.ErrCode;
+                }
 
                 // 戻り値をJsonオブジェクトからエラーを取得する
                 if (!String.IsNullOrEmpty(result.Result))
@@ -503,6 +508,11 @@ namespace Evnevo.DSAM
 
                 //---リクエスト発信---
                 var result = ClientFactory.CreateOptionRestClient().GetClinicSuitoMasterMR2(_ctx, UniKCd, Kubun, ref documentData);
+                if (result.ErrCode != DsamResultCode.Succeeded)
+                {
+                    errorMessage = result.Result;
+                    return (int)result.ErrCode;
+                }
 
                 // 戻り値をJsonオブジェクトからエラーを取得する
                 if (!String.IsNullOrEmpty(result.Result))
@@ -557,10 +567,11 @@ namespace Evnevo.DSAM
             {
                 return 903;
             }
+            ProgressForm progressForm = null;
             try
             {
                 //---イベントの指定先をデフォルトとして渡しておく---
-                ProgressForm progressForm = new ProgressForm();
+                progressForm = new ProgressForm();
                 progressForm.ParentWnd = _parentWnd;
                 progressForm.CanCancel = false;
                 progressForm.ReportProgressMessage("一括印刷依頼情報を取得中です。しばらくお待ちください...");
@@ -587,6 +598,10 @@ namespace Evnevo.DSAM
             {
                 errorMessage = ex.ToString();
                 return 901;
+            }
+            finally
+            {
+                if (progressForm != null) progressForm.Dispose();
             }
         }
 

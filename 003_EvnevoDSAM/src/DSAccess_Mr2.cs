@@ -375,6 +375,7 @@ namespace Evnevo.DSAM
                     waitHandles,
                     ConfigHelper.Default.Timeout.Add(new TimeSpan(0, 0, 20))))
                 {
+                    hlist.Clear();
                     throw new TimeoutException("wait timeout");
                 }
 
@@ -441,6 +442,11 @@ namespace Evnevo.DSAM
                 // Web サーバーに対して通信を行う
                 var client = ClientFactory.CreateOptionRestClient();
                 var r = client.GetClinicMonthMasterMr2(_ctx, UniKCd, ref logdatas);
+                if (r.ErrCode != DsamResultCode.Succeeded)
+                {
+                    errorMessage = r.Result;
+                    return (Int32)r.ErrCode;
+                }
                 if (!string.IsNullOrEmpty(r.Result))
                 {
                     var d = r.Result.Deserialize<IEnumerable<MRMstMr2>>();
@@ -491,6 +497,11 @@ namespace Evnevo.DSAM
                 // Web サーバーに対して通信を行う
                 var client = ClientFactory.CreateOptionRestClient();
                 var r = client.GetClinicKyuyoMasterMr2(_ctx, UniKCd, Kubun, ref logdatas);
+                if (r.ErrCode != DsamResultCode.Succeeded)
+                {
+                    errorMessage = r.Result;
+                    return (Int32)r.ErrCode;
+                }
                 if (!string.IsNullOrEmpty(r.Result))
                 {
                     var d = r.Result.Deserialize<IEnumerable<SMstMr2>>();
