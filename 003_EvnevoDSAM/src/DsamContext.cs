@@ -289,6 +289,10 @@ namespace Evnevo.DSAM
             {
                 this.BkRole = user.BkRole;
             }
+            else
+            {
+                this.BkRole = 0;
+            }
             this.MaRole = user.MaRole;
             this.KaiName = user.KaiName;
             this.VMFlg = user.VMFlg;
