@@ -212,7 +212,7 @@ namespace Evnevo.DSAM
                         UserName = u.UserName,
                         SyncMode = (int)e.SyncMode,
                         StartDate = int.Parse(e.StartTime.ToString().Substring(0, 8)),
-                        StartTime = int.Parse(e.StartTime.ToString().Substring(0, 8))
+                        StartTime = int.Parse(e.StartTime.ToString().Substring(8))
                     }
                 };
 
@@ -229,7 +229,7 @@ namespace Evnevo.DSAM
                         UserName = u.RyshName,
                         SyncMode = (int)e.SyncMode,
                         StartDate = int.Parse(e.StartTime.ToString().Substring(0, 8)),
-                        StartTime = int.Parse(e.StartTime.ToString().Substring(0, 8))
+                        StartTime = int.Parse(e.StartTime.ToString().Substring(8))
                     }
                 };
 
