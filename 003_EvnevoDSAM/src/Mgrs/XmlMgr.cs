@@ -30,7 +30,7 @@ namespace Evnevo.DSAM.Mgrs
         /// </summary>
         public static int? GetElementValueToIntOrNull(XElement element, int? defaultvalue = null)
         {
-            if (element == null || element.Value.ToString() == "NaN") { return defaultvalue; }
+            if (element == null || element.Value.ToString() == "NaN" || element.Value.Length == 0) { return defaultvalue; }
             return int.Parse(element.Value);
         }
 
@@ -75,7 +75,7 @@ namespace Evnevo.DSAM.Mgrs
         /// </summary>
         public static DateTime? GetElementValueToDateTimeOrNull(XElement element, DateTime? defaultvalue = null)
         {
-            if (element == null) { return defaultvalue; }
+            if (element == null || element.Value.Length == 0) { return defaultvalue; }
             return System.DateTime.Parse(element.Value, CultureInfo.InvariantCulture);
         }
     }
