@@ -31,11 +31,11 @@ namespace Evnevo.DSAM.Models.TabletKaikei
             {
                 if (string.IsNullOrEmpty(Result))
                 {
-                    return EncryptUtil.Decrypt(string.Empty);
+                    return EncryptUtil.Encrypt(string.Empty);
                 }
                 else
                 {
-                    return EncryptUtil.Decrypt(Result);
+                    return EncryptUtil.Encrypt(Result);
                 }
             }
             set
