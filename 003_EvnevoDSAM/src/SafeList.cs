@@ -119,7 +119,7 @@ namespace Evnevo.DSAM
         #region 　GetEnumerator
         public IEnumerator<T> GetEnumerator() {
             lock(this._syncLock) {
-                return (IEnumerator<T>)this._internalList.GetEnumerator();
+                return (IEnumerator<T>)new List<T>(this._internalList).GetEnumerator();
             }
         }
         #endregion
@@ -130,7 +130,7 @@ namespace Evnevo.DSAM
 
         IEnumerator IEnumerable.GetEnumerator() {
             lock (this._syncLock) {
-                return (IEnumerator)this._internalList.GetEnumerator();
+                return (IEnumerator)new List<T>(this._internalList).GetEnumerator();
             }
         }
 
