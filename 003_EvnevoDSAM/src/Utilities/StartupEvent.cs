@@ -122,7 +122,11 @@ namespace Evnevo.DSAM.Utilities
                     proc.StartInfo.Arguments = "/K /B /S\"" + filepath + "\" /D\"" + System.IO.Path.GetDirectoryName(filepath) + "\"";
                     logDatas.Add(new LogMgr.stLogData() { processTime = DateTime.Now, processURI = "AccCabUtil.exe is ready. Verify execute.", ErrorCode = result.ErrCode });
                     proc.Start();
-                    proc.WaitForExit(ConfigHelper.Default.DecompressVerifyTimeout);
+                    if (proc.WaitForExit(ConfigHelper.Default.DecompressVerifyTimeout) == false)
+                    {
+                        proc.Kill();
+                        proc.WaitForExit();
+                    }
                     ChangeDecompressVerifyResultToDsamResult(ref result, proc.ExitCode);
                     logDatas.Add(new LogMgr.stLogData() { processTime = DateTime.Now, processURI = "Verify finished.", ErrorCode = result.ErrCode });
                 }
@@ -135,6 +139,7 @@ namespace Evnevo.DSAM.Utilities
             {
                 LogMgr logger = new LogMgr();
                 logger.WriteLog(_ctx?.ProductCd, logDatas);
+                proc.Dispose();
             }
             return result;
         }
