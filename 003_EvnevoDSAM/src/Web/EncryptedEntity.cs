@@ -117,7 +117,7 @@ namespace Evnevo.DSAM.Web
 
             kanyo.KshCode = this.KshCode.DecryptStringAES();
 
-            if (!string.IsNullOrEmpty(kanyo.KshCode) || kanyo.KshCode.Contains("-"))
+            if (!string.IsNullOrEmpty(kanyo.KshCode) && kanyo.KshCode.Contains("-"))
             {
                 var kshCodes = kanyo.KshCode.Split(new string[] { "-" }, 2, StringSplitOptions.None);
                 kanyo.KshCode1stHalf = short.Parse(kshCodes[0]);
