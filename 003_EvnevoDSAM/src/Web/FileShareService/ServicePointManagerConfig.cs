@@ -44,7 +44,7 @@ namespace Evnevo.DSAM.Web.FileShareService
 
             if (ConfigHelper.Default.EnableOverTLS1 && !_enabledTLSOver1)
             {
-                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                 _enabledTLSOver1 = true;
             }
             
