@@ -102,7 +102,7 @@ namespace Evnevo.DSAM.Web
             kanyo.KnyName = PassProtectExtension.DecryptStringAES(this.KnyName);
 
             kanyo.KshCode = PassProtectExtension.DecryptStringAES(this.KshCode);
-            if (!string.IsNullOrEmpty(kanyo.KshCode) || kanyo.KshCode.Contains("-"))
+            if (!string.IsNullOrEmpty(kanyo.KshCode) && kanyo.KshCode.Contains("-"))
             {
                 var kshCodes = kanyo.KshCode.Split(new string[] { "-" }, 2, System.StringSplitOptions.None);
                 kanyo.KshCode1stHalf = short.Parse(kshCodes[0]);
