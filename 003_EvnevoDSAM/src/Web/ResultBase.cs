@@ -47,7 +47,7 @@ namespace Evnevo.DSAM.Web
 
             state = func.Invoke();
 
-            if (state == null) { new InvalidOperationException("nullが返却されました"); }
+            if (state == null) { throw new InvalidOperationException("nullが返却されました"); }
 
             return state;
         }
@@ -86,7 +86,7 @@ namespace Evnevo.DSAM.Web
             foreach (var item in enumerable)
             {
                 state = func.Invoke(item);
-                if (state == null) { new InvalidOperationException("nullが返却されました"); }
+                if (state == null) { throw new InvalidOperationException("nullが返却されました"); }
 
                 if (state.ErrCode != DsamResultCode.OK) { break; }
             }
