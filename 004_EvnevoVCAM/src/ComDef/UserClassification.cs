@@ -21,7 +21,11 @@ namespace Evnevo.VCAM.ComDef
 
         public static UserClassification ToUserClassification(this string source)
         {
-            try { return (UserClassification)Enum.Parse(typeof(UserClassification), source); }
+            try
+            {
+                var value = (UserClassification)Enum.Parse(typeof(UserClassification), source);
+                if (Enum.IsDefined(typeof(UserClassification), value)) return value;
+            }
             catch { }
 
             return UserClassification.Unknown;
