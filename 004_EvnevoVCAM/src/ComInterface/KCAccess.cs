@@ -94,6 +94,12 @@ namespace Evnevo.VCAM.ComInterface
             catch (Exception ex)
             {
                 exceptionMsg = ex.ToString();
+                if (_traceListener != null)
+                {
+                    Logging.RemoveListener(_traceListener);
+                    _traceListener.Dispose();
+                    _traceListener = null;
+                }
                 return KCAMErrCode.eExceptionOccurred;
             }
 
