@@ -114,7 +114,8 @@ namespace Evnevo.VCAM.Web.Client
 
         /// <summary>
         /// Reads the response body as JSON into RestReturnWithProtect and records the HTTP status
-        /// on it. A WebException is always rethrown so Post and PostUploadFile can map it.
+        /// on it. An error reply with a JSON body is returned as parsed; any other WebException is
+        /// rethrown so Post and PostUploadFile can map it.
         /// </summary>
         private RestReturnWithProtect GetResponse(HttpWebRequest request)
         {
@@ -151,6 +152,7 @@ namespace Evnevo.VCAM.Web.Client
                             {
                                 restRet = restRetChk;
                                 restRet.StatusCode = (int)res.StatusCode;
+                                return restRet;
                             }
                         }
                     }
