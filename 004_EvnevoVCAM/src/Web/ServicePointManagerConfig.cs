@@ -47,8 +47,7 @@ namespace Evnevo.VCAM.Web
             {
                 Logging.Info(Resources.LogMsgOperationCompleted, "TLSの有効化");
 
-                ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3
-                                                       | SecurityProtocolType.Tls
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls
                                                        | SecurityProtocolType.Tls11
                                                        | SecurityProtocolType.Tls12;
             }
