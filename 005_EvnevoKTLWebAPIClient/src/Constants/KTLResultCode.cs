@@ -90,7 +90,8 @@ namespace Evnevo.KTLWebAPI.Client.Constants
         {
             try
             {
-                return (KTLResultCode)System.Enum.Parse(typeof(KTLResultCode), source);
+                var code = (KTLResultCode)System.Enum.Parse(typeof(KTLResultCode), source);
+                return System.Enum.IsDefined(typeof(KTLResultCode), code) ? code : KTLResultCode.UnknownCode;
             }
             catch
             {
