@@ -65,7 +65,7 @@ namespace Evnevo.Wrt.Client.Common {
 				// A mapped configuration opens exactly this file instead of the host application's
 				// own config.
 				System.Configuration.Configuration xConfig = System.Configuration.ConfigurationManager.OpenMappedExeConfiguration( new System.Configuration.ExeConfigurationFileMap() { ExeConfigFilename = configPath }, System.Configuration.ConfigurationUserLevel.None );
-				lock ( _defConfigLock ) {
+				lock ( _DicValueLock ) {
 					foreach (string sKey in xConfig.AppSettings.Settings.AllKeys) {
 						_DicValue[ sKey ]	= xConfig.AppSettings.Settings[ sKey ].Value;
 					}
