@@ -538,7 +538,7 @@ namespace Evnevo.Wrt.Client
 				} else {
 					// For an OK reply with another code, the result carries the text after the
 					// colon in the third part.
-					strRet	= string.Format( "999|異常終了|{0}", szMsg[ 1 ] );
+					strRet	= string.Format( "999|異常終了|{0}", szMsg.Length > 1 ? szMsg[ 1 ] : string.Empty );
 				}
 				return true;
 			} else if ( szRet[ 0 ] == "NG" ) {

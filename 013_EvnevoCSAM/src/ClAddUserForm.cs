@@ -384,7 +384,7 @@ namespace Evnevo.CSAM
                         }
 
                         //正しくチェックした場合
-                        if (studentArray[2] == "S003SC" && AddType != ADDTYPE.UPDATE)
+                        if (studentArray.Length > 2 && studentArray[2] == "S003SC" && AddType != ADDTYPE.UPDATE)
                         {
                             DialogResult result;
                             result = MessageBox.Show("同じ会社名・氏名・電話番号の利用者が登録されています。\r\n既に登録されている利用者を使用しますか？\r\n\r\n「はい」を選択することで複数の製品で同じ「サクラ安心データバンク」を共有できるようになり、便利にお使いになれます。【推奨】\r\n\r\n新たに別の利用者として登録する場合は「いいえ」を、登録を中断する場合は「キャンセル」を選択してください。", this.Text, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
@@ -508,11 +508,11 @@ namespace Evnevo.CSAM
                     AddType = ADDTYPE.NONE;
                     return (true);
                 }
-                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrErrMsg2[1]);
+                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrErrMsg2.Length > 1 ? arrErrMsg2[1] : "");
                 iconMessageBox = MessageBoxIcon.Error;
 
                 AddType = ADDTYPE.NONE;
-                return (true);
+                return (false);
             }
             else if (arrErrMsg[0] == "NG")
             {
@@ -583,11 +583,11 @@ namespace Evnevo.CSAM
                 }
                 else
                 {
-                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrErrMsg2[1]);
+                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrErrMsg2.Length > 1 ? arrErrMsg2[1] : "");
                     iconMessageBox = MessageBoxIcon.Error;
 
                     AddType = ADDTYPE.NONE;
-                    return (true);
+                    return (false);
                 }
             }
 
@@ -931,7 +931,13 @@ namespace Evnevo.CSAM
             }
             else
             {
-                if (arrRet[2] == "S001")
+                if (arrRet.Length < 3)
+                {
+                    strRet = "アプリケーションエラーが発生しました。\r\nしばらく経ってから再度実行してください。";
+                    iconMessageBox = MessageBoxIcon.Error;
+                    return (false);
+                }
+                else if (arrRet[2] == "S001")
                 {
                     strRet = "入力したシリアルナンバーは安心データバンクへ利用者登録できません。";
                     iconMessageBox = MessageBoxIcon.Warning;
@@ -971,7 +977,7 @@ namespace Evnevo.CSAM
                 }
                 else if (arrRet[2] == "S901")    //致命的なエラー
                 {
-                    strRet = "アプリケーションエラーが発生しました。{0}";
+                    strRet = "アプリケーションエラーが発生しました。";
                     iconMessageBox = MessageBoxIcon.Error;
                     return (false);
                 }

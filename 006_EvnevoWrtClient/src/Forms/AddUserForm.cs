@@ -193,8 +193,11 @@ namespace Evnevo.Wrt.Client.Forms
 
             // One transparent copy of the hint icon is shared by all three hint picture boxes,
             // which anchor the balloon tooltips set below.
-            Bitmap bmpOpenClose = new Bitmap(Resources.HintIconWhite);
+            Bitmap bmpResource = Resources.HintIconWhite;
+            Bitmap bmpOpenClose = new Bitmap(bmpResource);
+            bmpResource.Dispose();
             bmpOpenClose.MakeTransparent();
+            this.Disposed += (s, ev) => bmpOpenClose.Dispose();
 
             pctPassword1.Image = bmpOpenClose;
             pctMail.Image = bmpOpenClose;
@@ -358,7 +361,7 @@ namespace Evnevo.Wrt.Client.Forms
                     }
 
                     //同じ会社のサービスを利用中
-                    if (apiResult[2] == "S003SC" && AddType != ADDTYPE.UPDATE)
+                    if (apiResult.Length > 2 && apiResult[2] == "S003SC" && AddType != ADDTYPE.UPDATE)
                     {
                         // S003SC turns the add into an update, and bCheckError suppresses the
                         // confirmation prompt below.
@@ -461,12 +464,12 @@ namespace Evnevo.Wrt.Client.Forms
                 }
                 else //失敗
                 {
-                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", szSplitMsg[1]);
+                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", szSplitMsg.Length > 1 ? szSplitMsg[1] : "");
                     iconMessageBox = MessageBoxIcon.Hand;
                     AddType = ADDTYPE.NONE;
 
                     //利用者情報が取得できない
-                    return true;
+                    return false;
                 }
             }
             else if (szSplitCode[0] == "NG")
@@ -522,12 +525,12 @@ namespace Evnevo.Wrt.Client.Forms
                 }
                 else if (szSplitCode[2] == "S009SC")
                 {
-                    // This sets a warning text but returns true with AddType NONE; the caller
-                    // shows strRet only on false and continues to the success path.
+                    // This sets a warning text and returns false with AddType NONE, so the caller
+                    // shows strRet and the dialog stays open.
                     strRet = "ログイン認証に失敗しました。\r\n" +
                              "恐れ入りますが、弊社お問合せ窓口までご連絡ください。";
                     iconMessageBox = MessageBoxIcon.Warning;
-                    return true;
+                    return false;
                 }
                 else if (szSplitCode[2] == "S016SC")
                 {
@@ -551,12 +554,12 @@ namespace Evnevo.Wrt.Client.Forms
                 }
                 else//認証エラー
                 {
-                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", szSplitMsg[1]);
+                    strRet = string.Format("アプリケーションエラーが発生しました。{0}", szSplitMsg.Length > 1 ? szSplitMsg[1] : "");
                     iconMessageBox = MessageBoxIcon.Hand;
                     AddType = ADDTYPE.NONE;
 
-                    //新規利用者登録へ
-                    return true;
+                    //認証エラー
+                    return false;
                 }
             }
             //新規利用者登録へ
@@ -851,7 +854,7 @@ namespace Evnevo.Wrt.Client.Forms
                 }
                 // The third field picks the message. For example, "NG|x|S007" reports that the
                 // serial is already registered.
-                switch (szSplit[2])
+                switch (szSplit.Length > 2 ? szSplit[2] : string.Empty)
                 {
                     case "S001":
                         strRet = "入力したシリアルナンバーは利用者登録できません。";
@@ -885,7 +888,7 @@ namespace Evnevo.Wrt.Client.Forms
                         txtSerial.Focus();
                         return false;
                     case "S901":
-                        strRet = "アプリケーションエラーが発生しました。{0}";
+                        strRet = "アプリケーションエラーが発生しました。";
                         iconMessageBox = MessageBoxIcon.Hand;
                         return false;
                     case "S006SC":
