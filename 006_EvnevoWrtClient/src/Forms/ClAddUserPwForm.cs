@@ -124,6 +124,7 @@ namespace Evnevo.Wrt.Client.Forms
 
             Bitmap bmp = new Bitmap(Resources.HintIconWhite);
             bmp.MakeTransparent();
+            bmp.Dispose();
             toolTip1.ToolTipTitle = "";
             toolTip1.IsBalloon = true;
 
@@ -249,7 +250,7 @@ namespace Evnevo.Wrt.Client.Forms
                     }
                     // S003SC converts the new registration into an update of the existing user,
                     // without asking the user to confirm.
-                    if (checkResult[2] == "S003SC" && AddType != ADDTYPE.UPDATE) //②みんな独自の場合
+                    if (checkResult.Length > 2 && checkResult[2] == "S003SC" && AddType != ADDTYPE.UPDATE) //②みんな独自の場合
                     {
                         AddType = ADDTYPE.UPDATE;
                         Is003 = true;
@@ -350,12 +351,12 @@ namespace Evnevo.Wrt.Client.Forms
                 }
 
                 // An OK status with a code other than S000 builds an error message from the detail
-                // part but still returns true with NONE, so no registration follows.
-                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrResultDetail[1]);
+                // part and returns false, so OnOKBtn shows it and stops.
+                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrResultDetail.Length > 1 ? arrResultDetail[1] : string.Empty);
                 iconMessageBox = MessageBoxIcon.Error;
 
                 AddType = ADDTYPE.NONE;
-                return true;
+                return false;
             }
             //異常終了
             else if (arrResult[0] == "NG")
@@ -413,9 +414,8 @@ namespace Evnevo.Wrt.Client.Forms
                 {
                     strRet = "ログイン認証に失敗しました。\r\n恐れ入りますが、弊社お問合せ窓口までご連絡ください。";
                     iconMessageBox = MessageBoxIcon.Warning;
-                    // Sets a warning message but returns true with AddType NONE, so OnOKBtn
-                    // continues without showing it.
-                    return true;
+                    // Sets a warning message and returns false, so OnOKBtn shows it and stops.
+                    return false;
                 }
                 //他のサービスに登録のあるシリアルナンバーが入力された場合
                 else if (arrResult[2] == "S016SC")
@@ -435,11 +435,11 @@ namespace Evnevo.Wrt.Client.Forms
                     return false;
                 }
                 //他のエラー
-                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrResultDetail[1]);
+                strRet = string.Format("アプリケーションエラーが発生しました。{0}", arrResultDetail.Length > 1 ? arrResultDetail[1] : string.Empty);
                 iconMessageBox = MessageBoxIcon.Error;
 
                 AddType = ADDTYPE.NONE;
-                return true;
+                return false;
             }
 
             // A status that is neither OK nor NG is passed through as success with AddType NONE.
@@ -584,6 +584,12 @@ namespace Evnevo.Wrt.Client.Forms
                 // Any OK status is accepted without looking at the code part.
                 return true;
             }
+            else if (arrResult.Length < 3)
+            {
+                strRet = "アプリケーションエラーが発生しました。\r\nしばらく経ってから再度実行してください。";
+                iconMessageBox = MessageBoxIcon.Error;
+                return false;
+            }
             //ロック解除キー無効（入力したロック解除キーが無効です。入力したロック解除キーを確認し、再度入力を行ってください。）
             else if (arrResult[2] == "S001")
             {
@@ -636,7 +642,7 @@ namespace Evnevo.Wrt.Client.Forms
             // アプリケーションエラー発生時
             else if (arrResult[2] == "S901")
             {
-                strRet = "アプリケーションエラーが発生しました。{0}";
+                strRet = "アプリケーションエラーが発生しました。";
                 iconMessageBox = MessageBoxIcon.Error;
                 return false;
             }
