@@ -627,6 +627,7 @@ namespace Evnevo.Wrt.Client.Mgr
                 szServiceSerial = serialTemp;
                 iAgreement = 0;
                 mode = UsingMode.OAK;
+                usetype = (int)mode;
                 return 0; // 認証OK。
             }
 
