@@ -485,6 +485,11 @@ namespace Evnevo.VM1EX
                     dt.Rows.Add(dr);
                     ds.AcceptChanges();
                 }
+                else
+                {
+                    drs[0].status = (short)E_SYOHYO_STATUS.DELETE;
+                    ds.AcceptChanges();
+                }
             }
             catch (Exception ex)
             {
