@@ -1848,7 +1848,7 @@ namespace Evnevo.VM1EX
             if (img証憑.DrSyohyo != null && 
                 img証憑.DrSyohyo.Uuid == shohyoKey)
             {
-                DispSyohyo(img証憑.DrSyohyo);
+                img証憑.Action(E_ACTION.INIT_SHOW);
             }
         }
 
