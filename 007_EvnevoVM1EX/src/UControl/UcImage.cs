@@ -62,6 +62,8 @@ namespace Evnevo.VM1EX.UControl
 
         private DsSyohyo.DaImageRow _drSyohyo;
 
+        private ToolTip _toolTip;
+
         private IContainer components = null;
 
         internal PictureBox picImage;
@@ -401,6 +403,7 @@ namespace Evnevo.VM1EX.UControl
                 string DebugMsg = string.Format("{0}:{1}\n{2}", _drSyohyo.EviNo, sStatus, _drSyohyo.Uuid);
 
                 e.Graphics.DrawString(DebugMsg, makeFont, Brushes.Blue, 0, 0);
+                makeFont.Dispose();
             }
 
             if (_isThumb && _drSyohyo != null && _drSyohyo.JoinInfo != "")
@@ -449,7 +452,8 @@ namespace Evnevo.VM1EX.UControl
         {
             if (_isThumb)
             {
-                ToolTip tt = new ToolTip();
+                if (_toolTip == null) _toolTip = new ToolTip();
+                ToolTip tt = _toolTip;
                 if (_drSyohyo != null && _drSyohyo.JoinInfo != "")
                 {
                     tt.SetToolTip(picImage, _drSyohyo.EviNo + "\n" + "結合先 " + _drSyohyo.LeadJoin);
@@ -912,6 +916,8 @@ namespace Evnevo.VM1EX.UControl
         private void UcImage_Disposed(object sender, EventArgs e)
         {
             ReleaseImage();
+            _toolTip?.Dispose();
+            _toolTip = null;
         }
 
         /// <summary>
