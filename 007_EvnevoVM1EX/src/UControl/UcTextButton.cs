@@ -89,7 +89,11 @@ namespace Evnevo.VM1EX.UControl
         public int UpFontSizeFunc
         {
             get { return _fontSizeFunc; }
-            set { _fontSizeFunc = value; }
+            set
+            {
+                _fontSizeFunc = value;
+                lblFunc.Font = new Font(lblFunc.Font.FontFamily, _fontSizeFunc, lblFunc.Font.Style, GraphicsUnit.Point, lblFunc.Font.GdiCharSet);
+            }
         }
 
         /// <summary>
