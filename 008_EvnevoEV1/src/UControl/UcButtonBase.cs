@@ -41,6 +41,12 @@ namespace Evnevo.VM1EX.UControl
       _tipTimer = new Timer();
       _tipTimer.Interval = 5000;
       _tipTimer.Tick += TipTimer_Tick;
+      this.Disposed += (s, e) =>
+      {
+        _tipTimer.Stop();
+        _tipTimer.Dispose();
+        _fontCollection?.Dispose();
+      };
 
       AttachEvents(this);
     }
@@ -112,6 +118,8 @@ namespace Evnevo.VM1EX.UControl
           // このエラーは握りつぶしてOKとする
           string s = "★[ERR]フォントファイルなし。 " + sFile;
           CLog.Instance.Out(s);
+          _fontCollection.Dispose();
+          _fontCollection = null;
           return false;
         }
       }
