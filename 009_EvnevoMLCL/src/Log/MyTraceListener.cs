@@ -125,7 +125,11 @@ namespace Evnevo.MLCL.Log
         {
             // The message and the line break go out in one locked Write, so another thread cannot
             // slip text between them.
-            Write(message + Environment.NewLine);
+            lock (_lockObj)
+            {
+                Write(message + Environment.NewLine);
+                NeedIndent = true;
+            }
         }
 
         /// <summary>
