@@ -35,7 +35,8 @@ namespace ServiceOp
             }
             try
             {
-                ServiceController sc = new ServiceController(serviceName);
+                using (ServiceController sc = new ServiceController(serviceName))
+                {
                 TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
 
 
@@ -59,7 +60,11 @@ namespace ServiceOp
                         break;
 
                     case ServiceControllerStatus.Stopped:
+                        break;
+
                     case ServiceControllerStatus.Paused:
+                        sc.Continue();
+                        sc.WaitForStatus(ServiceControllerStatus.Running, ts);
                         break;
 
                 }
@@ -70,6 +75,7 @@ namespace ServiceOp
                 }
                 sc.WaitForStatus(ServiceControllerStatus.Running, ts);
                 retval = (sc.Status == ServiceControllerStatus.Running);
+                }
             }
             catch (Exception e)
             {
@@ -87,7 +93,8 @@ namespace ServiceOp
             }
             try
             {
-                ServiceController sc = new ServiceController(serviceName);
+                using (ServiceController sc = new ServiceController(serviceName))
+                {
                 TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
 
                 switch (sc.Status)
@@ -119,13 +126,17 @@ namespace ServiceOp
 
                 }
 
-                if (!(sc.Status == ServiceControllerStatus.Paused &&
-                     sc.Status == ServiceControllerStatus.Stopped))
+                if (sc.Status == ServiceControllerStatus.Paused)
+                {
+                    sc.Continue();
+                }
+                else
                 {
                     sc.Start();
                 }
                 sc.WaitForStatus(ServiceControllerStatus.Running, ts);
                 retval = (sc.Status == ServiceControllerStatus.Running);
+                }
             }
             catch (Exception e)
             {
