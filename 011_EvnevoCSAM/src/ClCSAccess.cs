@@ -750,7 +750,7 @@ namespace Evnevo.CSAM
                 szRtPre = szRt;
                 bRt = _DoRsltProc(szRtPre, out szRt);
                 // キャンセルの場合
-                if (szRt == "002|処理中断" || !bRt)
+                if (szRt.StartsWith("002|処理中断") || szRt.StartsWith("999|") || !bRt)
                 {
                     // エラーの場合
                     if (szRt.IndexOf("999|異常終了") != -1)
@@ -809,7 +809,10 @@ namespace Evnevo.CSAM
             try
             {
                 szErr = clws.DeleteFile(SerialKey, szPassword, SCloudID, ProductInfo, FileType, true, FileName);
-                _DoRsltProc(szErr, out szRt);
+                if (!_DoRsltProc(szErr, out szRt) && szRt.StartsWith("001|"))
+                {
+                    return DelFile();
+                }
             }
             catch (Exception e)
             {
@@ -971,6 +974,11 @@ namespace Evnevo.CSAM
                 frmPrg.Dispose();
             }
 
+            if (!bRt || (!szRt.StartsWith("001|") && !szRt.StartsWith("003|")) || szGetFileData == null)
+            {
+                return szRt;
+            }
+
             // ファイル書込
 
             String szErrMsg = String.Empty;
@@ -1056,6 +1064,11 @@ namespace Evnevo.CSAM
                     catch (Exception e)
                     {
                         szRt = String.Format("999|異常終了|" + "{0}", e.Message);
+                        if (frmPrg != null)
+                        {
+                            frmPrg.Close();
+                            frmPrg.Dispose();
+                        }
                         return szRt;
                     }
                     dTotalVal += dProgVal;
@@ -1081,6 +1094,11 @@ namespace Evnevo.CSAM
             {
                 frmPrg.Close();
                 frmPrg.Dispose();
+            }
+
+            if (szRt == "002|処理中断")
+            {
+                return szRt;
             }
 
             // ファイル書込

@@ -1208,7 +1208,7 @@ namespace Evnevo.CSAM
                 }
                 else
                 {
-                    strRet = string.Format("999|異常終了|{0}", ercode[1]);
+                    strRet = string.Format("999|異常終了|{0}", ercode.Length > 1 ? ercode[1] : string.Empty);
                 }
 
                 return true;
@@ -3099,10 +3099,9 @@ namespace Evnevo.CSAM
                 {
                     cancelable.ThrowCancelledException();
                 }
-                using (var f = new FileStream(this.ToFilePath, FileMode.Create, FileAccess.Write))
+                var chunks = new List<byte[]>();
+                foreach (var strUrl in url)
                 {
-                    foreach (var strUrl in url)
-                    {
                         byte[] data = null;
 
                         do
@@ -3121,8 +3120,15 @@ namespace Evnevo.CSAM
                             }
                         } while (!_DoRsltProc(strRet, out strRet));
 
-                        f.Write(data, 0, data.Length);
-                    }
+                        if (strRet != "001|正常終了")
+                        {
+                            break;
+                        }
+                        chunks.Add(data);
+                }
+                if (strRet == "001|正常終了")
+                {
+                    this._BinaryToFile(chunks.ToArray(), out strRet);
                 }
 
             }
@@ -3195,6 +3201,12 @@ namespace Evnevo.CSAM
             catch (Exception ex)
             {
                 e.Result = new ProgressResult { Err = string.Format("999|異常終了|{0}", ex.Message) };
+                return;
+            }
+
+            if (binarydata == null)
+            {
+                e.Result = new ProgressResult { Err = string.Format("999|異常終了|{0}", ToFilePath) };
                 return;
             }
 
@@ -3303,7 +3315,7 @@ namespace Evnevo.CSAM
                             cancelable.ThrowCancelledException();
                         }
 
-                        if (_DoRsltProc(strReturn, out strReturn) == false || strReturn == "002|処理中断")
+                        if (_DoRsltProc(strReturn, out strReturn) == false || strReturn == "002|処理中断" || strReturn.StartsWith("999|"))
                         {
                             if (strReturn.IndexOf("999|異常終了") != -1)
                             {
