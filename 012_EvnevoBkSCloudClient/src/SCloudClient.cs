@@ -2,6 +2,7 @@ using System;
 using System.Security.Cryptography;
 using System.Text;
 using System.Runtime.InteropServices;
+using System.ServiceModel;
 using RegisterStruct = Evnevo.Wrt.Client.SCloudS.RegisterStruct;
 using DealStruct = Evnevo.Wrt.Client.SCloudS.DealStruct;
 using DealStruct2 = Evnevo.Wrt.Client.SCloudS.DealStruct2;
@@ -322,7 +323,10 @@ namespace Evnevo.Bk.SCloud.Client
                 }
                 finally
                 {
-                    proxy.Close();
+                    if (proxy.State == CommunicationState.Faulted)
+                        proxy.Abort();
+                    else
+                        proxy.Close();
                 }
             }
             return rc;
