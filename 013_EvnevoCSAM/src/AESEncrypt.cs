@@ -82,11 +82,20 @@ namespace Evnevo.CSAM
             byte[] encBytes = System.Convert.FromBase64String(sourceString);
 
             //対称暗号化オブジェクトの作成
-            ICryptoTransform decryptor = rijndael.CreateDecryptor();
-            //バイト型配列を複合化する
-            byte[] decBytes = decryptor.TransformFinalBlock(encBytes, 0, encBytes.Length);
-            //リソースを解放する
-            decryptor.Dispose();
+            byte[] decBytes;
+            try
+            {
+                using (ICryptoTransform decryptor = rijndael.CreateDecryptor())
+                {
+                    //バイト型配列を複合化する
+                    decBytes = decryptor.TransformFinalBlock(encBytes, 0, encBytes.Length);
+                }
+            }
+            finally
+            {
+                //リソースを解放する
+                rijndael.Clear();
+            }
 
             //バイト型配列を文字列に変換して返す
             return System.Text.Encoding.UTF8.GetString(decBytes);
