@@ -51,7 +51,7 @@ namespace Evnevo.CSAM
             {
                 ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap { ExeConfigFilename = configFileName };
                 Configuration appConfig = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
-                lock (_defConfigLock)
+                lock (_DicValueLock)
                 {
                     foreach (String key in appConfig.AppSettings.Settings.AllKeys)
                     {
