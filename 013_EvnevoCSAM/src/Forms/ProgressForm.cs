@@ -175,6 +175,8 @@ namespace Evnevo.CSAM.Forms
             this.lblExplain.Text = "処理をキャンセルしています...";
             // Setting DialogResult on a modal form starts closing it, and FormClosing then holds
             // the form open until the worker finishes.
+            this.btnCancel.Enabled = false;
+            this.backgroundWorker.CancelAsync();
             this.Cancelable.Cancel();
             this.DialogResult = DialogResult.Cancel;
         }
