@@ -67,6 +67,10 @@ namespace Evnevo.Kda.Api.Client
       {
         // エラー時のレスポンスは例外から取得する
         HttpWebResponse errorResponse = ex.Response as HttpWebResponse;
+        if (errorResponse == null)
+        {
+          throw;
+        }
         response = errorResponse;
       }
 
