@@ -13,10 +13,10 @@ namespace OCRClient.Application.Common
     /// </summary>
     public class OcrFileInfo
     {
-        [JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? Width { get; set; }
 
-        [JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? Height { get; set; }
         public string FileName { get; set; } = "";
     }

@@ -18,16 +18,16 @@ namespace OCRClient.Application.Common
 
         public string FileName { get; set; } = "";
 
-        [System.Text.Json.Serialization.JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? X { get; set; }
 
-        [System.Text.Json.Serialization.JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? Y { get; set; }
 
-        [System.Text.Json.Serialization.JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? Width { get; set; }
 
-        [System.Text.Json.Serialization.JsonConverter(typeof(NullableIntConverter))]
+        [Newtonsoft.Json.JsonConverter(typeof(NullableIntConverter))]
         public int? Height { get; set; }
 
         /// <summary>
