@@ -30,13 +30,18 @@ namespace OCRClient.Application.Common.Validation
                 return false;
 
             var era = match.Groups[1].Value;
-            int eraYear = int.Parse(match.Groups[2].Value);
+            if (!int.TryParse(match.Groups[2].Value, out int eraYear))
+                return false;
 
             bool hasMonth = match.Groups[4].Success;
-            int month = hasMonth ? int.Parse(match.Groups[4].Value) : 1;
+            int month = 1;
+            if (hasMonth && !int.TryParse(match.Groups[4].Value, out month))
+                return false;
 
             bool hasDay = match.Groups[6].Success;
-            int day = hasDay ? int.Parse(match.Groups[6].Value) : 1;
+            int day = 1;
+            if (hasDay && !int.TryParse(match.Groups[6].Value, out day))
+                return false;
 
             // R5 gives 2018 + 5 = 2023, and H31 gives 1988 + 31 = 2019.
             int baseYear = era switch
