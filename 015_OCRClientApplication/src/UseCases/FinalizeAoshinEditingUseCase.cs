@@ -16,7 +16,7 @@ namespace OCRClient.Application.UseCases
     /// 1. サーバ側で <see cref="AoshinFinalValidator"/> による必須チェックを実行し、
     ///    不整合があれば保存せず <see cref="ValidationException"/> をスローして呼び出し側へ通知する。
     /// 2. 検証通過後、修正済みJSONの事後保存をバックグラウンドキューへ投入する
-    ///    （UI応答性維持のため。失敗は体験を壊さないため握りつぶして継続）。
+    ///    （UI応答性維持のため。失敗は体験を壊さないためログに記録して継続）。
     /// </summary>
     public class FinalizeAoshinEditingUseCase
     {
@@ -56,9 +56,11 @@ namespace OCRClient.Application.UseCases
                 {
                     await _processingService.SaveCorrectedJsonAsync(requestId, correctedJson, default(CancellationToken));
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    // UIを落とさないよう例外は握りつぶして継続する。
+                    // UIを落とさないよう例外はログに記録して継続する。
+                    System.Diagnostics.Trace.TraceError(
+                        "SaveCorrectedJsonAsync failed for request {0}: {1}", requestId, ex);
                 }
             });
 
