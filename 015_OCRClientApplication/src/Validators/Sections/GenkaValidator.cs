@@ -24,7 +24,11 @@ public class GenkaValidator : IDocumentSectionValidator
         {
             var row = doc.Genka[i];
             // 空行スキップ
-            if (string.IsNullOrWhiteSpace(row.Name) && string.IsNullOrWhiteSpace(row.Amount))
+            if (string.IsNullOrWhiteSpace(row.Name)
+                && string.IsNullOrWhiteSpace(row.Amount)
+                && string.IsNullOrWhiteSpace(row.ShutokuMonth)
+                && string.IsNullOrWhiteSpace(row.ShutokuKin)
+                && string.IsNullOrWhiteSpace(row.Houhou))
                 continue;
 
             if (string.IsNullOrWhiteSpace(row.Name))
@@ -38,7 +42,7 @@ public class GenkaValidator : IDocumentSectionValidator
             {
                 var normalized = row.ShutokuMonth.Trim();
                 // 半角・全角スペース除去
-                normalized = normalized.ToUpper().Replace(" ", "");
+                normalized = normalized.ToUpper().Replace(" ", "").Replace("\u3000", "");
                 normalized = normalized.Replace("/", ".");
                 if (normalized.Length >= 2 && normalized[1] != '.')
                 {
@@ -157,7 +161,7 @@ public class GenkaValidator : IDocumentSectionValidator
             {
                 var normalized = row.ShutokuMonth.Trim();
                 // 半角・全角スペース除去
-                normalized = normalized.ToUpper().Replace(" ", "");
+                normalized = normalized.ToUpper().Replace(" ", "").Replace("\u3000", "");
                 normalized = normalized.Replace("/", ".");
                 if (normalized.Length >= 2 && normalized[1] != '.')
                 {

@@ -41,7 +41,7 @@ public class IkuseiValidator : IDocumentSectionValidator
             {
                 var normalized = row.ShutokuDate.Trim();
                 // 半角・全角スペース除去
-                normalized = normalized.ToUpper().Replace(" ", "");
+                normalized = normalized.ToUpper().Replace(" ", "").Replace("\u3000", "");
                 normalized = normalized.Replace("/", ".");
                 if (normalized.Length >= 2 && normalized[1] != '.')
                 {
@@ -109,7 +109,7 @@ public class IkuseiValidator : IDocumentSectionValidator
             {
                 var normalized = row.ShutokuDate.Trim();
                 // 半角・全角スペース除去
-                normalized = normalized.ToUpper().Replace(" ", "");
+                normalized = normalized.ToUpper().Replace(" ", "").Replace("\u3000", "");
                 normalized = normalized.Replace("/", ".");
                 if (normalized.Length >= 2 && normalized[1] != '.')
                 {
