@@ -21,7 +21,7 @@ namespace Evnevo.Nbk.Cloud
         /// <summary>
         /// わくぶっく決済クラウド API の URL（アプリケーション設定ファイルに指定があればそちらを使用する）
         /// </summary>
-        private readonly string ApiUrl = "https://sadb.example/anshindb/api/";
+        private readonly string ApiUrl = "https://sadb.example/anshindb/api";
 
         /// <summary>
         /// わくぶっく決済クラウド API 問い合わせクラスのインスタンスを初期化する
@@ -35,7 +35,7 @@ namespace Evnevo.Nbk.Cloud
                 KeyValueConfigurationElement element = config.AppSettings.Settings["URL_AnshinDpApi"];
                 if (element != null && !string.IsNullOrEmpty(element.Value))
                 {
-                    ApiUrl = element.Value;
+                    ApiUrl = element.Value.TrimEnd('/');
                 }
             }
             catch (ConfigurationException)

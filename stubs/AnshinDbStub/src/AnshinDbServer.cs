@@ -1,6 +1,6 @@
 /*
  * Stand-in for the "Anshin DB" cloud backup API that Evnevo.Nbk.Cloud (017) calls: POST
- * {base}/<Name> with a JSON object, answered with a JSON object (the client sends "…/api//Name";
+ * {base}/<Name> with a JSON object, answered with a JSON object (the client sends "…/api/Name";
  * only the last path segment counts). It listens on 127.0.0.1 and keeps in memory users (serial,
  * password, SCloud id, profile, agreed terms revision) and files per serial / product / name (the
  * bytes sent, with their path and date and time). Every answer carries a three-part strRet:
