@@ -37,6 +37,7 @@ namespace Evnevo.Nbk.Cloud
             byte[] encBytes = encryptor.TransformFinalBlock(strBytes, 0, strBytes.Length);
             //閉じる
             encryptor.Dispose();
+            rijndael.Clear();
 
             //Base64で文字列に変換して結果を返す
             return Convert.ToBase64String(encBytes).Replace("/",";");
@@ -78,6 +79,7 @@ namespace Evnevo.Nbk.Cloud
             byte[] decBytes = decryptor.TransformFinalBlock(strBytes, 0, strBytes.Length);
             //閉じる
             decryptor.Dispose();
+            rijndael.Clear();
 
             //バイト型配列を文字列に戻して返す
             return System.Text.Encoding.UTF8.GetString(decBytes);
@@ -108,6 +110,7 @@ namespace Evnevo.Nbk.Cloud
             key = deriveBytes.GetBytes(keySize / 8);
             //初期化ベクタを作成する
             iv = deriveBytes.GetBytes(blockSize / 8);
+            deriveBytes.Dispose();
         }
 
     }
