@@ -68,6 +68,8 @@ namespace Evnevo.Nbk.Cloud.Common
             }
             catch (WebException ex)
             {
+                if (ex.Response == null)
+                    throw;
                 response = (HttpWebResponse)ex.Response;
             }
             this.HttpStatusCode = response.StatusCode;
