@@ -686,6 +686,7 @@ namespace Evnevo.Nbk.Cloud.View
             catch (Exception ex)
             {
                 string str = string.Format("999|異常終了|{0}", ex.Message);
+                MessageBox.Show(string.Format("アプリケーションエラーが発生しました。{0}", ex.Message), this.Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return false;
             }
 
