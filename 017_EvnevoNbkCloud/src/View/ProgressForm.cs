@@ -233,6 +233,7 @@ namespace Evnevo.Nbk.Cloud.View
             // reading Abort, Cancel or OK from DialogResult.
             if (e.Error != null)
             {
+                Error = e.Error;
                 DialogResult = DialogResult.Abort;
             }
             else if (e.Cancelled)
@@ -241,6 +242,7 @@ namespace Evnevo.Nbk.Cloud.View
             }
             else
             {
+                Result = e.Result;
                 DialogResult = DialogResult.OK;
             }
 
