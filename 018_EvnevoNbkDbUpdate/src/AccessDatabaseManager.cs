@@ -113,7 +113,7 @@ namespace Evnevo.Nbk.DbUpdate
             catch (Exception ex)
             {
                 Console.WriteLine($"列取得エラー: {ex.Message}");
-                return columns;
+                throw;
             }
         }
 
@@ -184,7 +184,7 @@ namespace Evnevo.Nbk.DbUpdate
                 {
                     // 型が異なる場合は変更
                     string existingType = currentColumns[columnName];
-                    if (existingType != columnType)
+                    if (existingType != ToRuntimeTypeName(columnType))
                     {
                         Console.WriteLine($"列 [{columnName}] の型が異なります。{existingType} → {columnType}");
                         AlterColumn(tableName, columnName, columnType);
@@ -194,6 +194,34 @@ namespace Evnevo.Nbk.DbUpdate
                         Console.WriteLine($"列 [{columnName}] は既に存在し、型は正しいです。");
                     }
                 }
+            }
+        }
+
+        /// <summary>
+        /// SQL の型名を実行時の型名に変換（不明な型はそのまま返す）
+        /// </summary>
+        private static string ToRuntimeTypeName(string sqlType)
+        {
+            if (sqlType == null) return null;
+            // 桁数付きの型（TEXT(20) など）は実行時の型から桁数が分からないため、従来どおり変更する
+            if (sqlType.IndexOf('(') >= 0) return sqlType;
+            string name = sqlType.Trim().ToUpperInvariant();
+            int end = name.IndexOfAny(new[] { '(', ' ' });
+            if (end >= 0) name = name.Substring(0, end);
+            switch (name)
+            {
+                case "TEXT": case "VARCHAR": case "CHAR": case "MEMO": case "LONGTEXT": return "System.String";
+                case "INTEGER": case "INT": case "LONG": case "COUNTER": case "AUTOINCREMENT": return "System.Int32";
+                case "SHORT": case "SMALLINT": return "System.Int16";
+                case "BYTE": case "TINYINT": return "System.Byte";
+                case "DOUBLE": case "FLOAT": case "NUMBER": return "System.Double";
+                case "SINGLE": case "REAL": return "System.Single";
+                case "CURRENCY": case "MONEY": case "DECIMAL": case "NUMERIC": return "System.Decimal";
+                case "DATETIME": case "DATE": case "TIME": return "System.DateTime";
+                case "BIT": case "YESNO": case "LOGICAL": return "System.Boolean";
+                case "GUID": case "UNIQUEIDENTIFIER": return "System.Guid";
+                case "BINARY": case "VARBINARY": case "LONGBINARY": case "OLEOBJECT": case "IMAGE": return "System.Byte[]";
+                default: return sqlType;
             }
         }
 
