@@ -73,7 +73,12 @@ namespace Evnevo.Nbk.DbUpdate
 
                     // バージョン更新
                     Console.WriteLine("バージョン情報を更新します...");
-                    nRet = SetDataVersion(0x110000L);
+                    if ((nRet = SetDataVersion(0x110000L)) != ERR_OK)
+                    {
+                        _currentTrans.Rollback();
+                        Console.WriteLine($"エラー: DBUpdate_1650 - SetDataVersion nRet={nRet}");
+                        return nRet;
+                    }
                     _currentTrans.Commit();
 
                     Console.WriteLine("バージョン 16.50 への更新が完了しました...");

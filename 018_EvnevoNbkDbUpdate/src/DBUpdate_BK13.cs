@@ -135,7 +135,12 @@ namespace Evnevo.Nbk.DbUpdate
 
                     // バージョン更新
                     Console.WriteLine("DBUpdate_BK13 - SetDataVersion関数");
-                    nRet = SetDataVersion(0x120000L);
+                    if ((nRet = SetDataVersion(0x120000L)) != ERR_OK)
+                    {
+                        _currentTrans.Rollback();
+                        Console.WriteLine($"エラー: DBUpdate_BK13 - SetDataVersion nRet={nRet}");
+                        return nRet;
+                    }
                     _currentTrans.Commit();
 
                     Console.WriteLine("DBUpdate_BK13 - end");

@@ -38,6 +38,12 @@ namespace Evnevo.Nbk.DbUpdate
                     // バージョン情報更新（16.00 = 0x00100000）
                     Console.WriteLine("バージョン情報を更新します...");
                     nRet = SetDataVersion(0x00100000);
+                    if (nRet != 0)
+                    {
+                        _currentTrans.Rollback();
+                        Console.WriteLine($"エラー: DBUpdate_1600 - SetDataVersion nRet={nRet}");
+                        return nRet;
+                    }
                     
                     // トランザクションコミット
                     _currentTrans.Commit();
