@@ -87,8 +87,7 @@ namespace Evnevo.Nbk.DbUpdate
                 { "摘要", "TEXT(20)" },
                 { "資料名", "TEXT(32)" },
                 { "顧客先コード", "TEXT(10)" },
-                { "伝票番号", "TEXT(10)" },
-                { "枝番", "SMALLINT" }
+                { "伝票番号", "TEXT(10)" }
             };
 
             try
