@@ -30,7 +30,13 @@ namespace Evnevo.Nbk.DbUpdate
 
                 // データベース更新実行
                 DbUpdater dbUpdater = new DbUpdater(dbManager);
-                dbUpdater.UpdateDatabase();
+                int result = dbUpdater.UpdateDatabase();
+                if (result != 0)
+                {
+                    Console.WriteLine($"\n更新処理が失敗しました (コード: {result})");
+                    Environment.ExitCode = result;
+                    return;
+                }
 
                 Console.WriteLine("\n=== 処理完了 ===");
                 Console.WriteLine("ボタンを押して終了してください...");
