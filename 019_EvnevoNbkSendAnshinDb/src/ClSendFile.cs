@@ -101,9 +101,9 @@ namespace Evnevo.Nbk.SendAnshinDb
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-                Lout.LogOutput("Unexpected error : ");
+                Lout.LogOutput("Unexpected error : " + ex.ToString());
             }
 
         }   // func(SendFile)
