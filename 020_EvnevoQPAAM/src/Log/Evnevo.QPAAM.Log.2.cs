@@ -121,6 +121,7 @@ namespace Evnevo.QPAAM.Log
             // WriteLine goes through Write so that the rollover check and the lock also apply to
             // line writes.
             this.Write(message + Environment.NewLine);
+            this.NeedIndent = true;
         }
 
         /// <summary>
