@@ -503,11 +503,13 @@ namespace Evnevo.QPAAM.Models.QOOpa
                     if (statusCode == (int)HttpStatusCode.NotFound)
                     {
                         // Invalid tempoId.
+                        response.Close();
                         throw new GetUriageNippoException(GetUriageNippoErrorCode.InvalidTempo);
                     }
                     else if (statusCode == (int)HttpStatusCode.Forbidden)
                     {
                         // Authentication Error
+                        response.Close();
                         throw new GetUriageNippoException(GetUriageNippoErrorCode.AuthError);
                     }
                     else
