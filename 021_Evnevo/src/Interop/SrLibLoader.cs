@@ -10,21 +10,21 @@ namespace Evnevo.Interop
 	public class SrLibLoader : IDisposable
 	{
 		[DllImport("kernel32.dll", EntryPoint = "LoadLibrary")]
-		static extern int LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpFileName);
+		static extern IntPtr LoadLibrary([MarshalAs(UnmanagedType.LPStr)] string lpFileName);
 
 		[DllImport("kernel32.dll", EntryPoint = "LoadLibraryEx")]
-		static extern int LoadLibraryEx([MarshalAs(UnmanagedType.LPStr)] string lpFileName, Int32 hFile, UInt32 dwFlags);
+		static extern IntPtr LoadLibraryEx([MarshalAs(UnmanagedType.LPStr)] string lpFileName, IntPtr hFile, UInt32 dwFlags);
 
 		[DllImport("kernel32.dll", EntryPoint = "GetProcAddress")]
-		static extern IntPtr GetProcAddress(Int32 hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
+		static extern IntPtr GetProcAddress(IntPtr hModule, [MarshalAs(UnmanagedType.LPStr)] string lpProcName);
 
 		[DllImport("kernel32.dll", EntryPoint = "FreeLibrary")]
-		static extern bool FreeLibrary(int hModule);
+		static extern bool FreeLibrary(IntPtr hModule);
 
 		/// <summary>
 		/// 読み込んだライブラリのモジュールハンドル
 		/// </summary>
-		private Int32 moduleHandle = 0;
+		private IntPtr moduleHandle = IntPtr.Zero;
 
 		/// <summary>
 		/// dispose済みかどうか
@@ -38,7 +38,7 @@ namespace Evnevo.Interop
 		public SrLibLoader(string filename)
 		{
 			// 8 = LOAD_WITH_ALTERED_SEARCH_PATH
-			moduleHandle = LoadLibraryEx(filename, 0, 8u);
+			moduleHandle = LoadLibraryEx(filename, IntPtr.Zero, 8u);
 		}
 
 		/// <summary>
@@ -77,10 +77,10 @@ namespace Evnevo.Interop
 		{
 			if (!this.disposed)
 			{
-				if (moduleHandle != 0)
+				if (moduleHandle != IntPtr.Zero)
 				{
 					FreeLibrary(moduleHandle);
-					moduleHandle = 0;
+					moduleHandle = IntPtr.Zero;
 				}
 			}
 
