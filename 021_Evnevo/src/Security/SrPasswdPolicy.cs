@@ -237,7 +237,7 @@ namespace Evnevo.Security
 					}
 					catch (Exception) { /* チェック不要 */ }
 					
-					if (nWarning < 0)
+					if (nWarning < 0 && nDate > 0)
 					{
 						if (DateTime.Today >= upd.AddDays(nDate).AddDays(nWarning))
 						{
@@ -313,7 +313,7 @@ namespace Evnevo.Security
 					}
 					catch (Exception) { /* チェック不要 */ }
 					
-					if (nWarning < 0)
+					if (nWarning < 0 && nDate > 0)
 					{
 						if (today >= upd.AddDays(nDate).AddDays(nWarning))
 						{
