@@ -53,7 +53,7 @@ namespace Evnevo.Text
         }
 
         //itemにカンマが含まれている場合はitemを全体を"で囲む
-        if (itemValue.IndexOf(',') >= 0 || itemValue.IndexOf('\"') >= 0)
+        if (itemValue.IndexOf(',') >= 0 || itemValue.IndexOf('\"') >= 0 || itemValue.IndexOf('\r') >= 0 || itemValue.IndexOf('\n') >= 0)
         {
           list.Add(string.Format("\"{0}\"", itemValue));
         }

@@ -153,7 +153,7 @@ namespace Evnevo.Text {
                     itemValue = itemValue.Replace("\"", "\"\"");
                 }
 
-                if (itemValue.IndexOf(',') >= 0 || itemValue.IndexOf('"') >= 0) {
+                if (itemValue.IndexOf(',') >= 0 || itemValue.IndexOf('"') >= 0 || itemValue.IndexOf('\r') >= 0 || itemValue.IndexOf('\n') >= 0) {
                     itemStringList.Add(string.Format("\"{0}\"", itemValue));
                 } else {
                     itemStringList.Add(string.Format("{0}", itemValue));
