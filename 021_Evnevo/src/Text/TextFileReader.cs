@@ -69,6 +69,7 @@ namespace Evnevo.Text
     public bool SkipBlankLine
     {
       get { return skipBlankLine; }
+      set { skipBlankLine = value; }
     }
 
     /// <summary>
@@ -194,7 +195,7 @@ namespace Evnevo.Text
       {
         if (reader == null && !string.IsNullOrEmpty(fileName))
         {
-          reader =new StreamReader(fileName,Encoding.GetEncoding("Shift_JIS"));
+          reader =new StreamReader(fileName,fileEncodhing ?? Encoding.GetEncoding("Shift_JIS"));
         }
         return reader;
       }
@@ -428,7 +429,12 @@ namespace Evnevo.Text
       string line = null;
       while (true)
       {
-        line = Reader.ReadLine();
+        TextReader textReader = Reader;
+        if (textReader == null)
+        {
+          return null;
+        }
+        line = textReader.ReadLine();
         if (line == null)
         {
           return null;

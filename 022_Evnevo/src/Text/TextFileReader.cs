@@ -76,11 +76,14 @@ namespace Evnevo.Text {
         }
 
         /// <summary>
-        /// 空行をスキップするかどうかを取得します。
+        /// 空行をスキップするかどうかを取得または設定します。
         /// </summary>
         public bool SkipBlankLine {
             get {
                 return skipBlankLine;
+            }
+            set {
+                skipBlankLine = value;
             }
         }
 
