@@ -450,7 +450,7 @@ namespace Evnevo.Text
         {
           return TextError.ErrorCode.NUM_FORMAT;
         }
-        if (num < (long)MinValue || (long)MaxValue < num)
+        if (num < MinValue || MaxValue < num)
         {
           return TextError.ErrorCode.NUM_RANGE;
         }
