@@ -34,7 +34,7 @@ namespace Evnevo.Text
     /// <returns>指定の行のcs後の結果list</returns>
     public List<string> parse(string s)
     {
-      Regex rg = new Regex(@".*[^""](""{2})+$");
+      Regex rg = new Regex(@"(^|[^""])(""{2})+$");
       const char DIV = ',';
       const char REP = '\"';
 
@@ -50,14 +50,14 @@ namespace Evnevo.Text
         sb.Append(item);
         if (item.StartsWith(REP.ToString()))
         {
-          while (!item.EndsWith(REP.ToString()) || sb.ToString() == REP.ToString() || rg.IsMatch(item))
+          while (!item.EndsWith(REP.ToString()) || sb.ToString() == REP.ToString() || rg.IsMatch(sb.ToString().Substring(1)))
           {
-            sb.Append(DIV.ToString());
-
             if (i >= div.Length - 1)
             {
               break;
             }
+            sb.Append(DIV.ToString());
+
             item = div[++i];
 
             sb.Append(item);

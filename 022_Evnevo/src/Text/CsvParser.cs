@@ -19,7 +19,7 @@ namespace Evnevo.Text {
         /// <param name="s">解析するCSV形式の文字列。</param>
         /// <returns>解析した結果。</returns>
         public List<string> parse(string s) {
-            Regex regex = new Regex(@".*[^""]("""")+$");
+            Regex regex = new Regex(@"(^|[^""])("""")+$");
             List<string> values = new List<string>();
             string[] tmpValues = s.Split(',');
             StringBuilder buf = new StringBuilder();
@@ -29,11 +29,11 @@ namespace Evnevo.Text {
                 string value = tmpValues[i];
                 buf.Append(value);
                 if (value.StartsWith("\"")) {
-                    while (!value.EndsWith("\"") || buf.ToString() == "\"" || regex.IsMatch(value)) {
-                        buf.Append(",");
+                    while (!value.EndsWith("\"") || buf.ToString() == "\"" || regex.IsMatch(buf.ToString().Substring(1))) {
                         if (i >= tmpValues.Length - 1) {
                             break;
                         }
+                        buf.Append(",");
                         value = tmpValues[++i];
                         buf.Append(value);
                     }
