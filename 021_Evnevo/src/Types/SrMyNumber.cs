@@ -30,7 +30,7 @@ namespace Evnevo.Types
         /// A shared, stateless pattern that guarantees every character is an ASCII digit, so the
         /// later int.Parse on each char cannot fail.
         /// </summary>
-        private static Regex regex = new Regex(@"^[0-9]+$");
+        private static Regex regex = new Regex(@"^[0-9]+\z");
 
         #endregion
         /// <summary>
