@@ -6,6 +6,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 
@@ -24,8 +25,8 @@ namespace Evnevo.Types
         public static int GetPrecision(decimal d)
         {
             // Trailing zeros are dropped before counting, so 1.2500 gives 2 and 3.0 gives 0; the
-            // count looks for '.' in the current culture's text form.
-            var s = d.ToString().TrimEnd('0');
+            // count looks for '.' in the invariant culture's text form.
+            var s = d.ToString(CultureInfo.InvariantCulture).TrimEnd('0');
             int point = s.IndexOf('.');
             return (point != -1) ? s.Substring(point + 1).Length : 0;
         }
