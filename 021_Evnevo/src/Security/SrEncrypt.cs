@@ -65,25 +65,33 @@ namespace Evnevo.Security
       }
 
       // CryptoServiceProviderを作成します
-      DESCryptoServiceProvider encrypt = new DESCryptoServiceProvider();
+      using (DESCryptoServiceProvider encrypt = new DESCryptoServiceProvider())
+      {
 
-      byte[] tmpBytes = Encoding.UTF8.GetBytes(key);
+        byte[] tmpBytes = Encoding.UTF8.GetBytes(key);
 
-      // CryptoService.Keyのサイズに変更します
-      encrypt.Key = ResizeBytesArray(tmpBytes, encrypt.Key.Length);
+        // CryptoService.Keyのサイズに変更します
+        encrypt.Key = ResizeBytesArray(tmpBytes, encrypt.Key.Length);
 
-      // CryptoService.IVのサイズに変更します
-      encrypt.IV = ResizeBytesArray(tmpBytes, encrypt.IV.Length);
+        // CryptoService.IVのサイズに変更します
+        encrypt.IV = ResizeBytesArray(tmpBytes, encrypt.IV.Length);
 
-      ICryptoTransform transform = encrypt.CreateDecryptor();
-      // byte配列に展開した取得文字列を復号化します
-      byte[] outBytes = transform.TransformFinalBlock(keyBytes, 0, keyBytes.Length);
+        ICryptoTransform transform = encrypt.CreateDecryptor();
+        // byte配列に展開した取得文字列を復号化します
+        byte[] outBytes;
+        try
+        {
+          outBytes = transform.TransformFinalBlock(keyBytes, 0, keyBytes.Length);
+        }
+        finally
+        {
+          // Dispose処理
+          transform.Dispose();
+        }
 
-      // Dispose処理
-      transform.Dispose();
-
-      // 復号化の終わったbyte配列を文字列に変換し、返却します
-      return Encoding.UTF8.GetString(outBytes);
+        // 復号化の終わったbyte配列を文字列に変換し、返却します
+        return Encoding.UTF8.GetString(outBytes);
+      }
     }
 
     /// <summary>

@@ -76,35 +76,43 @@ namespace Evnevo.Security
 
 
          //DESCryptoServiceProvider オブジェクト作成
-         DESCryptoServiceProvider csp = new DESCryptoServiceProvider();
+         using (DESCryptoServiceProvider csp = new DESCryptoServiceProvider())
+         {
 
-         //文字列をバイト型配列に変換
-         byte[] keyBytes = Encoding.UTF8.GetBytes(key);
+            //文字列をバイト型配列に変換
+            byte[] keyBytes = Encoding.UTF8.GetBytes(key);
 
-         //共有キーと初期化ベクタを作成
-         //key を取得
-         //文字列サイズをチェックして適正にする
-         csp.Key = ResizeBytesArray(keyBytes, csp.Key.Length);
+            //共有キーと初期化ベクタを作成
+            //key を取得
+            //文字列サイズをチェックして適正にする
+            csp.Key = ResizeBytesArray(keyBytes, csp.Key.Length);
 
-         //文字列をキーとして IV も作成
-         csp.IV = ResizeBytesArray(keyBytes, csp.IV.Length);
+            //文字列をキーとして IV も作成
+            csp.IV = ResizeBytesArray(keyBytes, csp.IV.Length);
 
-         //------------------------
-         // 復号化の実行
-         //------------------------
-         //復号器オブジェクト取得
-         ICryptoTransform decryptor = csp.CreateDecryptor();
+            //------------------------
+            // 復号化の実行
+            //------------------------
+            //復号器オブジェクト取得
+            ICryptoTransform decryptor = csp.CreateDecryptor();
 
-         //復号されたバイト列
-         byte[] decryptedTextBytes= decryptor.TransformFinalBlock(encryptedTextBytes, 0, encryptedTextBytes.Length);
+            //復号されたバイト列
+            byte[] decryptedTextBytes;
+            try
+            {
+               decryptedTextBytes= decryptor.TransformFinalBlock(encryptedTextBytes, 0, encryptedTextBytes.Length);
+            }
+            finally
+            {
+               decryptor.Dispose();
+            }
 
-         decryptor.Dispose();
-
-         //------------------------
-         // 文字列に変換
-         //------------------------
-         // バイト列を文字列に変換
-         return Encoding.UTF8.GetString(decryptedTextBytes);
+            //------------------------
+            // 文字列に変換
+            //------------------------
+            // バイト列を文字列に変換
+            return Encoding.UTF8.GetString(decryptedTextBytes);
+         }
       }
 
 
