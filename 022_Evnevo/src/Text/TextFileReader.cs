@@ -371,7 +371,11 @@ namespace Evnevo.Text {
         private string ReadNextLine() {
             string rawLine = null;
             while (true) {
-                rawLine = Reader.ReadLine();
+                TextReader textReader = Reader;
+                if (textReader == null) {
+                    return null;
+                }
+                rawLine = textReader.ReadLine();
                 if (rawLine == null) {
                     return null;
                 }
