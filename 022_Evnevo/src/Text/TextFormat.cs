@@ -365,7 +365,7 @@ namespace Evnevo.Text {
                 if (!long.TryParse(value, numberStyles, null, out longValue)) {
                     return TextError.ErrorCode.NUM_FORMAT;
                 }
-                if (longValue < (long)MinValue || (long)MaxValue < longValue) {
+                if (longValue < Decimal.Truncate(MinValue) || Decimal.Truncate(MaxValue) < longValue) {
                     return TextError.ErrorCode.NUM_RANGE;
                 }
             }
