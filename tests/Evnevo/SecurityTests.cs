@@ -106,6 +106,25 @@ namespace Evnevo.Tests.Library
         }
 
         [Fact]
+        public void MyNumberWithTrailingNewlineIsAFormatError()
+        {
+            Assert.Equal(SrMyNumber.ValidateResult.ERR_FORMAT, SrMyNumber.ValidateMyNumber("123456789018\n"));
+        }
+
+        class NoExpiryPolicy : SrPasswdPolicy
+        {
+            public NoExpiryPolicy() { PasswdDate = "0"; PasswdWarning = "7"; }
+        }
+
+        [Fact]
+        public void NoExpiryGivesNoWarning()
+        {
+            int days = -1;
+            Assert.Equal(SrPasswdPolicy.PasswdDateResultSuccess,
+                new NoExpiryPolicy().AdjustPasswdDate("p", new DateTime(2024, 1, 1), new DateTime(2024, 1, 2), ref days));
+        }
+
+        [Fact]
         public void EncryptionRoundTripsAndUrlSafeBase64()
         {
             var secret = SrEncrypt.EncryptString("会計データ 123", "key-one");

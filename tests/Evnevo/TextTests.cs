@@ -122,6 +122,49 @@ namespace Evnevo.Tests.Library
         }
 
         [Fact]
+        public void IntegerCheckWithFullDecimalBoundsDoesNotOverflow()
+        {
+            // Only a length is given, so the bounds stay decimal.MinValue/MaxValue.
+            Assert.Equal(TextError.ErrorCode.NONE, new NumericTextFormat(5) { IsInt = true }.Validate("12"));
+        }
+
+        [Fact]
+        public void QuotedCsvFieldsKeepTheirColumns()
+        {
+            // A field opening with an escaped quote and a comma; a last field left open.
+            var reader = new TextFileReader(TextFileReader.ReaderType.CSV, new StringReader("\"\"\",x\",y\r\na,\"b\"\"\r\n"));
+            Assert.Equal(new[] { "\",x", "y" }, reader.Next().Items);
+            Assert.Equal(new[] { "a", "b\"" }, reader.Next().Items);
+        }
+
+        [Fact]
+        public void DetectedEncodingIsKeptAfterPrepare()
+        {
+            var path = Path.GetTempFileName();
+            File.WriteAllText(path, "名前,金額\r\n", new UTF8Encoding(false));
+            var reader = new TextFileReader(TextFileReader.ReaderType.CSV, path, true);
+            reader.Prepare();
+            Assert.Equal(new[] { "名前", "金額" }, reader.Next().Items);
+        }
+
+        [Fact]
+        public void PrepareOverATextReaderThenNextEnds()
+        {
+            var reader = new TextFileReader(TextFileReader.ReaderType.CSV, new StringReader("a,b\r\n"));
+            reader.Prepare();
+            Assert.Null(reader.Next());
+        }
+
+        [Fact]
+        public void ExcelCsvQuotesLineBreaks()
+        {
+            var excel = new CsvBuilderExcel();
+            excel.Add(new StringTextItem("a\r\nb", 5));
+            excel.Add(new StringTextItem("c", 5));
+            Assert.Equal("\"a\r\nb\",c", excel.BuildString());
+        }
+
+        [Fact]
         public void KanjiCutsWholeCharactersAndWidens()
         {
             Assert.Equal("a", Kanji.KanjiStr("aあb", 2));
