@@ -168,5 +168,37 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(20240621, back.SocialDate);
             Assert.Equal(150000, back.MedicService);
         }
+
+        // A client code without a hyphen is kept as it is, in the master list row and in the one-client answer;
+        // reading the row must not fail (one such client would fail the whole master download).
+        [Fact]
+        public void ClientCodeWithoutHyphenIsKept()
+        {
+            var row = new Evnevo.DSAM.Web.EncryptedKanyo
+            {
+                UniKCd = Enc("9009"), KnyCd = Enc("K009"), KnyName = Enc("白川医院"), KshCode = Enc("A0099"), KshName = Enc(""),
+                HojinKojinKubun = Enc("1"), KimatsuDate = Enc("331"), SchemaVersion = Enc(""), Bikou = Enc(""), RegistryData = Enc("0"),
+                TabKaiLinkData = Enc("0"), TabKaiLinkStatus = Enc("0"), TabKaiLinkFirst = Enc("0"), TabKaiLastImportDate = Enc("0"),
+                TabKaiLastImportTime = Enc("0"), MrType = Enc("0"),
+            };
+            Assert.Equal("A0099", row.ToKanyo().KshCode);
+            var data = new Evnevo.DSAM.Web.GetKanyoDataResult
+            {
+                KnyCd = Enc("K009"), KnyName = Enc("白川医院"), KshCode = Enc("A0099"), KshName = Enc(""), HojinKojinKubun = Enc("1"),
+                KimatsuDate = Enc("331"), SchemaVersion = Enc(""), Bikou = Enc(""), RegistryData = Enc("0"), TabKaiLinkData = Enc("0"),
+                TabKaiLinkStatus = Enc("0"), TabKaiLinkFirst = Enc("0"), TabKaiLastImportDate = Enc("0"), TabKaiLastImportTime = Enc("0"),
+                MrType = Enc("0"), SbrCd = Enc("0"), MlType = Enc("0"),
+            };
+            Assert.Equal("A0099", data.ToKanyo().KshCode);
+        }
+
+        // The job's log list is read while entries are still being added to it (here by the reader itself).
+        [Fact]
+        public void LogListCanBeReadWhileItGrows()
+        {
+            var list = new SafeList<int> { 1, 2 };
+            foreach (var i in list) { list.Add(i + 10); }
+            Assert.Equal(new[] { 1, 2, 11, 12 }, list);
+        }
     }
 }
