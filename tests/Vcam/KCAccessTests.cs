@@ -2,6 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Evnevo.VCAM.ComDef;
 using Evnevo.VCAM.ComInterface;
 using Evnevo.VCAM.Model;
@@ -63,6 +68,49 @@ namespace Evnevo.Tests.Vcam
                 Assert.Equal("", token);
                 var unknown = new KCAccountProperty { UserId = "nobody", Password = F.Password };
                 Assert.Equal(KCAMErrCode.eApiUnknownUserId, kc.Authenticate(ref unknown, out token, ref user, out ex));
+            }
+        }
+
+        [Fact]
+        public void AnswerThatStallsInItsBodyEndsInTimeOut()
+        {
+            var config = typeof(KCAccess).Assembly.Location + ".config";
+            var saved = File.ReadAllText(config);
+            var stall = new TcpListener(System.Net.IPAddress.Loopback, 0);
+            stall.Start();
+            TcpClient peer = null;
+            try
+            {
+                // a server that sends the headers and the start of the body, then nothing more
+                stall.BeginAcceptTcpClient(ar =>
+                {
+                    peer = stall.EndAcceptTcpClient(ar);
+                    var s = peer.GetStream();
+                    s.Read(new byte[8192], 0, 8192);
+                    var head = Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Type: application/json\r\nContent-Length: 100\r\n\r\n{\"errCode\":");
+                    s.Write(head, 0, head.Length);
+                }, null);
+                var port = ((IPEndPoint)stall.LocalEndpoint).Port;
+                File.WriteAllText(config, Regex.Replace(saved, @"http://127\.0\.0\.1:\d+/", $"http://127.0.0.1:{port}/")
+                    .Replace("key=\"Timeout\" value=\"100000\"", "key=\"Timeout\" value=\"2000\""));
+                using (var kc = fx.NewAccess())
+                {
+                    var call = Task.Run(() =>
+                    {
+                        var account = new KCAccountProperty { UserId = F.UserId, Password = F.Password };
+                        string token, ex;
+                        long user = 0;
+                        return kc.Authenticate(ref account, out token, ref user, out ex);
+                    });
+                    Assert.True(call.Wait(30000), "Authenticate still waits for the body");
+                    Assert.Equal(KCAMErrCode.eTimeOut, call.Result);
+                }
+            }
+            finally
+            {
+                File.WriteAllText(config, saved);
+                peer?.Close();
+                stall.Stop();
             }
         }
 
