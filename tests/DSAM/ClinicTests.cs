@@ -491,5 +491,58 @@ namespace Evnevo.Tests.DSAM
             // not logged in: no call
             Assert.Equal(903, Session("yamada", "pass1234", login: false).GetClinicSuitoMasterMr2(Client, 1, out master, out err));
         }
+
+        // A month loaded from the file and saved again keeps its import number and slip numbers.
+        [Fact]
+        public void LoadedMonthKeepsItsImportNumbersWhenSaved()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsam-models-" + Guid.NewGuid().ToString("N"))).FullName;
+            var april = new DateTime(2024, 4, 1);
+            var bhd = new BHDModel { Date = april, IAccDataNo = 5, DenSerNoList = new ObservableCollection<int> { 888 } };
+            bhd.SetXmlFolderPath(folder);
+            bhd.Save();
+            var dd = new DDModel { Date = april, IAccDataNo = 6, DenSerNoList = new ObservableCollection<int> { 999 } };
+            dd.SetXmlFolderPath(folder);
+            dd.Save();
+
+            bhd = new BHDModel { Date = april };
+            bhd.SetXmlFolderPath(folder);
+            bhd.Load();
+            bhd.Save();
+            dd = new DDModel { Date = april };
+            dd.SetXmlFolderPath(folder);
+            dd.Load();
+            dd.Save();
+
+            ObservableCollection<BHDModel> bhds;
+            Assert.True(bhd.LoadAll(out bhds));
+            Assert.Equal(5, bhds.Single().IAccDataNo);
+            Assert.Equal(new[] { 888 }, bhds.Single().DenSerNoList);
+            ObservableCollection<DDModel> dds;
+            Assert.True(dd.LoadAll(out dds));
+            Assert.Equal(6, dds.Single().IAccDataNo);
+            Assert.Equal(new[] { 999 }, dds.Single().DenSerNoList);
+            Directory.Delete(folder, true);
+        }
+
+        // The opening cash of an early day of a month is the last closing cash of the previous month; with no
+        // record file there is no batch month.
+        [Fact]
+        public void OpeningCashOfAnEarlyDayComesFromThePreviousMonth()
+        {
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "dsam-models-" + Guid.NewGuid().ToString("N"))).FullName;
+            var march = new MRModel { Date = new DateTime(2024, 3, 15) };
+            march.SetXmlFolderPath(folder);
+            Assert.False(march.IsBatchFlgTrue(new DateTime(2024, 1, 1), new DateTime(2024, 12, 31)));
+            march.Load();
+            march.Koma.First(k => k.Date == new DateTime(2024, 3, 29)).Sum_Begin_OAS = 5000m;
+            march.Save();
+
+            var april = new MRModel { Date = new DateTime(2024, 4, 3) };
+            april.SetXmlFolderPath(folder);
+            april.Load();
+            Assert.Equal(5000m, april.GetRejiBegin(false));
+            Directory.Delete(folder, true);
+        }
     }
 }

@@ -95,6 +95,17 @@ namespace Evnevo.Tests.DSAM
         }
 
         [Fact]
+        public void LoggedAddressesCarryNoPassword()
+        {
+            var client = new RestClientOp($"http://127.0.0.1:{FreePort()}/api/", 5000);
+            var logs = new SafeList<Evnevo.DSAM.Mgrs.LogMgr.stLogData>();
+            client.MRAuth(1, "u", "p", "s", "MR1", ref logs);
+            client.MAAuth(1, "u", "p", "s", ref logs);
+            Assert.Equal(2, logs.Count);
+            Assert.All(logs, l => Assert.DoesNotContain("Password=", l.processURI));
+        }
+
+        [Fact]
         public void Mr2DayTotalsGoFromEntityThroughModelIntoTheComStruct()
         {
             var entity = new BHD_MR2
