@@ -203,6 +203,23 @@ namespace Evnevo.Tests.NbkDbUpdate
         }
 
         [Fact]
+        public void FailedVersionWriteRollsTheStepBack()
+        {
+            MakeDatabase(15, 0);
+            using (var conn = new SqliteConnection(Sqlite))
+            {
+                conn.Open();
+                // 16.50's version row (17.00) cannot be written.
+                Exec(conn, "CREATE TRIGGER NoV1650 BEFORE INSERT ON Version WHEN NEW.MajorVersion = 17 BEGIN SELECT RAISE(ABORT, 'refused'); END");
+            }
+
+            Assert.Equal(1, Update());
+
+            Assert.Equal(0x00100000L, Version());
+            Assert.DoesNotContain("OrgOwnerId", Columns("MLBook"));
+        }
+
+        [Fact]
         public void ProgramWithoutArgumentsPrintsTheUsage()
         {
             var output = new StringWriter();

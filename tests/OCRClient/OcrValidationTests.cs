@@ -106,6 +106,31 @@ namespace Evnevo.Tests.Ocr
         }
 
         [Fact]
+        public void AoshinDepreciationRowWithoutNameOrQuantityIsStillChecked()
+        {
+            // Date (with a full-width space), cost and method filled; name and quantity left blank.
+            var doc = new AoshinDocumentDto
+            {
+                Genka = { new GenkaRowDto { ShutokuMonth = "R\u30005.4", ShutokuKin = "1000", Houhou = "定額", Wariai = "100" } },
+            };
+            var result = new FieldValidationResult();
+
+            new GenkaValidator().Validate(doc, result);
+
+            Assert.Equal(new[] { "Genka[0].Name" }, Keys(result));
+        }
+
+        [Fact]
+        public void DateParserRefusesDigitsItCannotRead()
+        {
+            // Full-width digits match the pattern but are not number digits; a long run overflows.
+            Assert.False(JapaneseDateParser.TryParse("R５.4", out _));
+            Assert.False(JapaneseDateParser.TryParse("R99999999999", out _));
+            Assert.True(JapaneseDateParser.TryParse("R5.4", out var date));
+            Assert.Equal(new DateTime(2023, 4, 1), date);
+        }
+
+        [Fact]
         public void ShushiValidatorAppliesItsOwnRules()
         {
             var doc = new ShushiDocumentDto
