@@ -325,6 +325,33 @@ namespace Evnevo.Tests.DSAM
             });
         }
 
+        // A refused request of GetClinicCommitList leaves the saved commit and tax files as they were.
+        [Fact]
+        public void RefusedCommitListKeepsTheSavedFiles()
+        {
+            InStubRoot(root =>
+            {
+                var ds = Session("yamada", "pass1234");
+                var ctx = Context(ds);
+                var folder = new FileMgr().GetCommonPath(Client, "AccMed");
+                ctx.OptionFolderPath = folder;
+                ctx.SDate = 20240315;
+                ctx.EDate = 20240630;
+                typeof(DSAccess).GetField("_uniKCd", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, Client);
+                typeof(DSAccess).GetField("_syncMode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ds, SyncMode.Update);
+                ds.GetClinicCommitList(folder);
+                var bhd = new BHDModel();
+                bhd.SetXmlFolderPath(folder);
+                var dd = new DDModel();
+                dd.SetXmlFolderPath(folder);
+                var saved = new[] { File.ReadAllText(bhd.FilePath), File.ReadAllText(dd.FilePath) };
+
+                typeof(DsamContext).GetField("_password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ctx, "wrong");
+                ds.GetClinicCommitList(folder);
+                Assert.Equal(saved, new[] { File.ReadAllText(bhd.FilePath), File.ReadAllText(dd.FilePath) });
+            });
+        }
+
         // The pay lists of v2: MADownloadClinicDataMr2's quick (Kubun 1, SK) and storm (Kubun 2, SS) work,
         // MAGet/MAUpdateSKInfoMr2, MAGet/MAUpdateSSInfoMr2, MASaveClinicDataMr2 and MAUploadClinicDataMr2's pay work.
         [Fact]
@@ -476,6 +503,21 @@ namespace Evnevo.Tests.DSAM
             Assert.Equal(0, ds.MAGetClinicKyuyoMasterMr2(Client, 2, out pay, out err));
             Assert.Equal(new[] { "健康保険", "厚生年金", "所得税" }, pay.Select(m => m.Name));
             Assert.Equal(-1, pay[0].Sign);
+        }
+
+        // A call the server refuses (here: the password no longer matches) gives the server's code, not success.
+        [Fact]
+        public void Mr2MastersGiveTheServersErrorCode()
+        {
+            var ds = Session("yamada", "pass1234");
+            typeof(DsamContext).GetField("_password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Context(ds), "wrong");
+            string err;
+            MRMstMr2[] months;
+            Assert.Equal(112, ds.MAGetClinicMonthMasterMr2(Client, out months, out err));
+            Assert.Null(months);
+            SMstMr2[] pay;
+            Assert.Equal(112, ds.MAGetClinicKyuyoMasterMr2(Client, 2, out pay, out err));
+            Assert.Null(pay);
         }
 
         [Fact]
