@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
@@ -225,6 +226,25 @@ namespace Evnevo.Tests.WrtClient
                     Cancel(form);
                 }));
             Assert.Equal("鈴木一郎", name);
+        }
+
+        [Fact]
+        public void RefusedAuthenticationKeepsTheAddUserDialogsOpen()
+        {
+            // CheckError_Authentication of both sign-up dialogs: true lets OnOKBtn go on to the
+            // "registered" message and DialogResult OK, false shows the reply's message and stops.
+            foreach (var type in new[] { typeof(AddUserForm), typeof(ClAddUserPwForm) })
+            {
+                var check = type.GetMethod("CheckError_Authentication", BindingFlags.NonPublic | BindingFlags.Instance);
+                using (var form = (Form)Activator.CreateInstance(type))
+                {
+                    // Login refused, an OK with another code, unlisted codes with and without ":detail".
+                    foreach (var reply in new[] { "NG|認証|S009SC", "OK|認証|S100", "NG|認証|S003", "NG|認証|S900SC:busy" })
+                    {
+                        Assert.False((bool)check.Invoke(form, new object[] { reply, null, null, null }), type.Name + " " + reply);
+                    }
+                }
+            }
         }
 
         [Fact]
