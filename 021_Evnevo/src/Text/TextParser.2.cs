@@ -1,9 +1,0 @@
-using System.Collections.Generic;
-
-namespace Evnevo.Text
-{
-	interface TextParser
-	{
-		List<string> parse(string s);
-	}
-}
