@@ -1,6 +1,6 @@
 // Stand-in for the SOAP file service IACCS.svc that Evnevo.DSAM calls (SoapUrl), served by the same
 // listener as the main Web API stand-in: SOAP 1.1 as WCF's BasicHttpBinding sends it, with the
-// contract's namespace http://tempuri.org/ (build step 1 chose the WCF defaults). Values are plain.
+// contract's namespace http://tempuri.org/ (the WCF defaults, as the client proxy has them). Values are plain.
 //   UploadStart -> an upload id; SendFile stores the chunks per file type; KanyoDataUpdate keeps the
 //   client's new details; UploadEnd(1) checks every file is complete, publishes the set as the client's
 //   current files and updates its KanyoList row (releasing the uploader's sync lock); UploadEnd(0) drops it.
