@@ -3102,29 +3102,29 @@ namespace Evnevo.CSAM
                 var chunks = new List<byte[]>();
                 foreach (var strUrl in url)
                 {
-                        byte[] data = null;
+                    byte[] data = null;
 
-                        do
+                    do
+                    {
+                        strRet = svc.GetFileURLData(
+                                this.SerialKey, this.EncryptedPass, this._SCloudID,
+                                this.ProductInfo, this.FileType,
+                                true/*クライアント側から機能IDを使わないと指定*/,
+                                this.FileName,
+                                strUrl,
+                                out data);
+
+                        if (cancelable.IsCancellationRequested)
                         {
-                            strRet = svc.GetFileURLData(
-                                    this.SerialKey, this.EncryptedPass, this._SCloudID,
-                                    this.ProductInfo, this.FileType,
-                                    true/*クライアント側から機能IDを使わないと指定*/,
-                                    this.FileName,
-                                    strUrl,
-                                    out data);
-
-                            if (cancelable.IsCancellationRequested)
-                            {
-                                cancelable.ThrowCancelledException();
-                            }
-                        } while (!_DoRsltProc(strRet, out strRet));
-
-                        if (strRet != "001|正常終了")
-                        {
-                            break;
+                            cancelable.ThrowCancelledException();
                         }
-                        chunks.Add(data);
+                    } while (!_DoRsltProc(strRet, out strRet));
+
+                    if (strRet != "001|正常終了")
+                    {
+                        break;
+                    }
+                    chunks.Add(data);
                 }
                 if (strRet == "001|正常終了")
                 {
