@@ -37,44 +37,44 @@ namespace ServiceOp
             {
                 using (ServiceController sc = new ServiceController(serviceName))
                 {
-                TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
+                    TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
 
 
-                switch (sc.Status)
-                {
-                    case System.ServiceProcess.ServiceControllerStatus.Running:
-                        return true;
+                    switch (sc.Status)
+                    {
+                        case System.ServiceProcess.ServiceControllerStatus.Running:
+                            return true;
 
-                    case ServiceControllerStatus.ContinuePending:
-                        return false; //サポート外
+                        case ServiceControllerStatus.ContinuePending:
+                            return false; //サポート外
 
-                    case ServiceControllerStatus.PausePending:
-                        return false;
+                        case ServiceControllerStatus.PausePending:
+                            return false;
 
-                    case ServiceControllerStatus.StopPending:
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
-                        break;
+                        case ServiceControllerStatus.StopPending:
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
+                            break;
 
-                    case ServiceControllerStatus.StartPending:
-                        sc.WaitForStatus(ServiceControllerStatus.Running, ts);
-                        break;
+                        case ServiceControllerStatus.StartPending:
+                            sc.WaitForStatus(ServiceControllerStatus.Running, ts);
+                            break;
 
-                    case ServiceControllerStatus.Stopped:
-                        break;
+                        case ServiceControllerStatus.Stopped:
+                            break;
 
-                    case ServiceControllerStatus.Paused:
-                        sc.Continue();
-                        sc.WaitForStatus(ServiceControllerStatus.Running, ts);
-                        break;
+                        case ServiceControllerStatus.Paused:
+                            sc.Continue();
+                            sc.WaitForStatus(ServiceControllerStatus.Running, ts);
+                            break;
 
-                }
+                    }
 
-                if (sc.Status != ServiceControllerStatus.Running)
-                {
-                    sc.Start();
-                }
-                sc.WaitForStatus(ServiceControllerStatus.Running, ts);
-                retval = (sc.Status == ServiceControllerStatus.Running);
+                    if (sc.Status != ServiceControllerStatus.Running)
+                    {
+                        sc.Start();
+                    }
+                    sc.WaitForStatus(ServiceControllerStatus.Running, ts);
+                    retval = (sc.Status == ServiceControllerStatus.Running);
                 }
             }
             catch (Exception e)
@@ -95,47 +95,47 @@ namespace ServiceOp
             {
                 using (ServiceController sc = new ServiceController(serviceName))
                 {
-                TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
+                    TimeSpan ts = new TimeSpan(0, 0, TIMOUT_SECONDS);
 
-                switch (sc.Status)
-                {
-                    case ServiceControllerStatus.Running:
-                        sc.Stop();
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
-                        break;
+                    switch (sc.Status)
+                    {
+                        case ServiceControllerStatus.Running:
+                            sc.Stop();
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
+                            break;
 
-                    case ServiceControllerStatus.ContinuePending:
-                        return false; //サポート外
+                        case ServiceControllerStatus.ContinuePending:
+                            return false; //サポート外
 
-                    case ServiceControllerStatus.PausePending:
-                        return false;
+                        case ServiceControllerStatus.PausePending:
+                            return false;
 
-                    case ServiceControllerStatus.StopPending:
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
-                        break;
+                        case ServiceControllerStatus.StopPending:
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
+                            break;
 
-                    case ServiceControllerStatus.StartPending:
-                        sc.WaitForStatus(ServiceControllerStatus.Running, ts);
-                        sc.Stop();
-                        sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
-                        break;
+                        case ServiceControllerStatus.StartPending:
+                            sc.WaitForStatus(ServiceControllerStatus.Running, ts);
+                            sc.Stop();
+                            sc.WaitForStatus(ServiceControllerStatus.Stopped, ts);
+                            break;
 
-                    case ServiceControllerStatus.Stopped:
-                    case ServiceControllerStatus.Paused:
-                        break;
+                        case ServiceControllerStatus.Stopped:
+                        case ServiceControllerStatus.Paused:
+                            break;
 
-                }
+                    }
 
-                if (sc.Status == ServiceControllerStatus.Paused)
-                {
-                    sc.Continue();
-                }
-                else
-                {
-                    sc.Start();
-                }
-                sc.WaitForStatus(ServiceControllerStatus.Running, ts);
-                retval = (sc.Status == ServiceControllerStatus.Running);
+                    if (sc.Status == ServiceControllerStatus.Paused)
+                    {
+                        sc.Continue();
+                    }
+                    else
+                    {
+                        sc.Start();
+                    }
+                    sc.WaitForStatus(ServiceControllerStatus.Running, ts);
+                    retval = (sc.Status == ServiceControllerStatus.Running);
                 }
             }
             catch (Exception e)
