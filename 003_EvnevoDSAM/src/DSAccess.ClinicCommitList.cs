@@ -209,6 +209,11 @@ namespace Evnevo.DSAM
             AutoResetEvent.WaitAll(new WaitHandle[] { dictDataEvent, docSettingEvent });
             dictDataEvent.Dispose();
             docSettingEvent.Dispose();
+            new LogMgr().WriteLog(_ctx.ProductCd, logdatas);
+            if (exceptions.Count > 0)
+            {
+                throw new DsamException("別スレッドの処理で例外が発生しました", exceptions[0]);
+            }
             return;
         }
 

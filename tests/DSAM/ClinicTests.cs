@@ -325,7 +325,7 @@ namespace Evnevo.Tests.DSAM
             });
         }
 
-        // A refused request of GetClinicCommitList leaves the saved commit and tax files as they were.
+        // A refused request of GetClinicCommitList is reported and leaves the saved commit and tax files as they were.
         [Fact]
         public void RefusedCommitListKeepsTheSavedFiles()
         {
@@ -347,7 +347,7 @@ namespace Evnevo.Tests.DSAM
                 var saved = new[] { File.ReadAllText(bhd.FilePath), File.ReadAllText(dd.FilePath) };
 
                 typeof(DsamContext).GetField("_password", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ctx, "wrong");
-                ds.GetClinicCommitList(folder);
+                Assert.Throws<DsamException>(() => ds.GetClinicCommitList(folder));
                 Assert.Equal(saved, new[] { File.ReadAllText(bhd.FilePath), File.ReadAllText(dd.FilePath) });
             });
         }
