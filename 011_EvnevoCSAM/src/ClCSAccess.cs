@@ -847,10 +847,9 @@ namespace Evnevo.CSAM
             // 制限ダイアログ遷移用
             FromMethod = new Method(this.GetFileList);
 
-            String szPassword = AESEncrypt.EncryptString(Password, "YOUR_AES_PASSPHRASE");
-
             do
             {
+                String szPassword = AESEncrypt.EncryptString(Password, "YOUR_AES_PASSPHRASE");
                 try
                 {
                     szRt = clws.GetFileList(SerialKey, szPassword, SCloudID, ProductInfo, FileType, true, out szFlag, out szGetFileInfo);
@@ -923,8 +922,6 @@ namespace Evnevo.CSAM
             CSAMS clws = new CSAMS();
             Byte[][] szGetFileData = null;
 
-            String szPassword = AESEncrypt.EncryptString(Password, "YOUR_AES_PASSPHRASE");
-
             IWin32Window owinObject = new WindowWrapper((IntPtr)ParentWnd);
             //Messageboxを表示しない為の、Timer付属プログレス表示
             ClProgressForm frmPrg = new ClProgressForm();
@@ -935,6 +932,7 @@ namespace Evnevo.CSAM
 
             do
             {
+                String szPassword = AESEncrypt.EncryptString(Password, "YOUR_AES_PASSPHRASE");
                 try
                 {
                     frmPrg.SetProgressValue(50, this.FileName, "ソリマチ安心データバンクのファイルを取得しています...");

@@ -1805,10 +1805,9 @@ namespace Evnevo.CSAM
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
             CompanyStruct[] lstTmpKintaiServiceStruct = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.GetCompanyDataList(
@@ -1877,10 +1876,9 @@ namespace Evnevo.CSAM
             stCompany.PayYMSpecified = true;
             var result = true;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.AddCompanyData(SerialKey, szPass, _SCloudID
@@ -1910,10 +1908,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.DeleteCompanyData(SerialKey, szPass, _SCloudID
@@ -1948,10 +1945,9 @@ namespace Evnevo.CSAM
             stCompany.PayYMSpecified = true;
             stCompany.CompanyIDSpecified = true;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.UpdateCompanyData(SerialKey, szPass, _SCloudID
@@ -2004,10 +2000,9 @@ namespace Evnevo.CSAM
             string strOut = string.Empty;
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.AddBumonAllData(
@@ -2042,10 +2037,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.DeleteBumonAllData(
@@ -2073,10 +2067,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.SynchronizedBumonData(
@@ -2138,10 +2131,9 @@ namespace Evnevo.CSAM
             string strOut = string.Empty;
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.AddInputUserAllData(
@@ -2176,10 +2168,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.DeleteInputUserAllData(
@@ -2207,10 +2198,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.SynchronizedInputUserData(
@@ -2271,10 +2261,9 @@ namespace Evnevo.CSAM
             string strOut = string.Empty;
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.AddKintaiAllData(
@@ -2309,10 +2298,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.DeleteKintaiAllData(
@@ -2338,10 +2326,9 @@ namespace Evnevo.CSAM
             string strOut = string.Empty;
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.SynchronizedKintaiData(
@@ -2394,10 +2381,9 @@ namespace Evnevo.CSAM
             CompanyStruct lstCompany = null;
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.GetCompanyData(
@@ -2436,10 +2422,9 @@ namespace Evnevo.CSAM
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
             _lstInputUser = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.GetInputUserDataList(
@@ -2495,10 +2480,9 @@ namespace Evnevo.CSAM
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
             KintaiStruct[] lstKintai = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.GetKintaiDataList(
@@ -2554,10 +2538,9 @@ namespace Evnevo.CSAM
             WebReference.KintaiStruct[] lstTmpKintai = null;
             _lstKintai = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     // 総件数を取得
@@ -2696,10 +2679,9 @@ namespace Evnevo.CSAM
             WebReference.CSAMS wrefCSAMS = new WebReference.CSAMS();
             DakokuStruct[] lstTmpDakoku = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.GetDakokuDataList(
@@ -2754,10 +2736,9 @@ namespace Evnevo.CSAM
             DakokuStruct[] lstTmpDakoku = null;
             _lstDakoku = null;
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     // 総件数を取得
@@ -2890,10 +2871,9 @@ namespace Evnevo.CSAM
 
             string szCompanyID = _nCompanyID.ToString();
 
-            var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
-
             do
             {
+                var szPass = AESEncrypt.EncryptString(this.Password, "AES_KEY_PLACEHOLDER");
                 try
                 {
                     strOut = wrefCSAMS.DeleteDakokuAllData(

@@ -54,6 +54,30 @@ namespace Evnevo.Tests.CSAM
         }
 
         [Fact]
+        public void RetryAfterTheLoginDialogSendsTheNewPassword()
+        {
+            var cs = _fx.LoggedIn();
+            cs.Password = "wrong";
+            string ret = null;
+            int shown = 0;
+            // A second dialog would mean the retry sent the old password: it is cancelled.
+            var seen = Dialogs.Drive(() => ret = cs.GetCompanyDataList(), f =>
+            {
+                if (shown++ == 0)
+                {
+                    Dialogs.Find<TextBox>(f, "txtPassword").Text = CsamFixture.Pass;
+                    Dialogs.Find<Button>(f, "btnOK").PerformClick();
+                }
+                else
+                {
+                    Dialogs.Find<Button>(f, "btnCancel").PerformClick();
+                }
+            });
+            Assert.Single(seen);
+            Assert.Equal("001|正常終了", ret);
+        }
+
+        [Fact]
         public void CancelledLoginDialogAbortsTheCall()
         {
             var cs = new ClCSAccess { SerialKey = CsamFixture.Serial, Password = "wrong", ProductInfo = "BKF" };
