@@ -56,7 +56,7 @@ namespace Evnevo.DSAM.Web.FileShareService
         /// </summary>
         public void DisableTlsOver11()
         {
-            System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls;
+            System.Net.ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls;
             _enabledTLSOver1 = false;
         }
     }
