@@ -78,7 +78,7 @@ namespace Evnevo.VCAM.Web.Client
                 {
                     // A success code with an empty body is downgraded to eFailed because there is
                     // no list to return; any other error code is kept as reported.
-                    if (KCAMErrCode.eSucceeded == _finalErrCode)
+                    if (KCAMErrCode.eOk == _finalErrCode)
                     {
                         _finalErrCode = KCAMErrCode.eFailed;
                     }
